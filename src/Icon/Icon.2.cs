@@ -1,0 +1,30 @@
+namespace Icon
+{
+	public enum Category
+	{
+		Character,
+		Pet,
+		Accessory,
+		Boss,
+		Item,
+		SummonsRecipe,
+		Shop,
+		/// <summary>
+		/// Length counts the categories before it (7), so it must stay last.
+		/// </summary>
+		Length,
+	}
+	
+	public enum Size
+	{
+		L,
+		S,
+		Label,
+        SS,
+        SS2,
+		/// <summary>
+		/// Length counts the sizes before it (5), so it must stay last.
+		/// </summary>
+		Length,
+	}
+}

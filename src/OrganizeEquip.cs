@@ -1,0 +1,6 @@
+using UnityEngine;
+using Network.Api.DataModel; 
+
+public class OrganizeEquip : MonoBehaviour {
+	
+}

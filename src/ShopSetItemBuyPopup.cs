@@ -1,0 +1,19 @@
+using UnityEngine;
+
+public class ShopSetItemBuyPopup : ShopItemBasePupup
+{
+	// 更新
+	public override void Setup(PopupParamBase param)
+	{
+		// The base fills the shared fields and item parts before the title and message are set.
+		CommonSetup(param);
+
+		ShopItemBasePupupParam popupParam = param as ShopItemBasePupupParam;
+		if( popupParam != null ){
+		}
+
+		// Same confirmation text ids, 36 and 37, as the single item popup.
+		TitleText = SingletonBase<Data.MasterData>.Instance.GetMessagText( 36 );
+		MessageText = SingletonBase<Data.MasterData>.Instance.GetMessagText( 37 );
+	}
+}

@@ -1,0 +1,7 @@
+	
+	/// <summary>
+	/// All behaviour comes from the shared base class.
+	/// </summary>
+	public class boss01_attack_s : BossNekoguruma_attack_s_base
+	{
+	}
