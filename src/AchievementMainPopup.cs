@@ -1,6 +1,7 @@
 using Network;
 using System;
 using UnityEngine;
+using Data;
 
 /// <summary>
 /// Popup parameters. pageId defaults to the Record page.

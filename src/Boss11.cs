@@ -93,7 +93,7 @@ public class Boss11 : BossBase
 
         // 右からくるか左からくるか
         Vector3 pos = Vector3.zero;
-        GameObject obj = loadEffect((int)EffectID.AttackS, ParentType.Boss, pos, 5);
+        GameObject obj = loadEffect((int)EffectID.AttackS, AttackEffect.ParentType.Boss, pos, 5);
         boss11_attack_s attackS = obj.transform.FindChild("effect_hit").GetComponent<boss11_attack_s>();
         // パラメーターセット
         float delayTime = IsAnger ? Adjust.sAttackMoveWaitTimeAnger : Adjust.sAttackMoveWaitTimeNormal;
@@ -129,7 +129,7 @@ public class Boss11 : BossBase
         else {
             pos.x += Adjust.mAttackPositionXRange.GetRandomValue();
         }
-        loadEffect((int)EffectID.AttackM, ParentType.Navi, pos, 5);
+        loadEffect((int)EffectID.AttackM, AttackEffect.ParentType.Navi, pos, 5);
     }
     
     private void effectAttackLarge()
@@ -138,7 +138,7 @@ public class Boss11 : BossBase
         Vector3 pos = new Vector3(Adjust.lAttackOffsetPositionX.GetRandomValue(), 0f, Adjust.lAttackOffsetPositionZ);
         
         // 生成
-        GameObject obj = loadEffect( (int)EffectID.AttackL, ParentType.Boss, pos, 5);
+        GameObject obj = loadEffect( (int)EffectID.AttackL, AttackEffect.ParentType.Boss, pos, 5);
         boss11_attack_l attackL = obj.transform.FindChild("effect_hit").GetComponent<boss11_attack_l>();
         // Must be called right after spawning, because it sets DelayTime for the movement.
         attackL.SetParameter(IsAnger, IsAngerAttack);

@@ -82,7 +82,7 @@ public class Boss12 : BossBase
 
 		pos = new Vector3(UnityEngine.Random.Range(-3.5f, 3.5f), 0, 0);
 
-        GameObject effect = loadEffect((int)EffectID.AttackS, ParentType.Boss, pos, 5.0f);
+        GameObject effect = loadEffect((int)EffectID.AttackS, AttackEffect.ParentType.Boss, pos, 5.0f);
 
         if (IsAngerAttack) {
             effect.transform.FindChild("effect_hit").GetComponent<boss12_attack_s>().ChangeAngryEffectSpeed();
@@ -96,7 +96,7 @@ public class Boss12 : BossBase
         var naviTrans = SingletonMonoBehaviour<Navi>.Instance.GetFrontTransform( 3, 0f );
         
         Vector3 pos = Vector3.zero;
-        GameObject effect = loadEffect((int)EffectID.AttackM, ParentType.World, pos, 5.0f);
+        GameObject effect = loadEffect((int)EffectID.AttackM, AttackEffect.ParentType.World, pos, 5.0f);
         effect.transform.position = naviTrans.position + naviTrans.TransformDirection( Vector3.left ) * UnityEngine.Random.Range(-3.5f, 3.5f);
         effect.transform.rotation = naviTrans.rotation;
 
@@ -114,7 +114,7 @@ public class Boss12 : BossBase
         // The prefab choice follows IsAnger, but the component lookup below follows IsAngerAttack.
         // If the two disagree, GetComponent can return null.
         int effectNo = IsAnger ? (int)EffectID.AttackL_Anger : (int)EffectID.AttackL_Normal;
-        GameObject effect = loadEffect(effectNo, ParentType.Boss, pos, 5.0f);
+        GameObject effect = loadEffect(effectNo, AttackEffect.ParentType.Boss, pos, 5.0f);
 
         Transform childEffect = effect.transform.FindChild("effect");
         if (IsAngerAttack) {
@@ -141,7 +141,7 @@ public class Boss12 : BossBase
     private void createStumpSmoke(float _x, float _y) {
         Vector3 pos = Vector3.zero;
         pos = new Vector3(_x, _y, 2f);
-        loadEffect((int)EffectID.AttackM_Smoke, ParentType.Boss, pos, 5.0f);
+        loadEffect((int)EffectID.AttackM_Smoke, AttackEffect.ParentType.Boss, pos, 5.0f);
     }
 
     private boss12_attack_l_base largeAttack;

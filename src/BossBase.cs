@@ -262,10 +262,10 @@ public class BossBase : CharacterBase
 		// Normally follows a point ahead of the player; during a special attack it drifts back at
 		// 10% per frame, then rejoins at 30% per frame once the attack ends, playing the faint
 		// sound when local z reaches -4.
-		if (!rungame.StaticRungameValue.IsSpecialAttack) {
+		if (!rungame.IsSpecialAttack) {
 			Transform frontTransform = SingletonMonoBehaviour<Navi>.Instance.GetFrontTransform (3, 0.5f);
 			this.baseTransform.position = frontTransform.position + frontTransform.TransformDirection (Vector3.up) * 4f;
-		} else if (rungame.RungameLogic.Player.SAttackState == rungame.AbsPlayer.AttackState.End) {
+		} else if (rungame.Player.SAttackState == Player.AttackState.End) {
 			Transform frontTransform2 = SingletonMonoBehaviour<Navi>.Instance.GetFrontTransform (0, 3f);
 			Vector3 b = frontTransform2.position + frontTransform2.TransformDirection (Vector3.up) * 4f;
 			this.baseTransform.position = Vector3.Lerp (this.baseTransform.position, b, 0.3f);
@@ -335,7 +335,7 @@ public class BossBase : CharacterBase
 
 	protected void setNextAction ()
 	{
-		if (rungame.RungameLogic.Player.IsDeath || rungame.StaticRungameValue.IsSpecialAttack) {
+		if (rungame.Player.IsDeath || rungame.IsSpecialAttack) {
 			return;
 		}
 		// New actions start only from idle, so an attack animation always finishes before the next
@@ -465,7 +465,7 @@ public class BossBase : CharacterBase
 				this.Parameter.Faint += num4;
 				if (this.Parameter.IsFaint) {
 					this.SetAnimationFaint ();
-				} else if (rungame.StaticRungameValue.IsSpecialAttack) {
+				} else if (rungame.IsSpecialAttack) {
 					this.Parameter.Faint = 0;
 				} else {
 					Vector2 a = Vector2.zero;
@@ -489,7 +489,7 @@ public class BossBase : CharacterBase
 				this.onAngerEnd ();
 				// Death during a special attack is postponed: IsDeath is cleared and
 				// checkDeatReserve completes it once the attack is over.
-				if (rungame.StaticRungameValue.IsSpecialAttack) {
+				if (rungame.IsSpecialAttack) {
 					this.IsDeath = false;
 					this.isDeathReserve = true;
 				} else {
@@ -517,7 +517,7 @@ public class BossBase : CharacterBase
 
 	private void checkDeatReserve ()
 	{
-		if (!rungame.StaticRungameValue.IsSpecialAttack) {
+		if (!rungame.IsSpecialAttack) {
 			this.IsDeath = true;
 			this.isDeathReserve = false;
 			this.OnDeath (this);
@@ -548,7 +548,7 @@ public class BossBase : CharacterBase
 		this.timer -= Time.deltaTime;
 		if (this.timer <= 0f) {
 			// The timer cannot expire during a special attack; it is rechecked every 0.1 seconds.
-			if (rungame.StaticRungameValue.IsSpecialAttack) {
+			if (rungame.IsSpecialAttack) {
 				this.timer = 0.1f;
 			} else {
 				this.OnTimerEnd ();

@@ -23,7 +23,7 @@ public class BossManager : GameBase
 
 	private bool isBoss;
 
-	private Enemy[] datas;
+	private Network.Api.DataModel.Enemy[] datas;
 
 	private int currentBossCount;
 
@@ -255,8 +255,8 @@ public class BossManager : GameBase
 			}
 			bossObjects.Clear();
 			int num = 0;
-			Enemy[] array = datas;
-			foreach (Enemy i in array)
+			Network.Api.DataModel.Enemy[] array = datas;
+			foreach (Network.Api.DataModel.Enemy i in array)
 			{
 				// The loads run as parallel coroutines and add to bossList when they finish, so
 				// the list order can differ from datas order if the loads complete out of
@@ -299,7 +299,7 @@ public class BossManager : GameBase
 		updateTimer();
 	}
 
-	public void setBossAppearance(Enemy[] setDatas)
+	public void setBossAppearance(Network.Api.DataModel.Enemy[] setDatas)
 	{
 		datas = setDatas;
 		loadBossObject();

@@ -400,7 +400,7 @@ public class CSVPerser<TKey,TValue> where TValue : class, new(){
 				
 				foreach (string val in values) {
 					
-					PropertyInfo propertynfo = type.GetProperty (val, BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.Instance | BindingFlags.DeclaredOnly);
+					PropertyInfo propertynfo = type.GetProperty (val, BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.Instance);
 					if (propertynfo == null) {
 						Debug.LogError (csv.name + "File Error. PropertyInfo Is Null Name = " + val);
 						// Every header must match a property, or the parse stops. On that exit,

@@ -31,6 +31,8 @@ public static class Debug {
     // 例外ログ
     public static void LogException(System.Exception e) {
     }
+    public static void LogException(System.Exception e, UnityEngine.Object context) {
+    }
 
     // 点から点へ線をシーン上に引くための処理
     public static void DrawLine(Vector3 p1, Vector3 p2, Color color) {

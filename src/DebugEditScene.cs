@@ -358,7 +358,7 @@ public class DebugEditScene : SceneBase {
             if(stage != null) {
                 // The stage level is the grade: five for moving stages and four for the other
                 // stage types.
-                stageSelector.level.Length = (stage.StageType == StageData.StageType.MOVE) ?
+                stageSelector.level.Length = (stage.StageType == StageData.Type.Move) ?
                     STAGE_MOVE_LEVEL_MAX : STAGE_CASTLE_LEVEL_MAX;
             } else {
                 stageSelector.level.Length = 1;
@@ -573,7 +573,7 @@ public class DebugEditScene : SceneBase {
         );
     }
     private string DispBossParameter(int id, int level) {
-        Enemy enemy = new Enemy();
+        Network.Api.DataModel.Enemy enemy = new Network.Api.DataModel.Enemy();
         enemy.enemy_id = id;
         enemy.level = level;
         if(enemy.BaseData == null) {
@@ -718,7 +718,7 @@ public class DebugEditScene : SceneBase {
     private void reflectSelectData() {
         UserData user = UserData.Instance;
 
-        List<Skill> skills = new List<Skill>();
+        List<Network.Api.DataModel.Skill> skills = new List<Network.Api.DataModel.Skill>();
         int series = 0;
         int support_character_id = 0;
         // Neko
@@ -755,7 +755,7 @@ public class DebugEditScene : SceneBase {
             );
             if(bonusList.Count > 0) {
                 foreach(BestPartnerBonusData bonusData in bonusList) {
-                    skills.Add(new Skill(bonusData.skill_id, 1));
+                    skills.Add(new Network.Api.DataModel.Skill(bonusData.skill_id, 1));
                 }
             }
         }
@@ -801,10 +801,10 @@ public class DebugEditScene : SceneBase {
         }
         // Boss
         {
-            controller.GameData.RunGame.BossDatas = new Enemy[3];
+            controller.GameData.RunGame.BossDatas = new Network.Api.DataModel.Enemy[3];
             for(int i = 0; i < controller.GameData.RunGame.BossDatas.Length; ++i) {
                 BossData data = GetBossData(enemySelectors[i].selector.Index);
-                controller.GameData.RunGame.BossDatas[i] = new Enemy();
+                controller.GameData.RunGame.BossDatas[i] = new Network.Api.DataModel.Enemy();
                 controller.GameData.RunGame.BossDatas[i].enemy_id = data.id;
                 controller.GameData.RunGame.BossDatas[i].level = enemySelectors[i].level.Value;
             }
@@ -816,7 +816,7 @@ public class DebugEditScene : SceneBase {
                     continue;
                 }
                 TerritoriesData data = GetTerritoryData(i);
-                skills.Add(new Skill(data.skill_id, castleSelectors[i].level.Value));
+                skills.Add(new Network.Api.DataModel.Skill(data.skill_id, castleSelectors[i].level.Value));
             }
         }
         // Cheat

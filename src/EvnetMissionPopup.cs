@@ -113,7 +113,7 @@ public class EventMissionPopup : MissionCommonPopup
                 Mission m = new Mission();
                 m.mission_id = curMission.mission_id;
                 m.level = level;
-                m.status = (int)Mission.Status.Unreceived;
+                m.status = (int)Mission.Status.ReceiveOrder;
                 if (level < curMission.level)
                 {
                     Data.MissionLevelsData levelData = SingletonBase<Data.MasterData>.Instance.GetMissionLevelsData(curMission.mission_id, level);

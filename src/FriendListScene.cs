@@ -396,7 +396,7 @@ public class FriendListScene : SceneBase
 		// From the detail popup the user can go on to remove the same friend.
 		createParam.CallbackFrendRemove = OnTouchFriendRelease;
 		PopupManager.Instance.ShowReplace<UserInfoDetailPopup>(createParam); 
-		return (int)ApiResultCode.Success;
+		return (int)ApiResultCode.Ok;
 	}
 
 	/// <summary>
@@ -428,7 +428,7 @@ public class FriendListScene : SceneBase
 			return (int)ApiResultCode.ResultErrorLocalizedOnly;
 		}
 
-		return (int)ApiResultCode.Success;
+		return (int)ApiResultCode.Ok;
 	}
 
 	/// <summary>
@@ -454,7 +454,7 @@ public class FriendListScene : SceneBase
 		{
 			if(helperList[i].display_id == m_friendListView.CurrentData.display_id)
 			{
-				helperList[i].status = (int)HelperFriend.HelperStatus.Available;
+				helperList[i].status = (int)HelperFriend.eStatus.None;
 			}
 		}
 
@@ -465,7 +465,7 @@ public class FriendListScene : SceneBase
 			StartCoroutine(FriendListViewRefresh());
 		};
 		PopupManager.Instance.ShowReplace<FriendPopup>(createParam); 
-		return (int)ApiResultCode.Success;
+		return (int)ApiResultCode.Ok;
 	}
 
 	/// <summary>
@@ -495,7 +495,7 @@ public class FriendListScene : SceneBase
 			return (int)ApiResultCode.ResultErrorLocalizedOnly;
 		}
 
-		return (int)ApiResultCode.Success;
+		return (int)ApiResultCode.Ok;
 	}
 
 }

@@ -196,13 +196,13 @@ public class FriendListView : MonoBehaviour
 			{
 				// Each helper is reset to Available, then marked HelperLost if that player is
 				// currently a friend.
-				helperList[i].status = (int)HelperFriend.HelperStatus.Available;
+				helperList[i].status = (int)HelperFriend.eStatus.None;
 
 				foreach(Friend friend in FriendList)
 				{
 					if(helperList[i].display_id == friend.display_id)
 					{
-						helperList[i].status = (int)HelperFriend.HelperStatus.HelperLost;
+						helperList[i].status = (int)HelperFriend.eStatus.Friend;
 						break;
 					}
 				}
@@ -212,7 +212,7 @@ public class FriendListView : MonoBehaviour
 		// 接続中ポップアップ非表示
 		PopupManager.Instance.Hide();
 		IsRequesting = false;
-		return (int)ApiResultCode.Success;
+		return (int)ApiResultCode.Ok;
 	}
 
 	/// <summary>
@@ -227,6 +227,6 @@ public class FriendListView : MonoBehaviour
 		IsRequesting = false;
 		// Returning Success suppresses further error handling, and the list keeps its previous
 		// contents.
-		return (int)ApiResultCode.Success;
+		return (int)ApiResultCode.Ok;
 	}
 }

@@ -255,7 +255,7 @@ public class FriendPopup : PopupBase
 			if (null != parts) {
 				// Setup on the banner must precede attaching the icon so the icon object is set on
 				// configured parts.
-				parts.Setup (PartsRootFriendListItemTemp.eMode.Banner, FriendData, isSunderPiece:false);
+				parts.Setup (PartsRootFriendListItemTemp.eMode.Banner, FriendData, reward_f:false);
 				parts.IsDetailBtn = false;
 
 				// A new icon object is instantiated on every Setup call.

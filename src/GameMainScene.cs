@@ -377,7 +377,7 @@ public class GameMainScene : SceneBase
 			
 			// 今見ている領域
 			TerritoriesData baseData = SingletonBase<MasterData>.Instance.GetTerritoriesData(territory.territory_id);
-			Skill skillData = new Skill( baseData.skill_id, 1);
+			Network.Api.DataModel.Skill skillData = new Network.Api.DataModel.Skill( baseData.skill_id, 1);
 			
 			RankLostPopupParam param = popupMgr.GetParam<RankLostPopupParam>();
 			// ランキングマップID

@@ -95,8 +95,8 @@ public class HttpClientAlternative
 				response.user = user.UserParam;
 				response.kickoff_main_character = user.SelectedNyankoData;
 				
-				response.skill = new Skill[]{
-					new Skill(){
+				response.skill = new Network.Api.DataModel.Skill[]{
+					new Network.Api.DataModel.Skill(){
 						skill_id = user.SelectedNyankoData.SkillData.skill_id,
 						skill_level = user.SelectedNyankoData.skill_level,
 					},
@@ -180,7 +180,7 @@ public class HttpClientAlternative
 	{
 		switch( protocol )
 		{
-			case SummonsProtocol.summons_do:
+			case SummonsProtocol.exec:
 			{   
 				var response = new SummonsDoResponse();
 				response.summons_result = new List<SummonsData>();

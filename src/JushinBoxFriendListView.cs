@@ -40,7 +40,7 @@ public class JushinBoxFriendListView : MonoBehaviour
     public bool IsRequesting { get; private set; }
     public Friend CurrentData { get; private set; }
     public List<Friend> FriendList { get; private set; }
-    public List<FriendRequest> FriendRequestList { get; private set; }
+    public List<Network.Api.DataModel.FriendRequest> FriendRequestList { get; private set; }
     public int FriendCount { get { return FriendList == null ? 0 : FriendList.Count; } }
     public int FriendMaxCount { get { return SingletonBase<Data.MasterData>.Instance.UserLvDatas[SingletonBase<Data.UserData>.Instance.UserParam.level].friends; } }
     #endregion
@@ -157,7 +157,7 @@ public class JushinBoxFriendListView : MonoBehaviour
         this.transform.BroadcastMessage("MSG_Refresh", SendMessageOptions.DontRequireReceiver);
     }
 
-    void RefreshListItem(GameObject objListItem, FriendRequest friendData)
+    void RefreshListItem(GameObject objListItem, Network.Api.DataModel.FriendRequest friendData)
     {
         // スクリプトを取得し、リスナーを設定しイベントアクションをセット
         var list = objListItem.GetComponent<PartsRootFriendListItemTemp>();
@@ -281,7 +281,7 @@ public class JushinBoxFriendListView : MonoBehaviour
                 this.FriendRequestList.Clear();
                 this.FriendRequestList = null;
             }
-            this.FriendRequestList = new List<FriendRequest>();
+            this.FriendRequestList = new List<Network.Api.DataModel.FriendRequest>();
             foreach (var data in result.user)
             {
                 this.FriendRequestList.Add(data);

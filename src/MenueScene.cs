@@ -5,6 +5,7 @@ using UnityEngine;
 using Network;
 using Network.Api;
 using Data;
+using Network.Api.DataModel;
 
 /// <summary>
 /// メニューシーン.

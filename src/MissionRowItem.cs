@@ -4,6 +4,7 @@ using Network.Api.DataModel;
 using Network;
 using Server;
 using Icon;
+using Data;
 
 /// <summary>
 /// One mission row: clear mark, play-state sprite, time left, progress, description and reward

@@ -102,7 +102,7 @@ public class PartsFriendListItemTemp : MonoBehaviour
                     sprite.enabled = false;
 
                     // フレンド欄のみ
-                    if (partsRoot.Mode == PartsRootFriendListItemTemp.eMode.Friend)
+                    if (partsRoot.Mode == PartsRootFriendListItemTemp.eMode.List)
                     {
                         if (partsRoot.IsFriend == true)
                         {
@@ -166,7 +166,7 @@ public class PartsFriendListItemTemp : MonoBehaviour
                     uiLabel.text = string.Empty;
 
                     // フレンド欄のみ
-                    if (partsRoot.Mode == PartsRootFriendListItemTemp.eMode.Friend)
+                    if (partsRoot.Mode == PartsRootFriendListItemTemp.eMode.List)
                     {
                         uiLabel.text = "+" + partsRoot.MaterialNum.ToString();
                     }
@@ -208,7 +208,7 @@ public class PartsFriendListItemTemp : MonoBehaviour
                     uiLabel.text = partsRoot.TimeText;
 
                     // フレンド欄特殊処理
-                    if (partsRoot.Mode == PartsRootFriendListItemTemp.eMode.Friend)
+                    if (partsRoot.Mode == PartsRootFriendListItemTemp.eMode.List)
                     {
                         // フレンド登録されているユーザーのみ表示
                         if (partsRoot.IsFriend == false)

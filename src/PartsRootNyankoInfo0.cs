@@ -1,5 +1,5 @@
 using UnityEngine;
-using NKBDefine;
+using static NKBDefine;
 using Data;
 using Network;
 

@@ -186,7 +186,7 @@ public class PartsTerritoryInfoList : MonoBehaviour
                 	
                 	// The lord button is only live in ConquerList for a conquered castle or the
                 	// current lord; every other case disables input and clears the sprites.
-                	if ( partsRoot.Mode == PartsRootTerritoryInfoList.eMode.ConquerList )
+                	if ( partsRoot.Mode == PartsRootTerritoryInfoList.eMode.List )
                 	{
                 		if ( partsRoot.IsConquest == true || partsRoot.IsLord == true )
                 		{

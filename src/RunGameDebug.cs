@@ -266,9 +266,9 @@ public class RunGameDebug : SingletonMonoBehaviour<RunGameDebug> {
 		}
 
 		// All three boss slots get the same debug boss id and level.
-		controller.GameData.RunGame.BossDatas = new Enemy[3];
+		controller.GameData.RunGame.BossDatas = new Network.Api.DataModel.Enemy[3];
 		for( int i=0; i<controller.GameData.RunGame.BossDatas.Length; ++i ) {
-			controller.GameData.RunGame.BossDatas[i] = new Enemy();
+			controller.GameData.RunGame.BossDatas[i] = new Network.Api.DataModel.Enemy();
 			controller.GameData.RunGame.BossDatas[i].enemy_id = bossId;
 			controller.GameData.RunGame.BossDatas[i].level = bossLevel;
 		}

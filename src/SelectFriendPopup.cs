@@ -187,7 +187,7 @@ public class SelectFriendPopup : PopupBase
 				List<int> use = PopupManager.Instance.GetCurrent().GetComponentInChildren<BodyPrepare>().GetUseItemList();
 				if( callbackHelperSelect != null )
 				{
-					callbackHelperSelect( list.FriendData , use );
+					callbackHelperSelect( list.FriendData as HelperFriend , use );
 				}
 			};
 			PopupManager.Instance.Show<CheatItemPopup> (popParam, true);

@@ -127,7 +127,7 @@ public class ShopItemInfoPartsRoot : MonoBehaviour {
 				itemData.requirement == PurchaseItemData.Requirements.Limited
 			) {
 				//残り時間 オブジェ
-				return "残り時間　"+Data.DataUtil.getDiffTimeTextForShop(shopItemData.effective_limit);
+				return "残り時間　"+global::DataUtil.getDiffTimeTextForShop(shopItemData.effective_limit);
 			}
 			return string.Empty;
 		}
@@ -154,16 +154,16 @@ public class ShopItemInfoPartsRoot : MonoBehaviour {
 
 		// Summon materials come from their own table; other kinds use the general item lookup by
 		// id and kind.
-		if (contentsDatas[i - 1].object_type == Data.ItemDataBase.ItemKind.SUMMON_MATERIAL ) {
+		if (contentsDatas[i - 1].object_type == ItemCategoriesID.ID_SUMMON_MATERIAL ) {
 			Data.SummonsMaterialData tempData = null;
 			if (SingletonBase<Data.MasterData>.Instance.SummonsMaterialDatas.TryGetValue(contentsDatas[i - 1].object_id, out tempData)) {
 				// Example: name "Stone", quantity 3 gives "Stone" + the cross text + "3".
-				return tempData.name + Data.UIDef.GetNumCrossText() + contentsDatas[i - 1].quantity.ToString();
+				return tempData.name + global::UIDef.GetNumCrossText() + contentsDatas[i - 1].quantity.ToString();
 			}
 		} else {
 			Data.ItemDataBase temp = SingletonBase<Data.MasterData>.Instance.GetItemData(contentsDatas[i - 1].object_id, contentsDatas[i - 1].object_type);
 			if (temp != null) {
-				return temp.name + Data.UIDef.GetNumCrossText() + contentsDatas[i - 1].quantity.ToString();
+				return temp.name + global::UIDef.GetNumCrossText() + contentsDatas[i - 1].quantity.ToString();
 			}
 		}
 

@@ -140,7 +140,7 @@ public class ShopItemListPartsRoot : MonoBehaviour {
 				itemData.requirement == PurchaseItemData.Requirements.Limited
 			) {
 				//残り時間 オブジェ
-				return "残り時間　"+Data.DataUtil.getDiffTimeTextForShop(shopItemData.effective_limit);
+				return "残り時間　"+global::DataUtil.getDiffTimeTextForShop(shopItemData.effective_limit);
 			}
 			return string.Empty;
 		}

@@ -61,11 +61,11 @@ public class SkillListPopup : PopupBase
 
         // userData取得
         UserData userData = SingletonBase<UserData>.Instance;
-        List<Skill> nekoSkillList = userData.GetInvocationNekoSkills();
-        List<Skill> toriSkillList = userData.GetInvocationToriSkills();
-        List<Skill> equipmentSkillList = userData.GetInvocationEquipmentSkills();
-        List<Skill> partnerSkillList = userData.GetInvocationBestPartnerSkills();
-        List<Skill> limitedSkillList = userData.GetInvocationLimitedSkills();
+        List<Network.Api.DataModel.Skill> nekoSkillList = userData.GetInvocationNekoSkills();
+        List<Network.Api.DataModel.Skill> toriSkillList = userData.GetInvocationToriSkills();
+        List<Network.Api.DataModel.Skill> equipmentSkillList = userData.GetInvocationEquipmentSkills();
+        List<Network.Api.DataModel.Skill> partnerSkillList = userData.GetInvocationBestPartnerSkills();
+        List<Network.Api.DataModel.Skill> limitedSkillList = userData.GetInvocationLimitedSkills();
         // Limited skills are listed inside the neko section, after the neko skills.
         nekoSkillList.AddRange(limitedSkillList);
 
@@ -123,7 +123,7 @@ public class SkillListPopup : PopupBase
     /// Appends one line per skill to heightUpObj's label and grows the section to match, then moves
     /// moveObj down by the running total. Pass null for moveObj on the last section.
     /// </summary>
-    void SetSkillLabelText(GameObject heightUpObj, GameObject moveObj, List<Skill> skillList)
+    void SetSkillLabelText(GameObject heightUpObj, GameObject moveObj, List<Network.Api.DataModel.Skill> skillList)
     {
         UILabel label = heightUpObj.transform.FindChild("label").GetComponent<UILabel>();
         if (skillList.Count > 0)

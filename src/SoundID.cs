@@ -107,4 +107,14 @@ public class SoundID
     public const int ID_SE_BIWA2 = 872;     // 琵琶2
 
     public const int ID_SE_GLARE = 873;     // 魔王戦の開始時に出る嘶き
+
+    /// <summary>
+    /// SEs of the run-game skills, on the SE ids of the same effect: a blocked or survived hit
+    /// (ガッツ, ダメージ無効) and the attack boost of 潜在エネルギー.
+    /// </summary>
+    public enum SE
+    {
+        SkillGuts = ID_SE_DAMAGEVOID,   // 121
+        SkillLatent = ID_SE_POWERUP,    // 122
+    }
 }

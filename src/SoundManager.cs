@@ -780,7 +780,7 @@ public class SoundManager : SingletonMonoBehaviour<SoundManager>
 
         // The CSV is keyed by its "id" column, and Parse may finish over several frames, which is
         // why IsReady is polled below.
-        database.Parse(this, resourceManager.GetAsset(asset) as TextAsset, "id");
+        database.Parse(this, resourceManager.GetAsset(asset) as TextAsset, new string[] { "id" });
 
         while (!database.IsReady)
         {

@@ -6,7 +6,7 @@ using Network.Api.Protocol;
 using Network.Api.Processor;
 using ProcessorFactory;
 using Data;
-using NKBDefine;
+using static NKBDefine;
 
 public class SummonPopupParam : PopupParamBase
 {

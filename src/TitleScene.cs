@@ -9,7 +9,7 @@ using Network.Api;
 using Network.Api.Request;
 using Network.Api.Response;
 
-using NKBDefine;
+using static NKBDefine;
 
 using NCMB;
 

@@ -4,7 +4,7 @@ using Network.Api.DataModel;
 /// <summary>
 /// とり強化上限ポップアップ.
 /// </summary>
-public class ToriKyoukaMaxPopup : PopupBase
+public partial class ToriKyoukaMaxPopup : PopupBase
 {
     [SerializeField]
     GameObject prefabToriIcon;

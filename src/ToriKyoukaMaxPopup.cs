@@ -21,9 +21,9 @@ public class ToriKyoukaMaxPopupParam : PopupParamBase
 /// <summary>
 /// 鳥育成で絆レベルがMaxの時に表示するためのポップアップ
 /// </summary>
-public class ToriKyoukaMaxPopup : PopupBase
+public partial class ToriKyoukaMaxPopup : PopupBase
 {
-	private ToriKyoukaMaxPopupParam Param;
+	private ToriKyoukaMaxPopupParam levelMaxParam;
 	
 	[SerializeField]
 	private UILabel title;
@@ -38,7 +38,7 @@ public class ToriKyoukaMaxPopup : PopupBase
 	/// Setup the specified param.
 	/// </summary>
 	/// <param name="param">Parameter.</param>
-	public override void Setup(PopupParamBase param) {
+	public void SetupLevelMaxMessage(PopupParamBase param) {
 		Param = param as ToriKyoukaMaxPopupParam;
 
 		title.text = Data.MasterData.Instance.GetMessagText(367);
@@ -58,7 +58,7 @@ public class ToriKyoukaMaxPopup : PopupBase
 	public void OnOkButton()
 	{
 		// CallbackOK is called without a null check, so callers must always set it.
-		HideAnimation();
+		PopupManager.Instance.Hide();
 		Param.CallbackOK();
 	}
 

@@ -8,6 +8,21 @@ using Data;
 /// tutorial is not finished.
 /// </summary>
 public class TutorialManager : UnityEngine.MonoBehaviour {
+    /// <summary>
+    /// Guide ids of the run game (RunGame.StartTutorialGuid, the animation "guidNN"), the same ids
+    /// as NKBDefine.RungameGuidWithTutorialProgres.
+    /// </summary>
+    public enum TutorialList
+    {
+        TUTORIAL = NKBDefine.RungameGuidWithTutorialProgres.LINER,                  // 0
+        MOVE_TUTORIAL = NKBDefine.RungameGuidWithTutorialProgres.JUMP,              // 1
+        ENEMYLINE_TUTORIAL = NKBDefine.RungameGuidWithTutorialProgres.COMBO,        // 2
+        BOSSBATTLE_TUTORIAL = NKBDefine.RungameGuidWithTutorialProgres.ATTACK,      // 3 (ボス攻撃)
+        MOVE_TUTORIAL_END = NKBDefine.RungameGuidWithTutorialProgres.ENEMY_LINE,    // 4
+        MOVE_TUTORIAL_END2 = NKBDefine.RungameGuidWithTutorialProgres.FEVER,        // 5
+        SPECIAL_GAUGE_TUTORIAL = NKBDefine.RungameGuidWithTutorialProgres.SPECIAL,  // 10 (必殺ゲージMAX)
+    }
+
     private static TutorialManager instance;
 
     public bool IsProgressSaveConnect;

@@ -25,10 +25,10 @@ public class WeekpointWindow : MonoBehaviour
 	/// <summary>
 	/// Builds the same list from server enemies, keeping only id and level.
 	/// </summary>
-	public void SetParameter(Enemy[] enemyList, NKBDefine.ElementType mainNyankoElement, NKBDefine.ElementType helpNyankoElement, float posY)
+	public void SetParameter(Network.Api.DataModel.Enemy[] enemyList, NKBDefine.ElementType mainNyankoElement, NKBDefine.ElementType helpNyankoElement, float posY)
 	{
 		List<Data.StageEnemyData> list = new List<Data.StageEnemyData>();
-		foreach (Enemy enemy in enemyList)
+		foreach (Network.Api.DataModel.Enemy enemy in enemyList)
 		{
 			Data.StageEnemyData stageEnemyData = new Data.StageEnemyData();
 			stageEnemyData.enemy_id = enemy.enemy_id;

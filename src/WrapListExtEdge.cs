@@ -38,7 +38,7 @@ public class WrapListExtEdge : ListWrapContent
                 //ゲームオブジェクトの親の入れ替え時のゲームオブジェクト生存チェックの時に
                 //ぽんと配置するだけではダメだったので、外部から置き換えた場合はaddChildで回避
                 var panelObj = m_uiPanel.gameObject;
-                panelObj.AddChildGameObject(m_edgeObj.gameObject );
+                NGUIGenericFunc.AddChildGameObject(panelObj, m_edgeObj.gameObject);
             }
         }
 	}
@@ -58,7 +58,7 @@ public class WrapListExtEdge : ListWrapContent
 		if( this.reachEdge != eReachEdge.Illegal && m_edgeObj.transform.parent == transform )
 		{
             var panelObj = m_uiPanel.gameObject;
-            panelObj.AddChildGameObject(edgeObj.gameObject);
+            NGUIGenericFunc.AddChildGameObject(panelObj, edgeObj.gameObject);
 			ScrollToEdge( reachEdge );
 			m_isAttached = false;
 		}
@@ -162,7 +162,7 @@ public class WrapListExtEdge : ListWrapContent
 					if( beginPosY < m_edgeObj.transform.localPosition.y || m_edgeObj.transform.localPosition.y < endPosY )
 					{
 						var panelObj = m_uiPanel.gameObject;
-						panelObj.AddChildGameObject(m_edgeObj.gameObject);
+						NGUIGenericFunc.AddChildGameObject(panelObj, m_edgeObj.gameObject);
                     }
 				}
 			}
@@ -198,7 +198,7 @@ public class WrapListExtEdge : ListWrapContent
 		var node_go = this.gameObject;
 		// Reparenting comes before localPosition is set, so the computed value is in the list's
 		// local space.
-		node_go.AddChildGameObject(addObj.gameObject);
+		NGUIGenericFunc.AddChildGameObject(node_go, addObj.gameObject);
         m_edgeObj.gameObject.SetActive(true);
 		addObj.localPosition = vpos;
 	}

@@ -14,7 +14,7 @@ public class boss12_attack_s : AttackEffect
 		base.Awake ();
 		this.speed = 25f;
 		// The delay is read once in Awake, so an anger change after spawning does not alter it.
-		if (BossManager.CurrentActiveBoss != null && BossManager.CurrentActiveBoss.IsAnger) {
+		if (rungame.BossManager.CurrentActiveBoss != null && rungame.BossManager.CurrentActiveBoss.IsAnger) {
 			this.delayTime = 0.4f;
 		} else {
 			this.delayTime = 0.5f;

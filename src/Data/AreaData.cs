@@ -3,7 +3,7 @@ namespace Data
 	/// <summary>
 	/// Master row for an area on a map.
 	/// </summary>
-	public class AreaData
+	public partial class AreaData
 	{
 		public int id
 		{

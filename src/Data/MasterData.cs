@@ -1659,6 +1659,36 @@ namespace Data
             yield return updater.StartCoroutine(loadSecondaryImplCoroutineHandle);
             loadSecondaryImplCoroutineHandle = this.loadFromBundleCoroutine<int, MissionRewardsData>(updater, "mission_rewards", missionRewardsDatas, new string[] { "id" });
             yield return updater.StartCoroutine(loadSecondaryImplCoroutineHandle);
+            // 読込の抜けていたテーブル (tables that had a field and accessors but no load)
+            CSVPerser<int, StageRewardData> stage_rewards = new CSVPerser<int, StageRewardData>(); CSVPerser<string, StageRewardRateData> stage_reward_rates = new CSVPerser<string, StageRewardRateData>(); CSVPerser<int, StageEnemyData> stage_enemies = new CSVPerser<int, StageEnemyData>(); CSVPerser<int, RankingRewardData> ranking_rewards = new CSVPerser<int, RankingRewardData>();
+            yield return updater.StartCoroutine(this.loadFromBundleCoroutine<int, StageRewardData>(updater, "stage_rewards", stage_rewards, new string[] { "reward_sequence_no" }));
+            yield return updater.StartCoroutine(this.loadFromBundleCoroutine<string, StageRewardRateData>(updater, "stage_reward_rates", stage_reward_rates, new string[] { "id", "quantity" }));
+            yield return updater.StartCoroutine(this.loadFromBundleCoroutine<int, StageEnemyData>(updater, "stage_enemies", stage_enemies, new string[] { "id" }));
+            yield return updater.StartCoroutine(this.loadFromBundleCoroutine<int, RankingRewardData>(updater, "ranking_rewards", ranking_rewards, new string[] { "sequence_id" }));
+            yield return updater.StartCoroutine(this.loadFromBundleCoroutine<string, EvolutionMaterialData>(updater, "evolution_materials", evolution_materials, new string[] { "id", "category_id=8" }));
+            yield return updater.StartCoroutine(this.loadFromBundleCoroutine<int, UserLevelData>(updater, "user_levels", userLvDatas, new string[] { "level" }));
+            yield return updater.StartCoroutine(this.loadFromBundleCoroutine<int, UserLevelupRewardData>(updater, "user_levelup_rewards", userLvupRewardDatas, new string[] { "id" }));
+            yield return updater.StartCoroutine(this.loadFromBundleCoroutine<string, NyankoDamaOverlapRewardData>(updater, "main_character_overlap_rewards", nyankoDamaOverlapRewardDatas, new string[] { "id" }));
+            yield return updater.StartCoroutine(this.loadFromBundleCoroutine<string, ToriGunshiBaseData>(updater, "support_characters", toriGunshiBaseDatas, new string[] { "id" }));
+            yield return updater.StartCoroutine(this.loadFromBundleCoroutine<string, ToriGunshiSkillLvData>(updater, "support_character_levels", toriGunshiSkillLvDatas, new string[] { "support_character_id", "level" }));
+            yield return updater.StartCoroutine(this.loadFromBundleCoroutine<string, ToriGunshiOverlapRewardData>(updater, "support_character_overlap_rewards", toriGunshiOverlapRewardDatas, new string[] { "support_character_id", "sequence_id" }));
+            yield return updater.StartCoroutine(this.loadFromBundleCoroutine<string, AccessoryBaseData>(updater, "equipments", accessoryBaseDatas, new string[] { "id" }));
+            yield return updater.StartCoroutine(this.loadFromBundleCoroutine<string, AccessorySkillLvData>(updater, "equipment_levels", accessorySkillLvDatas, new string[] { "equipment_id", "level" }));
+            yield return updater.StartCoroutine(this.loadFromBundleCoroutine<string, BestPartnerBonusData>(updater, "best_partner_bonuses", bestPartnerBonusDatas, new string[] { "id" }));
+            yield return updater.StartCoroutine(this.loadFromBundleCoroutine<string, StageEventControlsData>(updater, "stage_event_controls", stageEventControlsDatas, new string[] { "stage_id", "grade_id" }));
+            yield return updater.StartCoroutine(this.loadFromBundleCoroutine<string, StageStaminaCostData>(updater, "stage_stamina_costs", stageStaminaCostDatas, new string[] { "stage_id", "grade_id" }));
+            yield return updater.StartCoroutine(this.loadFromBundleCoroutine<int, TerritoriesData>(updater, "territories", territoriesDatas, new string[] { "id" }));
+            yield return updater.StartCoroutine(this.loadFromBundleCoroutine<int, SummonsMaterialData>(updater, "summons_materials", summonsMaterialDatas, new string[] { "id" }));
+            yield return updater.StartCoroutine(this.loadFromBundleCoroutine<int, RankingDatesData>(updater, "ranking_dates", rankingDatesDatas, new string[] { "id" }));
+            yield return updater.StartCoroutine(this.loadFromBundleCoroutine<int, LoginStampsData>(updater, "login_stamps", loginStampsDatas, new string[] { "id" }));
+            yield return updater.StartCoroutine(this.loadFromBundleCoroutine<int, LoginStampRewardsData>(updater, "login_stamp_rewards", loginStampRewardsData, new string[] { "reward_sequence_no" }));
+            yield return updater.StartCoroutine(this.loadFromBundleCoroutine<int, BannerData>(updater, "banners", bannerDatas, new string[] { "id" }));
+            yield return updater.StartCoroutine(this.loadFromBundleCoroutine<int, SkillControlData>(updater, "skill_controls", skillControlDatas, new string[] { "id" }));
+            yield return updater.StartCoroutine(this.loadFromBundleCoroutine<string, InvitationRewardData>(updater, "invitation_rewards", invitationRewardDatas, new string[] { "id", "reward_sequence_no" }));
+            yield return updater.StartCoroutine(this.loadFromBundleCoroutine<int, LimitedSkillData>(updater, "limited_skills", limitedSkill, new string[] { "id" }));
+            yield return updater.StartCoroutine(this.loadFromBundleCoroutine<int, CastleConquestDailyBonusData>(updater, "castle_conquest_daily_bonuses", castleConquestDailyBonusDatas, new string[] { "id" }));
+            yield return updater.StartCoroutine(this.loadFromBundleCoroutine<int, AreaConquestDailyBonusData>(updater, "area_conquest_daily_bonuses", areaConquestDailyBonusDatas, new string[] { "id" }));
+            yield return updater.StartCoroutine(this.loadFromBundleCoroutine<string, ConquestDailyBonusRewardsData>(updater, "conquest_daily_bonus_rewards", conquestDailyBonusRewardsDatas, new string[] { "bonus_id", "reward_type", "reward_value_1" }));
 
             // twitterガイド
             loadSecondaryImplCoroutineHandle = this.loadFromBundleCoroutine<int, GuidTweetData>(updater, "guid_tweets", guidTweetDatas, new string[] { "id" });
@@ -1689,6 +1719,8 @@ namespace Data
             // The merged item table is rebuilt only after every load has finished, so all source
             // parsers are complete. Dictionary.Add throws if two source tables produce the same
             // id_category key.
+            // The merge and conversions below read these parsers, so wait until they have parsed.
+            while (!items.IsReady || !cheat_items.IsReady || !evolution_materials.IsReady || !stage_rewards.IsReady || !stage_reward_rates.IsReady || !stage_enemies.IsReady || !ranking_rewards.IsReady) { yield return null; }
             itemDatas.Clear();
             foreach (KeyValuePair<string, ItemsData> pair in items.ParsedDatas)
             {
@@ -1704,6 +1736,7 @@ namespace Data
             {
                 itemDatas.Add(pair.Key, pair.Value);
             }
+            convert4StageRewardData(stage_rewards.ParsedDatas); convert4StageRewardRateData(stage_reward_rates.ParsedDatas); convert4StageEnemyData(stage_enemies.ParsedDatas); convert4RankingRewardData(ranking_rewards.ParsedDatas);
 
             // Clearing the handle lets a later LoadSecondary call start a new load. Until this
             // point, repeated calls return false.

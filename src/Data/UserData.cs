@@ -5,6 +5,8 @@ using Network.Api.DataModel;
 
 namespace Data
 {
+	using Skill = Network.Api.DataModel.Skill;
+
 	public class UserData : SingletonBase<UserData>
 	{
 		// ついげき確率UP の UniqueId
@@ -182,7 +184,7 @@ namespace Data
 		// 取引(アクセサリーガチャ)
 		public Equipment LastAccessory { get; set; }
 
-		public List<FriendRequest> FriendRequstList { get; set; }
+		public List<Network.Api.DataModel.FriendRequest> FriendRequstList { get; set; }
 		public BlackList BlackList { get; set; }
 
 		public int StayCastle { get; set; }
@@ -639,7 +641,7 @@ namespace Data
 			List<Skill> datas = new List<Skill>();
 			for(int i = 0 ; i < this.Territory.DataList.Count ; i ++)
 			{
-				if(this.Territory.DataList[i].status == (int)Network.Api.DataModel.Territory.Condition.Complete && this.Territory.DataList[i].main_character != null){
+				if(this.Territory.DataList[i].status == (int)Network.Api.DataModel.Territory.eStatus.Domination && this.Territory.DataList[i].main_character != null){
 					// Only Complete territories with a stationed main character contribute. The
 					// skill level is that character's initial_evolve.
 					Skill skill = new Skill(this.Territory.DataList[i].BaseData.skill_id, this.Territory.DataList[i].main_character.BaseData.initial_evolve);

@@ -13,6 +13,11 @@ namespace Icon
 		/// Length counts the categories before it (7), so it must stay last.
 		/// </summary>
 		Length,
+		/// <summary>
+		/// Enemy labels (SummonName) have no icon of their own, so Enemy sits after Length, outside the
+		/// icon tables.
+		/// </summary>
+		Enemy,
 	}
 	
 	public enum Size

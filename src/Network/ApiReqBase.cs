@@ -32,6 +32,25 @@ namespace Network
 			ErrWindowOver,//エラーダイアログウィンドウのみ出して以降何もしない
 			NotWindow	//エラーダイアログウィンドウ出さずにあとはエラーデフォルトに返す
 		}
+		/// <summary>
+		/// Return values of the result callbacks, read by Failed: SUCCESS and FAIL leave the common
+		/// error dialog to show, ERROR_DESCRIPTION_HIDE shows none (the caller shows its own).
+		/// </summary>
+		public static class OnResultCode
+		{
+			public const int SUCCESS = (int)eErrType.Normal;
+			public const int FAIL = (int)eErrType.Normal;
+			public const int ERROR_DESCRIPTION_HIDE = (int)eErrType.NotWindow;
+		}
+		/// <summary>
+		/// Return values of result callbacks by who handles the reply: PRI_NORMAL leaves it to the
+		/// common handling, PRI_EVENT means the callback handled it itself (no error dialog).
+		/// </summary>
+		public enum eParsePriority
+		{
+			PRI_NORMAL = eErrType.Normal,
+			PRI_EVENT = eErrType.NotWindow,
+		}
 
 		/// <summary>
 		/// The returned int picks the error handling after a failure: 0 or 1 opens the error dialog
@@ -46,6 +65,10 @@ namespace Network
 		public void SetFailedCallbak(int code,OnResultCallback callback)
 		{
 			failedCallbackList.Add(code,callback);
+		}
+		public void SetFailedCallbak(ApiResultCode code,OnResultCallback callback)
+		{
+			SetFailedCallbak((int)code,callback);
 		}
 		public void ClearFailedCallbak()
 		{
@@ -129,7 +152,7 @@ namespace Network
 			}
 			// ApiResultCode.None skips the per-code callbacks, so only OnFailedCallbak decides the
 			// dialog mode.
-			if(this.ResultData.result_code != ApiResultCode.None)
+			if(this.ResultData.result_code != ApiResultCode.Unknown)
 			{
 				foreach(int code in failedCallbackList.Keys)
 				{
@@ -170,7 +193,7 @@ namespace Network
 			if (this.OnFailedCallbak != null) {
 				nRet = this.OnFailedCallbak (this);
 			}
-			if(this.ResultData.result_code != ApiResultCode.None)
+			if(this.ResultData.result_code != ApiResultCode.Unknown)
 			{
 				foreach(int code in failedCallbackList.Keys)
 				{

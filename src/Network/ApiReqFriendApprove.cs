@@ -24,7 +24,7 @@ namespace Network
 
 		protected override void DoSuccess ()
 		{
-			var res = ResultData.response_parameter as Response.FriendRequestApproveResponse;
+			var res = ResultData.response_parameter as Api.Response.FriendRequestApproveResponse;
 			if(res !=null)
 			{
 				;
@@ -42,7 +42,7 @@ namespace Network
 			// Reached even when the resource was missing, since the error above only logs; the
 			// reader needs the asset's text.
 			var reader = new JsonReader(request.text);
-			var data = new Response.FriendRequestApproveResponse();
+			var data = new Api.Response.FriendRequestApproveResponse();
 			// The emulated response is always marked Ok and stored before parsing, so DoSuccess
 			// sees a result whatever the file holds.
 			data.result_code = ApiResultCode.Ok;

@@ -32,7 +32,7 @@ namespace Network
 		/// </summary>
 		protected override void DoSuccess ()
 		{
-			var res = ResultData.response_parameter as Response.FriendGetInfoResponse;
+			var res = ResultData.response_parameter as Api.Response.FriendGetInfoResponse;
 			if(res !=null)
 			{
 				FriendUserInfo = res.user;
@@ -45,7 +45,7 @@ namespace Network
 		{
 			// Emulation builds the user in code instead of loading a test file; the name and
 			// display id both echo FriendId.
-			var data = new Response.FriendGetInfoResponse();
+			var data = new Api.Response.FriendGetInfoResponse();
 			data.result_code = ApiResultCode.Ok;
 			ResultData.response_parameter = data;
 			

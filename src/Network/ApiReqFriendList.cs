@@ -33,7 +33,7 @@ namespace Network
 
 		protected override void DoSuccess ()
 		{
-			var res = ResultData.response_parameter as Response.FriendLlistResponse;
+			var res = ResultData.response_parameter as Api.Response.FriendLlistResponse;
 			// The shared friend data is cleared before the type check, so a response of the wrong
 			// type still leaves it empty.
 			SingletonBase<Data.UserData>.Instance.Friend.Clear();
@@ -59,7 +59,7 @@ namespace Network
 				Debug.LogError("not file TestData/api/friend/list");
 			}
 			var reader = new JsonReader(request.text);
-			var data = new Response.FriendLlistResponse();
+			var data = new Api.Response.FriendLlistResponse();
 			data.result_code = ApiResultCode.Ok;
 			ResultData.response_parameter = data;
 			

@@ -26,7 +26,7 @@ namespace Network
 
 		protected override void DoSuccess ()
 		{
-			var res = ResultData.response_parameter as Response.FriendRequestRejectResponse;
+			var res = ResultData.response_parameter as Api.Response.FriendRequestRejectResponse;
 			if(res !=null)
 			{
 				;
@@ -43,7 +43,7 @@ namespace Network
 			}
 			// Reached even when the resource was missing, since the error above only logs.
 			var reader = new JsonReader(request.text);
-			var data = new Response.FriendRequestRejectResponse();
+			var data = new Api.Response.FriendRequestRejectResponse();
 			data.result_code = ApiResultCode.Ok;
 			ResultData.response_parameter = data;
 			

@@ -31,7 +31,7 @@ namespace Network
         /// </summary>
 		protected override void DoSuccess ()
 		{
-			var res = ResultData.response_parameter as Response.FriendRequestListResponse;
+			var res = ResultData.response_parameter as Api.Response.FriendRequestListResponse;
 			Setup(res);
 		}
 
@@ -39,7 +39,7 @@ namespace Network
 				/// Public so a response from elsewhere can be applied; null leaves the stored
 				/// request list as it was.
 				/// </summary>
-				public void Setup(Response.FriendRequestListResponse obj)
+				public void Setup(Api.Response.FriendRequestListResponse obj)
 				{
 					if(obj !=null)
 					{

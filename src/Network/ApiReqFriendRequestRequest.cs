@@ -25,7 +25,7 @@ namespace Network
 
 		protected override void DoSuccess ()
 		{
-			var res = ResultData.response_parameter as Response.FriendRequestRequestResponse;
+			var res = ResultData.response_parameter as Api.Response.FriendRequestRequestResponse;
 			if(res !=null)
 			{
 				;
@@ -42,7 +42,7 @@ namespace Network
 			}
 			// Reached even when the resource was missing, since the error above only logs.
 			var reader = new JsonReader(request.text);
-			var data = new Response.FriendRequestRequestResponse();
+			var data = new Api.Response.FriendRequestRequestResponse();
 			data.result_code = ApiResultCode.Ok;
 			ResultData.response_parameter = data;
 			

@@ -27,7 +27,7 @@ namespace Network
 
 		protected override void DoSuccess ()
 		{
-			var res = ResultData.response_parameter as Response.HelpListResponse;
+			var res = ResultData.response_parameter as Api.Response.HelpListResponse;
 			
 			// Cleared first so a response of the wrong type yields null, not the previous list.
 			HelpList = null;
@@ -47,7 +47,7 @@ namespace Network
 				Debug.LogError("not file TestData/api/help/list");
 			}
 			var reader = new JsonReader(request.text);
-			var data = new Response.HelpListResponse();
+			var data = new Api.Response.HelpListResponse();
 			data.result_code = ApiResultCode.Ok;
 			ResultData.response_parameter = data;
 			

@@ -96,7 +96,7 @@ namespace Network
 			apiReqRankingList.Setup( rank );
 			
 			FriendRequestListResponse friend = new FriendRequestListResponse();
-			friend.user = new List<FriendRequest>( responseData.friend_request_list.user );
+			friend.user = new List<Network.Api.DataModel.FriendRequest>( responseData.friend_request_list.user );
 			ApiReqFriendRequestList apiReqFriendRequest = new ApiReqFriendRequestList();
 			apiReqFriendRequest.Setup( friend );
 

@@ -27,7 +27,7 @@ namespace Network
 
 		protected override void DoSuccess ()
 		{
-			var res = ResultData.response_parameter as Response.InfoListResponse;
+			var res = ResultData.response_parameter as Api.Response.InfoListResponse;
 			
 			// Cleared first so a response of the wrong type yields null, not the previous list.
 			InfoList = null;
@@ -47,7 +47,7 @@ namespace Network
 				Debug.LogError("not file TestData/api/info/list");
 			}
 			var reader = new JsonReader(request.text);
-			var data = new Response.InfoListResponse();
+			var data = new Api.Response.InfoListResponse();
 			data.result_code = ApiResultCode.Ok;
 			ResultData.response_parameter = data;
 			

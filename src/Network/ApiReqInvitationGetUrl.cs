@@ -22,7 +22,7 @@ namespace Network
 		/// </summary>
 		protected override void DoSuccess ()
 		{
-			var res = ResultData.response_parameter as Response.InvitationGetUrlResponse;
+			var res = ResultData.response_parameter as Api.Response.InvitationGetUrlResponse;
 			if(res !=null)
 			{
 				;

@@ -29,7 +29,7 @@ namespace Network
 
 		protected override void DoSuccess ()
 		{
-			var res = ResultData.response_parameter as Response.LoginBonusListResponse;
+			var res = ResultData.response_parameter as Api.Response.LoginBonusListResponse;
 			
 			// Both cleared first so a response of the wrong type leaves neither value from an
 			// earlier call.
@@ -55,7 +55,7 @@ namespace Network
 				Debug.LogError("not file TestData/api/login_bonus/list");
 			}
 			var reader = new JsonReader(request.text);
-			var data = new Response.LoginBonusListResponse();
+			var data = new Api.Response.LoginBonusListResponse();
 			data.result_code = ApiResultCode.Ok;
 			ResultData.response_parameter = data;
 

@@ -21,7 +21,7 @@ namespace Network
         // 本能寺キャラ取得 後処理
 		protected override void DoSuccess ()
 		{
-			var res = ResultData.response_parameter as Response.MainCharacterListResponse;
+			var res = ResultData.response_parameter as Api.Response.MainCharacterListResponse;
 			// No null check: a missing response or list throws here, before the selected index is
 			// re-derived.
 			SingletonBase<Data.UserData>.Instance.NyankoList = res.main_character;

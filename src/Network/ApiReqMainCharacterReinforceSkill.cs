@@ -34,7 +34,7 @@ namespace Network
 		{
 			// The local copy is replaced, not edited: the old entry is removed and the server's is
 			// appended at the end of the list.
-			var res = ResultData.response_parameter as Response.MainCharacterReinforceResponse;
+			var res = ResultData.response_parameter as Api.Response.MainCharacterReinforceResponse;
 			
 			MainCharacter preData = null;
 			foreach(var item in SingletonBase<Data.UserData>.Instance.NyankoList)

@@ -28,7 +28,7 @@ namespace Network
 
 		protected override void DoSuccess ()
 		{
-			var res = ResultData.response_parameter as Response.MainCharacterListResponse;
+			var res = ResultData.response_parameter as Api.Response.MainCharacterListResponse;
 			// The whole list is replaced by the server's list.
 			SingletonBase<Data.UserData>.Instance.NyankoList = res.main_character;
 

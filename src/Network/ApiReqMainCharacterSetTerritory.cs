@@ -29,7 +29,7 @@ namespace Network
         /// </summary>
 		protected override void DoSuccess ()
 		{
-			var res = ResultData.response_parameter as Response.MainCharacterReinforceResponse;
+			var res = ResultData.response_parameter as Api.Response.MainCharacterReinforceResponse;
 			
 			// 移そうとしている本能寺キャラのデータ
 			MainCharacter setNyanko = res.main_character;

@@ -25,7 +25,7 @@ namespace Network
 
 		protected override void DoSuccess ()
 		{
-			var res = ResultData.response_parameter as Response.MainCharacterEvolutionResponse;
+			var res = ResultData.response_parameter as Api.Response.MainCharacterEvolutionResponse;
 			
 			MainCharacter preData = null;
 			foreach(var item in SingletonBase<Data.UserData>.Instance.NyankoList)

@@ -517,7 +517,7 @@ namespace Network.Api
 		{
 			
 			string protocolName = protocol.ToString();
-			if(protocol == SummonsProtocol.summon)
+			if(protocol == SummonsProtocol.exec)
 			{
 				// 励磁API
 				protocolName = "do";
@@ -533,7 +533,7 @@ namespace Network.Api
 			HttpClient client = basicRequestData.client;
 			switch(protocol)
 			{
-				case SummonsProtocol.summon: 
+				case SummonsProtocol.exec: 
 					client.bodyJson["summons_recipe_id"] = recipeID;
 					client.bodyJson["repeat_num"] = repeatNum;
 					break;
@@ -1470,7 +1470,7 @@ namespace Network.Api
 		{
 
 			switch ((SummonsProtocol)result.protocol) {
-			case SummonsProtocol.summon:
+			case SummonsProtocol.exec:
 				result.response_parameter = JsonMapper.ToObject<SummonsDoResponse>(jsonText);
 				break;
 			}

@@ -159,7 +159,7 @@ namespace Network.Api
                 return false;
             }
 
-			if ( result_code != ApiResultCode.Success )
+			if ( result_code != ApiResultCode.Ok )
             {
                 return false;
             }

@@ -19,6 +19,7 @@ namespace Network.Api
         /// so code that reads results must map unlisted values to Unknown itself.
         /// </summary>
         Unknown = -1,           //!< 未知のコード（API追加があるため、暫定対応）
+        ResultErrorLocalizedOnly = -2,  //!< クライアント用: エラーは呼び出し側で表示済み (失敗コールバックの戻り値, 共通エラーダイアログを出さない)
         /// <summary>
         /// Ok is 0, which is also the enum's default, so an unset ApiResultCode field reads as
         /// success.

@@ -83,5 +83,28 @@ namespace Network.Api.DataModel
             /// </summary>
             Num,
         };
+
+        /// <summary>
+        /// Mission rewards. A reward's reward_type is an item category id (ItemCategoriesID);
+        /// Category names those ids for the icon size. Names with no category in this game
+        /// (Skill, SkillPiece, Food, Coupon, Gold) take ids outside the category range, so no
+        /// reward matches them.
+        /// </summary>
+        public static class Reward
+        {
+            public enum Category : int
+            {
+                Exp = ItemCategoriesID.ID_POINT_ITEM,               // 1 経験値、コインなど
+                Nyanko = ItemCategoriesID.ID_CHARACTER,             // 2 キャラクター
+                Item = ItemCategoriesID.ID_CHEAT_ITEM,              // 6 アイテム
+                Stone = ItemCategoriesID.ID_SUMMON_MATERIAL,        // 7 召喚素材
+                Scroll = ItemCategoriesID.ID_SUMMONS_RECIPE,        // 9 特殊合成 (巻物)
+                Skill = 1001,
+                SkillPiece = 1002,
+                Food = 1003,
+                Coupon = 1004,
+                Gold = 1005,
+            }
+        }
     }
 }

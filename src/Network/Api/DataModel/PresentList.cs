@@ -118,6 +118,26 @@ namespace Network.Api.DataModel
         /// 報酬値4.
         /// </summary>
         public int reward_value_4;
+
+        /// <summary>
+        /// The reward is an item: a real reward type (item category id; -1 means no reward) that is
+        /// not a character, pet or accessory, the kinds the reward popups show with their own
+        /// icons (NekoTokugiSPopup: 2, 3, 4).
+        /// </summary>
+        public bool IsItem
+        {
+            get
+            {
+                switch (reward_type)
+                {
+                    case ItemCategoriesID.ID_CHARACTER:
+                    case ItemCategoriesID.ID_PET:
+                    case ItemCategoriesID.ID_ACCESSORY:
+                        return false;
+                }
+                return reward_type > 0;
+            }
+        }
     }
 
     /// <summary>

@@ -9,6 +9,16 @@ namespace Network.Api.DataModel
 	public class PurchaseItem 
 	{
 		/// <summary>
+		/// Purchase items that code names directly (RunGame's continue offer); the value is the
+		/// purchase_item_id handed to PurchaseManager.Activate. The sources name no id for the
+		/// 3000-jewel pack, so it is listed under id 3000 and the master data must use that id.
+		/// </summary>
+		public enum Identify
+		{
+			Jewel3000 = 3000,
+		}
+
+		/// <summary>
 		/// 商品タイプ
 		/// </summary>
 		public int purchase_item_type;

@@ -29,7 +29,7 @@ namespace Network.Api.Response
 		public MainCharacter baton_main_character { get; set; }
 		public SupportCharacter kickoff_support_character { get; set; }
 		public Equipment[] equipment { get; set; }
-        public Skill[] skill { get; set; }
+        public Network.Api.DataModel.Skill[] skill { get; set; }
 
 		/// <summary>
         /// 敵.

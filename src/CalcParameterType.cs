@@ -1,0 +1,8 @@
+/// <summary>
+/// The stat a skill value changes.
+/// </summary>
+public enum CalcParameterType
+{
+	Attack,
+	Defence,
+}

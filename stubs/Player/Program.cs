@@ -1,0 +1,63 @@
+// Stand-in for the host (the Unity player): the start command. Boots the game and runs frames,
+// reading commands from standard input (see the README).
+using System;
+using System.IO;
+using UnityEngine;
+
+namespace StandInPlayer
+{
+	public static class Program
+	{
+		const int AutoFrameLimit = 20000;
+
+		public static int Main(string[] args)
+		{
+			string data = null;
+			bool auto = false;
+			for (int i = 0; i < args.Length; i++)
+			{
+				if (args[i] == "--data" && i + 1 < args.Length) data = args[++i];
+				else if (args[i] == "--auto") auto = true;
+			}
+			GamePlayer.Boot(GamePlayer.ResolveDataPath(data));
+			string line = auto ? null : Console.In.ReadLine();
+			if (line == null)
+			{
+				// No commands (no standard input, or --auto): run to the home screen.
+				bool reached = GamePlayer.RunUntilScene("GameMain", AutoFrameLimit);
+				Console.WriteLine(reached ? "reached GameMain" : "stopped in " + GamePlayer.CurrentScene);
+				foreach (Exception e in Host.Exceptions) Console.Error.WriteLine(e);
+				return reached && Host.Exceptions.Count == 0 ? 0 : 1;
+			}
+			for (; line != null; line = Console.In.ReadLine())
+			{
+				string[] words = line.Trim().Split(new[] { ' ' }, StringSplitOptions.RemoveEmptyEntries);
+				if (words.Length == 0) continue;
+				switch (words[0])
+				{
+				case "frames":
+					Host.RunFrames(words.Length > 1 ? int.Parse(words[1]) : 1);
+					break;
+				case "until":
+					if (words.Length < 2) { Console.WriteLine("usage: until SCENE [N]"); break; }
+					bool ok = GamePlayer.RunUntilScene(words[1], words.Length > 2 ? int.Parse(words[2]) : 3000);
+					Console.WriteLine(ok ? "at " + words[1] : "not reached; at " + GamePlayer.CurrentScene);
+					break;
+				case "click":
+					string path = line.Trim().Substring(5).Trim();
+					if (!GamePlayer.Click(path)) Console.WriteLine("no object at " + path);
+					break;
+				case "labels":
+					foreach (string text in GamePlayer.Labels()) Console.WriteLine(text);
+					break;
+				case "quit":
+					return 0;
+				default:
+					Console.WriteLine("commands: frames N | until SCENE [N] | click PATH | labels | quit");
+					break;
+				}
+			}
+			return 0;
+		}
+	}
+}

@@ -1,0 +1,48 @@
+// Stand-in for the local-notification plugin (UnityLocalNotification): records what is scheduled and cancelled; nothing is shown.
+using System;
+using System.Collections.Generic;
+using UnityEngine;
+
+public class UnityLocalNotification : MonoBehaviour
+{
+	/// <summary>
+	/// One scheduled notification.
+	/// </summary>
+	public struct Notification
+	{
+		public int Id;
+		public DateTime FireTime;
+		public string Title;
+		public string Message;
+	}
+
+	/// <summary>
+	/// Notifications belong to the device, so every component shares one schedule.
+	/// </summary>
+	private static readonly List<Notification> scheduled = new List<Notification>();
+
+	public static IList<Notification> Scheduled
+	{
+		get { return scheduled.AsReadOnly(); }
+	}
+
+	public static int CancelCount { get; private set; }
+
+	/// <summary>
+	/// Schedules a notification; one with the same id replaces the earlier one.
+	/// </summary>
+	public void SendNotify(int id, DateTime fireTime, string title, string message)
+	{
+		scheduled.RemoveAll(n => n.Id == id);
+		scheduled.Add(new Notification { Id = id, FireTime = fireTime, Title = title, Message = message });
+	}
+
+	/// <summary>
+	/// Cancels every scheduled notification.
+	/// </summary>
+	public void CancelNotify()
+	{
+		scheduled.Clear();
+		CancelCount++;
+	}
+}

@@ -1,0 +1,558 @@
+// Stand-in for Unity (UnityEngine): the engine's player loop — a stand-in-only class `Host` that the player and the
+// tests drive: frames, scene loading, destroys, invokes, coroutines, logs and the folders the engine would provide.
+using System;
+using System.Collections;
+using System.Collections.Generic;
+using System.IO;
+using System.Reflection;
+
+namespace UnityEngine
+{
+	public static class Host
+	{
+		private static readonly List<GameObject> s_objects = new List<GameObject>();
+		private static readonly List<MonoBehaviour> s_behaviours = new List<MonoBehaviour>();
+		private static readonly List<Coroutine> s_coroutines = new List<Coroutine>();
+		private static readonly List<InvokeEntry> s_invokes = new List<InvokeEntry>();
+		private static readonly List<KeyValuePair<Object, float>> s_timedDestroys = new List<KeyValuePair<Object, float>>();
+		private static readonly List<Object> s_pendingDestroys = new List<Object>();
+		private static string s_pendingScene;
+		private static bool s_pendingAdditive;
+		private static string s_resourcesRoot;
+		private static string s_dataPath;
+		private static float s_fixedAccumulator;
+
+		/// <summary>Exceptions thrown by messages, coroutine steps and invokes (caught per call, like Unity).</summary>
+		public static List<Exception> Exceptions = new List<Exception>();
+
+		/// <summary>URLs handed to Application.OpenURL.</summary>
+		public static List<string> OpenedUrls = new List<string>();
+
+		/// <summary>Where Debug.Log/LogWarning go; null = silent.</summary>
+		public static TextWriter Log;
+
+		/// <summary>When true, LogError/LogException are not echoed to the console's error stream.</summary>
+		public static bool Quiet;
+
+		/// <summary>Scene name -> scene class name, where they differ.</summary>
+		public static Dictionary<string, string> SceneClassNames = new Dictionary<string, string>();
+
+		/// <summary>The class (and root object) name of a scene: SceneClassNames first, else name + "Scene".</summary>
+		public static Func<string, string> SceneClassName = DefaultSceneClassName;
+
+		/// <summary>Scene names by build index, for loads by index.</summary>
+		public static List<string> BuildScenes = new List<string>();
+
+		/// <summary>Raised after a scene's content is made.</summary>
+		public static event Action<string> SceneLoaded;
+
+		/// <summary>Raised at the start of each frame, before any script runs (e.g. for input edges).</summary>
+		public static event Action FrameBegin;
+
+		/// <summary>Raised after the end of each frame (destroys and scene load done).</summary>
+		public static event Action FrameEnd;
+
+		public static int FrameCount { get; private set; }
+
+		public static string CurrentScene { get; private set; }
+
+		public static bool QuitRequested { get; internal set; }
+
+		internal static bool InEndOfFrame { get; private set; }
+
+		internal static bool InFrame { get; private set; }
+
+		public static string ResourcesRoot
+		{
+			get { return s_resourcesRoot ?? Path.Combine(AppContext.BaseDirectory, "Resources"); }
+			set { s_resourcesRoot = value; }
+		}
+
+		public static string DataPath
+		{
+			get {
+				if (s_dataPath == null) {
+					string env = Environment.GetEnvironmentVariable("GAME_DATA_PATH");
+					if (!string.IsNullOrEmpty(env)) {
+						s_dataPath = env;
+					} else {
+						string local = Environment.GetFolderPath(Environment.SpecialFolder.LocalApplicationData, Environment.SpecialFolderOption.DoNotVerify);
+						if (string.IsNullOrEmpty(local)) {
+							local = Path.GetTempPath();
+						}
+						s_dataPath = Path.Combine(local, "unity-game-standin");
+					}
+				}
+				Directory.CreateDirectory(s_dataPath);
+				return s_dataPath;
+			}
+			set {
+				s_dataPath = value;
+				PlayerPrefs.Unload();
+			}
+		}
+
+		private static string DefaultSceneClassName(string scene)
+		{
+			string cls;
+			if (SceneClassNames != null && SceneClassNames.TryGetValue(scene, out cls)) {
+				return cls;
+			}
+			return scene + "Scene";
+		}
+
+		// ---- driving ----
+
+		/// <summary>Destroys everything and returns the engine to its state at start.</summary>
+		public static void Reset()
+		{
+			s_pendingScene = null;
+			foreach (GameObject go in s_objects.ToArray()) {
+				if (go.transform.parent == null && Object.IsAlive(go)) {
+					DestroyNow(go);
+				}
+			}
+			s_objects.Clear();
+			s_behaviours.Clear();
+			s_coroutines.Clear();
+			s_invokes.Clear();
+			s_timedDestroys.Clear();
+			s_pendingDestroys.Clear();
+			s_pendingScene = null;
+			CurrentScene = null;
+			FrameCount = 0;
+			QuitRequested = false;
+			s_fixedAccumulator = 0f;
+			Time.ResetClock();
+			PlayerPrefs.Flush();
+			Placeholders.Clear();
+			Resources.ClearCache();
+			Exceptions.Clear();
+			OpenedUrls.Clear();
+			LeafState.Reset();
+		}
+
+		/// <summary>Runs one frame: Start, FixedUpdate, Update, invokes and coroutines, LateUpdate, end of frame.</summary>
+		public static void Frame()
+		{
+			FrameCount++;
+			Time.AdvanceFrame();
+			InFrame = true;
+			try {
+				Action begin = FrameBegin;
+				if (begin != null) {
+					begin();
+				}
+				// Start for behaviours that have not had it
+				foreach (MonoBehaviour mb in s_behaviours.ToArray()) {
+					if (!mb.m_started && mb.isActiveAndEnabled && mb.m_awoken) {
+						mb.m_started = true;
+						Messages.Call(mb, "Start");
+					}
+				}
+				// FixedUpdate at the physics rate
+				s_fixedAccumulator += Time.deltaTime;
+				int steps = 0;
+				float fdt = Time.fixedDeltaTime > 0f ? Time.fixedDeltaTime : 0.02f;
+				while (s_fixedAccumulator >= fdt && steps < 8) {
+					s_fixedAccumulator -= fdt;
+					steps++;
+					Time.InFixedStep = true;
+					try {
+						CallAll("FixedUpdate");
+						foreach (Coroutine c in s_coroutines.ToArray()) {
+							if (c.IsReadyForFixedUpdate()) {
+								c.Step();
+							}
+						}
+					} finally {
+						Time.InFixedStep = false;
+					}
+				}
+				if (steps == 8) {
+					s_fixedAccumulator = 0f;
+				}
+				CallAll("Update");
+				RunInvokes();
+				foreach (Coroutine c in s_coroutines.ToArray()) {
+					if (c.IsReady()) {
+						c.Step();
+					}
+				}
+				s_coroutines.RemoveAll(c => c.m_done);
+				CallAll("LateUpdate");
+				// end of frame
+				InEndOfFrame = true;
+				foreach (Coroutine c in s_coroutines.ToArray()) {
+					if (c.WaitsForEndOfFrame) {
+						c.ResumeFromEndOfFrame();
+					}
+				}
+				s_coroutines.RemoveAll(c => c.m_done);
+				RunDestroys();
+				if (s_pendingScene != null) {
+					string scene = s_pendingScene;
+					bool additive = s_pendingAdditive;
+					s_pendingScene = null;
+					LoadSceneNow(scene, additive);
+				}
+			} finally {
+				InEndOfFrame = false;
+				InFrame = false;
+			}
+			PlayerPrefs.Flush();
+			Action end = FrameEnd;
+			if (end != null) {
+				end();
+			}
+		}
+
+		public static void RunFrames(int n)
+		{
+			for (int i = 0; i < n; i++) {
+				Frame();
+			}
+		}
+
+		/// <summary>Runs frames until cond holds (checked before each frame); returns the frames run, or -1 if it never held.</summary>
+		public static int RunUntil(Func<bool> cond, int maxFrames)
+		{
+			for (int i = 0; i <= maxFrames; i++) {
+				if (cond()) {
+					return i;
+				}
+				if (i == maxFrames) {
+					break;
+				}
+				Frame();
+			}
+			return -1;
+		}
+
+		/// <summary>What the OS does when the app goes to the background (true) or comes back (false).</summary>
+		public static void ApplicationPause(bool paused)
+		{
+			SendToAll("OnApplicationPause", paused);
+			SendToAll("OnApplicationFocus", !paused);
+		}
+
+		internal static void ApplicationQuit()
+		{
+			QuitRequested = true;
+			SendToAll("OnApplicationQuit", null);
+			PlayerPrefs.Flush();
+		}
+
+		private static void CallAll(string message)
+		{
+			foreach (MonoBehaviour mb in s_behaviours.ToArray()) {
+				if (mb.m_started && mb.isActiveAndEnabled) {
+					Messages.Call(mb, message);
+				}
+			}
+		}
+
+		private static void SendToAll(string message, object arg)
+		{
+			foreach (MonoBehaviour mb in s_behaviours.ToArray()) {
+				if (Object.IsAlive(mb) && mb.m_awoken && mb.gameObject.activeInHierarchy) {
+					if (arg == null) {
+						Messages.Call(mb, message);
+					} else {
+						Messages.CallWith(mb, message, arg);
+					}
+				}
+			}
+		}
+
+		internal static void ReportException(Exception e)
+		{
+			Exceptions.Add(e);
+			Debug.LogException(e);
+		}
+
+		// ---- registry ----
+
+		internal static void Register(GameObject go)
+		{
+			s_objects.Add(go);
+		}
+
+		internal static void RegisterBehaviour(MonoBehaviour mb)
+		{
+			s_behaviours.Add(mb);
+		}
+
+		internal static void AddCoroutine(Coroutine c)
+		{
+			s_coroutines.Add(c);
+		}
+
+		/// <summary>Live scene objects (not prefab assets) in creation order, as a snapshot.</summary>
+		internal static GameObject[] AllGameObjects()
+		{
+			List<GameObject> list = new List<GameObject>(s_objects.Count);
+			foreach (GameObject go in s_objects) {
+				if (!go.m_destroyed && !go.m_isAsset) {
+					list.Add(go);
+				}
+			}
+			return list.ToArray();
+		}
+
+		/// <summary>GameObject.Find without making a placeholder on a miss: the active object at that path, or null.</summary>
+		public static GameObject FindExisting(string path)
+		{
+			if (string.IsNullOrEmpty(path)) {
+				return null;
+			}
+			return GameObject.FindInScene(path);
+		}
+
+		internal static int RootIndex(GameObject go)
+		{
+			int i = 0;
+			foreach (GameObject g in s_objects) {
+				if (g == go) {
+					return i;
+				}
+				if (!g.m_destroyed && !g.m_isAsset && g.transform.parent == null) {
+					i++;
+				}
+			}
+			return -1;
+		}
+
+		// ---- destroy ----
+
+		internal static void ScheduleDestroy(Object obj, float t)
+		{
+			if (t > 0f) {
+				s_timedDestroys.Add(new KeyValuePair<Object, float>(obj, Time.time + t));
+			} else if (!s_pendingDestroys.Contains(obj)) {
+				s_pendingDestroys.Add(obj);
+			}
+		}
+
+		private static void RunDestroys()
+		{
+			for (int i = s_timedDestroys.Count - 1; i >= 0; i--) {
+				if (s_timedDestroys[i].Value <= Time.time) {
+					s_pendingDestroys.Add(s_timedDestroys[i].Key);
+					s_timedDestroys.RemoveAt(i);
+				}
+			}
+			int guard = 0;
+			while (s_pendingDestroys.Count > 0 && guard++ < 100) {
+				Object[] batch = s_pendingDestroys.ToArray();
+				s_pendingDestroys.Clear();
+				foreach (Object o in batch) {
+					if (Object.IsAlive(o)) {
+						DestroyNow(o);
+					}
+				}
+			}
+		}
+
+		internal static void DestroyNow(Object obj)
+		{
+			if (!Object.IsAlive(obj)) {
+				return;
+			}
+			GameObject go = obj as GameObject;
+			if (go != null) {
+				DestroyTree(go);
+				go.transform.DetachForDestroy();
+				return;
+			}
+			Component c = obj as Component;
+			if (c != null) {
+				if (c is Transform) {
+					return;
+				}
+				DestroyComponent(c);
+				if (c.m_gameObject != null) {
+					c.m_gameObject.m_components.Remove(c);
+				}
+				return;
+			}
+			obj.m_destroyed = true;
+		}
+
+		private static void DestroyTree(GameObject go)
+		{
+			foreach (Transform child in go.transform.m_children.ToArray()) {
+				DestroyTree(child.gameObject);
+			}
+			foreach (Component c in go.m_components.ToArray()) {
+				DestroyComponent(c);
+			}
+			go.m_destroyed = true;
+			s_objects.Remove(go);
+		}
+
+		private static void DestroyComponent(Component c)
+		{
+			if (c.m_destroyed) {
+				return;
+			}
+			MonoBehaviour mb = c as MonoBehaviour;
+			if (mb != null) {
+				if (mb.m_onEnableCalled) {
+					mb.m_onEnableCalled = false;
+					Messages.Call(mb, "OnDisable");
+				}
+				mb.StopAllCoroutines();
+				mb.CancelInvoke();
+				if (mb.m_awoken && !mb.m_destroyCalled) {
+					mb.m_destroyCalled = true;
+					Messages.Call(mb, "OnDestroy");
+				}
+				s_behaviours.Remove(mb);
+			}
+			c.m_destroyed = true;
+		}
+
+		// ---- invoke ----
+
+		public sealed class InvokeEntry
+		{
+			internal MonoBehaviour Owner;
+			internal string MethodName;
+			internal float Due;
+			internal float Rate;
+			internal bool Cancelled;
+
+			internal void Cancel()
+			{
+				Cancelled = true;
+				Owner.m_invokes.Remove(this);
+			}
+		}
+
+		internal static void AddInvoke(MonoBehaviour mb, string methodName, float time, float rate)
+		{
+			InvokeEntry e = new InvokeEntry();
+			e.Owner = mb;
+			e.MethodName = methodName;
+			e.Due = Time.time + Math.Max(0f, time);
+			e.Rate = rate;
+			mb.m_invokes.Add(e);
+			s_invokes.Add(e);
+		}
+
+		private static void RunInvokes()
+		{
+			foreach (InvokeEntry e in s_invokes.ToArray()) {
+				if (e.Cancelled) {
+					continue;
+				}
+				if (!Object.IsAlive(e.Owner)) {
+					e.Cancel();
+					continue;
+				}
+				if (Time.time < e.Due) {
+					continue;
+				}
+				if (e.Rate > 0f) {
+					e.Due += e.Rate;
+					if (e.Due <= Time.time) {
+						e.Due = Time.time + e.Rate;
+					}
+				} else if (e.Rate == 0f) {
+					e.Due = Time.time + 0.0001f;
+				} else {
+					e.Cancel();
+				}
+				MethodInfo m = Messages.Find(e.Owner.GetType(), e.MethodName, 0);
+				if (m == null) {
+					Debug.LogError("Trying to Invoke method: " + e.Owner.GetType().Name + "." + e.MethodName + " couldn't be called.");
+					continue;
+				}
+				Messages.Invoke(e.Owner, m, null);
+			}
+			s_invokes.RemoveAll(x => x.Cancelled);
+		}
+
+		// ---- scenes ----
+
+		/// <summary>A load takes effect at the end of the frame (outside the loop: at the end of the next frame).</summary>
+		internal static void RequestSceneLoad(string scene, bool additive)
+		{
+			s_pendingScene = scene;
+			s_pendingAdditive = additive;
+		}
+
+		/// <summary>Makes a scene's content at once (what the end of the frame does after a load request).</summary>
+		public static void LoadSceneNow(string scene, bool additive)
+		{
+			if (!additive) {
+				foreach (GameObject go in AllGameObjects()) {
+					if (go.transform.parent == null && !go.m_dontDestroyOnLoad && Object.IsAlive(go)) {
+						DestroyNow(go);
+					}
+				}
+				Placeholders.ClearScene();
+			}
+			string className = (SceneClassName ?? DefaultSceneClassName)(scene);
+			// The root is named after the scene ("MenuScene"), even where its class is named otherwise.
+			GameObject root = new GameObject(scene + "Scene");
+			root.m_placeholder = true;
+			Type type = FindType(className);
+			if (type != null && typeof(Component).IsAssignableFrom(type) && !type.IsAbstract) {
+				root.AddComponent(type);
+			} else {
+				Debug.LogWarning("Scene '" + scene + "': no component class '" + className + "' found; the scene root is blank");
+			}
+			if (!additive) {
+				CurrentScene = scene;
+				Time.OnLevelLoaded();
+			}
+			int index = BuildScenes.IndexOf(scene);
+			SendToAll("OnLevelWasLoaded", index);
+			Action<string> handler = SceneLoaded;
+			if (handler != null) {
+				handler(scene);
+			}
+		}
+
+		private static readonly Dictionary<string, Type> s_typeCache = new Dictionary<string, Type>();
+
+		/// <summary>Finds a class by name over the loaded assemblies, the global namespace first.</summary>
+		public static Type FindType(string className)
+		{
+			Type found;
+			if (s_typeCache.TryGetValue(className, out found)) {
+				return found;
+			}
+			Assembly[] assemblies = AppDomain.CurrentDomain.GetAssemblies();
+			foreach (Assembly a in assemblies) {
+				found = a.GetType(className, false);
+				if (found != null) {
+					break;
+				}
+			}
+			if (found == null) {
+				foreach (Assembly a in assemblies) {
+					Type[] types;
+					try {
+						types = a.GetTypes();
+					} catch (ReflectionTypeLoadException e) {
+						types = e.Types;
+					}
+					foreach (Type t in types) {
+						if (t != null && t.Name == className && typeof(MonoBehaviour).IsAssignableFrom(t)) {
+							found = t;
+							break;
+						}
+					}
+					if (found != null) {
+						break;
+					}
+				}
+			}
+			s_typeCache[className] = found;
+			return found;
+		}
+	}
+}
