@@ -64,7 +64,7 @@ public class HttpClientAlternative
 			
 			List<int> cheat_item_ids = null;
 			if(data.category == ApiCategory.quest && data.protocol == (int)QuestProtocol.start)
-				cheat_item_ids = JsonMapper.ToObject<List<int>>((string) data.client.bodyJson["mission_requirement"]);
+				cheat_item_ids = JsonMapper.ToObject<List<int>>(JsonMapper.ToJson(data.client.bodyJson["cheat_item_id"]));
 			Controller.getInstance().SaveDataManager.SaveUserData(cheat_item_ids);
 		}
 			

@@ -3,6 +3,8 @@
 using System;
 using System.Collections.Generic;
 using System.IO;
+using System.Reflection;
+using System.Text.RegularExpressions;
 using UnityEngine;
 
 namespace StandInPlayer
@@ -40,28 +42,66 @@ namespace StandInPlayer
 			Application.LoadLevel(FirstScene);
 		}
 
+		/// <summary>
+		/// Scene content that the scenes' own classes expect to find already made when they start,
+		/// and that no code makes (it was placed in the scene): the object's path and its component.
+		/// </summary>
+		static readonly Dictionary<string, KeyValuePair<string, Type>[]> SceneObjects = new Dictionary<string, KeyValuePair<string, Type>[]>
+		{
+			{ "RunGame", new[] { new KeyValuePair<string, Type>("RunGameController", typeof(RunGame)) } },
+		};
+
 		static void OnSceneLoaded(string scene)
 		{
+			KeyValuePair<string, Type>[] objects;
+			if (SceneObjects.TryGetValue(scene, out objects))
+			{
+				foreach (KeyValuePair<string, Type> entry in objects)
+				{
+					GameObject.Find(entry.Key).GetComponent(entry.Value);
+				}
+			}
 			ScenesLoaded.Add(scene);
 			if (Out != null) Out.WriteLine("scene: " + scene);
 		}
 
 		/// <summary>
-		/// The boot scene's content: the camera that renders the UI layer (Fader and the popups look
-		/// it up by layer), and the Controller object with SaveDataManager and Controller, which keeps
-		/// itself across scenes.
+		/// The boot scene's content, kept across scenes: the camera that renders the UI layer (Fader
+		/// looks it up by layer), the popup layer with PopupManager and the popups its server can
+		/// make (a scene's inspector list in the real build), and the Controller object with
+		/// SaveDataManager and Controller. Looked up with GameObject.Find, so they are the engine's
+		/// scene placeholders, whose serialized references are filled.
 		/// </summary>
 		static void MakeBootObjects()
 		{
-			var uiRoot = new GameObject("UI Root");
-			uiRoot.AddComponent<UIRoot>();
-			var cameraObject = new GameObject("Camera");
-			cameraObject.layer = LayerMask.NameToLayer("UI");
-			cameraObject.transform.parent = uiRoot.transform;
-			var camera = cameraObject.AddComponent<Camera>();
-			camera.cullingMask = 1 << cameraObject.layer;
-			cameraObject.AddComponent<UICamera>();
-			UnityEngine.Object.DontDestroyOnLoad(uiRoot);
+			GameObject uiCamera = GameObject.Find("UI Root/Camera");
+			uiCamera.layer = LayerMask.NameToLayer("UI");
+			uiCamera.GetComponent<Camera>().cullingMask = 1 << uiCamera.layer;
+			uiCamera.GetComponent<UICamera>();
+
+			GameObject popupCamera = GameObject.Find("UI Root(Popup)/Camera");
+			popupCamera.layer = LayerMask.NameToLayer("Popup");
+			popupCamera.GetComponent<Camera>().cullingMask = 1 << popupCamera.layer;
+			popupCamera.GetComponent<UICamera>();
+			GameObject popups = GameObject.Find("UI Root(Popup)/PopupManager");
+			popups.GetComponent<PopupParamServer>();
+			PopupServer server = popups.GetComponent<PopupServer>();
+			foreach (Type type in typeof(PopupBase).Assembly.GetTypes())
+			{
+				if (!type.IsAbstract && typeof(PopupBase).IsAssignableFrom(type))
+				{
+					var element = new PopupServer.Element();
+					element.type = PopupServer.Element.LoadType.Resource;
+					element.typeName = type.FullName;
+					element.prefPath = "Popups/" + type.Name;
+					server.elemList.Add(element);
+				}
+			}
+			popups.GetComponent<PopupStack>();
+			popups.GetComponent<PopupManager>();
+
+			UnityEngine.Object.DontDestroyOnLoad(GameObject.Find("UI Root"));
+			UnityEngine.Object.DontDestroyOnLoad(GameObject.Find("UI Root(Popup)"));
 
 			var controller = new GameObject("Controller");
 			controller.AddComponent<SaveDataManager>();
@@ -77,13 +117,86 @@ namespace StandInPlayer
 			return Host.CurrentScene == scene;
 		}
 
-		/// <summary>What UICamera does for a tap on the object at the path.</summary>
+		/// <summary>
+		/// What UICamera does for a tap on the object at the path. The popups' prefabs, whose
+		/// buttons are wired to the popup's handlers, are blank here: a path that ends in a public
+		/// handler of a component on the object before it ("Popup(Clone)/OnTouchOkButton") calls
+		/// that handler, as the wired button would.
+		/// </summary>
 		public static bool Click(string path)
 		{
 			var go = Host.FindExisting(path);
+			if (go != null)
+			{
+				UICamera.SimulateClick(go);
+				return true;
+			}
+			int slash = path.LastIndexOf('/');
+			if (slash <= 0) return false;
+			go = Host.FindExisting(path.Substring(0, slash));
 			if (go == null) return false;
-			UICamera.SimulateClick(go);
-			return true;
+			string handler = path.Substring(slash + 1);
+			foreach (MonoBehaviour component in go.GetComponents<MonoBehaviour>())
+			{
+				MethodInfo method = component.GetType().GetMethod(handler, BindingFlags.Public | BindingFlags.Instance, null, Type.EmptyTypes, null);
+				if (method != null)
+				{
+					method.Invoke(component, null);
+					return true;
+				}
+			}
+			return false;
+		}
+
+		static readonly Regex ConfirmHandler = new Regex("^On(Touch|Click)?(Ok|OK|Yes|Decide|Close)[A-Za-z]*$");
+
+		/// <summary>
+		/// What a player does when the game waits on a popup: taps its confirm button. Returns the
+		/// path of the handler tapped, or null when no popup is showing or it has no such handler.
+		/// </summary>
+		public static string TapShownPopup()
+		{
+			if (PopupManager.Instance == null || !PopupManager.Instance.IsShowing()) return null;
+			PopupBase popup = PopupManager.Instance.GetCurrent();
+			if (popup == null) return null;
+			foreach (MethodInfo method in popup.GetType().GetMethods(BindingFlags.Public | BindingFlags.Instance))
+			{
+				if (method.GetParameters().Length == 0 && ConfirmHandler.IsMatch(method.Name))
+				{
+					string path = PathOf(popup.transform) + "/" + method.Name;
+					return Click(path) ? path : null;
+				}
+			}
+			return null;
+		}
+
+		static string PathOf(Transform t)
+		{
+			return t.parent == null ? t.name : PathOf(t.parent) + "/" + t.name;
+		}
+
+		/// <summary>
+		/// Runs frames until the scene is current. Where the game waits on a popup for a while, taps
+		/// its confirm button, as the player at the screen would.
+		/// </summary>
+		public static bool PlayUntilScene(string scene, int maxFrames)
+		{
+			const int patience = 90;
+			int idle = 0;
+			string lastScene = Host.CurrentScene;
+			for (int frame = 0; frame < maxFrames && Host.CurrentScene != scene; frame++)
+			{
+				Host.Frame();
+				idle = Host.CurrentScene == lastScene ? idle + 1 : 0;
+				lastScene = Host.CurrentScene;
+				if (idle >= patience)
+				{
+					idle = 0;
+					string tapped = TapShownPopup();
+					if (tapped != null && Out != null) Out.WriteLine("tap: " + tapped);
+				}
+			}
+			return Host.CurrentScene == scene;
 		}
 
 		/// <summary>The text of every active UILabel.</summary>

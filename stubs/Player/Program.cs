@@ -24,7 +24,7 @@ namespace StandInPlayer
 			if (line == null)
 			{
 				// No commands (no standard input, or --auto): run to the home screen.
-				bool reached = GamePlayer.RunUntilScene("GameMain", AutoFrameLimit);
+				bool reached = GamePlayer.PlayUntilScene("GameMain", AutoFrameLimit);
 				Console.WriteLine(reached ? "reached GameMain" : "stopped in " + GamePlayer.CurrentScene);
 				foreach (Exception e in Host.Exceptions) Console.Error.WriteLine(e);
 				return reached && Host.Exceptions.Count == 0 ? 0 : 1;

@@ -1,0 +1,148 @@
+using Data;
+using Network;
+using Network.Api;
+using Network.Api.Response;
+using Xunit;
+
+/// <summary>One test per job the game's local server (HttpClientAlternative) and data serve.</summary>
+public class JobTests
+{
+	[Fact]
+	public void ASummonGivesACharacterAndSpendsItsJewels()
+	{
+		Play.Boot();
+		HttpClientAlternative.AddItem(ItemID.ID_FREE_JEWEL, 3, true);   // recipe 1 costs 3 jewels
+
+		var summon = ApiFlowManager.Instance.CreateApi<ApiReqSummonsDo>();
+		summon.RecipeId = 1;
+		Play.Send(summon);
+
+		Assert.True(summon.IsSuccess);
+		var got = Assert.Single(summon.ResultDataList).MainCharacter;
+		Assert.NotNull(got);
+		Assert.NotNull(Play.User.GetMainCharacter(got.main_character_id));
+		Assert.Equal(0, Play.User.Jewel);
+	}
+
+	[Fact]
+	public void AShopExchangeTurnsJewelsIntoCoins()
+	{
+		Play.Boot();
+		HttpClientAlternative.AddItem(ItemID.ID_FREE_JEWEL, 5, true);
+		int money = Play.User.Money;
+
+		var exchange = ApiFlowManager.Instance.CreateApi<ApiReqShopExchange>();
+		exchange.PurchaseItemId = 2;    // Coin Pack: 1000 coins for 5 jewels
+		Play.Send(exchange);
+
+		Assert.True(exchange.IsSuccess);
+		Assert.Equal(money + 1000, Play.User.Money);
+		Assert.Equal(0, Play.User.Jewel);
+	}
+
+	[Fact]
+	public void ARealMoneyPurchaseFailsUnpaidAndGrantsNothing()
+	{
+		Play.Boot();
+		Controller.getInstance().setPurchaseManager();
+		var shop = Controller.getInstance().PurchaseManager;
+
+		shop.Activate(1);   // Jewel x10 for real money
+
+		Assert.True(shop.IsEnd);
+		Assert.False(shop.Result);
+		Assert.NotEqual(PurchaseController.PurchaseResult.Success, shop.ResultState);
+		Assert.Equal(0, Play.User.Jewel);
+	}
+
+	[Fact]
+	public void AQuestEndAddsTheRunsCoins()
+	{
+		Play.Boot();
+		int money = Play.User.Money;
+		var run = Controller.getInstance().GameData.RunGame;
+		run.Score = 1234;
+		run.Meter = 600f;
+		run.Koban = 250;
+
+		var answer = Play.Call((api, done) => api.RequestQuest(QuestProtocol.end, done, Controller.getInstance().GameData));
+
+		Assert.True(answer.IsSucceed());
+		var end = Assert.IsType<QuestEndResponse>(answer.response_parameter);
+		Assert.Equal(1234, end.score);
+		Assert.Equal(600, end.moved_distance);
+		Assert.Equal(money + 250, Play.User.Money);
+	}
+
+	[Fact]
+	public void ReceivingAMissionRewardPresentAddsItToTheItems()
+	{
+		Play.Boot();
+
+		// What the mission screen sends for reward 1 (5 free jewels).
+		var answer = Play.Call((api, done) => api.RequestPresent(PresentProtocol.give, done, 0, 0, 1));
+
+		Assert.True(answer.IsSucceed());
+		Assert.Equal(5, Play.User.FreeJewel);
+	}
+
+	[Fact]
+	public void SettingTheNameRenamesTheUser()
+	{
+		Play.Boot();
+
+		var answer = Play.Call((api, done) => api.RequestUser(UserProtocol.set_name, done, "Tama"));
+
+		Assert.True(answer.IsSucceed());
+		Assert.Equal("Tama", Assert.IsType<UserSetNameResponse>(answer.response_parameter).registered_name);
+		Assert.Equal("Tama", Play.User.Name);
+	}
+
+	[Fact]
+	public void SettingThePositionSendsTheChosenCatOut()
+	{
+		Play.Boot();
+		// A second cat, made the way the login makes the first one.
+		var calico = DataUtil.CreateMainCharaData(10020, 1, 1, 0, 1, 0, 0, (int)Controller.getInstance().CurrentUnixTime);
+		Play.User.NyankoList.Add(calico);
+
+		var position = ApiFlowManager.Instance.CreateApi<ApiReqMainCharacterSetPosition>();
+		position.KickoffNyankoId = 10020;
+		Play.Send(position);
+
+		Assert.True(position.IsSuccess);
+		Assert.Equal(10020, Play.User.SelectedNyankoData.main_character_id);
+		Assert.Equal(SetUpType.None, Play.User.GetMainCharacter(10010).SetUp);
+	}
+
+	[Fact]
+	public void RunsAddUpToClearAMissionLevel()
+	{
+		Play.Boot();
+		var missions = Play.User.AchievementData;
+		var run = Controller.getInstance().GameData.RunGame;
+
+		// What each run's result does: record the run. Level 1 asks for 500 m in total.
+		run.Meter = 400f;
+		missions.SetRunGameData(run);
+		Assert.Equal(Achievement.ClearFlg.NoClear, missions.CheckClear(Achievement.Type.Mileage, Achievement.Term.Total));
+		run.Meter = 200f;
+		missions.SetRunGameData(run);
+		Assert.Equal(Achievement.ClearFlg.ClearAndNextLevel, missions.CheckClear(Achievement.Type.Mileage, Achievement.Term.Total));
+
+		// Taking the reward moves to level 2 (1000 m), not yet reached.
+		missions.LevelUp(Achievement.Type.Mileage, Achievement.Term.Total);
+		Assert.Equal(Achievement.ClearFlg.NoClear, missions.CheckClear(Achievement.Type.Mileage, Achievement.Term.Total));
+	}
+
+	[Fact]
+	public void AnUnservedRequestAnswersUnknown()
+	{
+		Play.Boot();
+
+		var answer = Play.Call((api, done) => api.RequestMainCharacter(MainCharacterProtocol.evolution, done, 10010));
+
+		Assert.False(answer.IsSucceed());
+		Assert.Equal(ApiResultCode.Unknown, answer.result_code);
+	}
+}

@@ -1,0 +1,59 @@
+using System;
+using System.IO;
+using System.Reflection;
+using Data;
+using Network;
+using Network.Api;
+using UnityEngine;
+using Xunit;
+
+/// <summary>Starts the game the way the player does and sends requests the way its screens do.</summary>
+static class Play
+{
+	public static string NewFolder()
+	{
+		return Path.Combine(Path.GetTempPath(), "game-tests", Guid.NewGuid().ToString("N"));
+	}
+
+	/// <summary>
+	/// A fresh process: the plain singletons (user and master data) start empty, then the player
+	/// boots on the folder and runs frames until the title has the user and the master data.
+	/// </summary>
+	public static string Boot(string dataPath = null)
+	{
+		FreshSingleton(typeof(SingletonBase<UserData>));
+		FreshSingleton(typeof(SingletonBase<MasterData>));
+		dataPath = dataPath ?? NewFolder();
+		Host.Quiet = true;
+		StandInPlayer.GamePlayer.Out = null;
+		StandInPlayer.GamePlayer.Boot(dataPath);
+		int frames = Host.RunUntil(() => Host.CurrentScene == "Title" && MasterData.Instance.IsReadySecondary, 3000);
+		Assert.True(frames >= 0, "the title never had the master data; scene " + Host.CurrentScene);
+		Assert.Empty(Host.Exceptions);
+		return dataPath;
+	}
+
+	public static void FreshSingleton(Type singleton)
+	{
+		singleton.GetField("s_instance", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, null);
+	}
+
+	/// <summary>Queues the request on ApiFlowManager (no error dialog) and runs frames until it ends.</summary>
+	public static T Send<T>(T api) where T : ApiReqBase
+	{
+		ApiFlowManager.Instance.PushApi(api, false);
+		Assert.True(Host.RunUntil(() => api.IsSuccess || api.IsFailed, 30) >= 0, typeof(T).Name + " never ended");
+		return api;
+	}
+
+	/// <summary>A direct ApiRequestManager call, as the screens that skip ApiFlowManager make it; returns the answer.</summary>
+	public static ApiRequestResult Call(Action<ApiRequestManager, ApiRequestManager.OnResultCallback> request)
+	{
+		ApiRequestResult answer = null;
+		request(ApiRequestManager.Instance, r => answer = r);
+		Assert.NotNull(answer);
+		return answer;
+	}
+
+	public static UserData User { get { return UserData.Instance; } }
+}

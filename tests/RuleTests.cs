@@ -1,0 +1,146 @@
+using System;
+using System.Collections.Generic;
+using Data;
+using Network;
+using Network.Api;
+using UnityEngine;
+using Xunit;
+
+/// <summary>The rules the jobs rest on: master data, CSV reading, time, save data, jewel spending.</summary>
+public class RuleTests
+{
+	public class Row
+	{
+		public int id { get; set; }
+		public int[] val { get; set; }
+		public Row() { val = new int[3]; }
+	}
+
+	public class Updater : MonoBehaviour { }
+
+	[Fact]
+	public void MasterDataLoadsWithTheIdsTheGameLooksUp()
+	{
+		Host.Reset();
+		Host.Quiet = true;
+		Play.FreshSingleton(typeof(SingletonBase<MasterData>));
+		var master = MasterData.Instance;
+		var updater = new GameObject("loader").AddComponent<Updater>();
+
+		master.LoadPrimary();
+		Assert.True(master.LoadSecondary(updater));
+		Assert.True(Host.RunUntil(() => master.IsReadySecondary, 600) >= 0);
+
+		Assert.False(master.IsErrorSecondary);
+		Assert.NotNull(master.GetNyankoDamaBaseData(10010));     // the first cat of a new user
+		Assert.NotNull(master.GetStageData(1));                  // a new user's current stage
+		Assert.NotNull(master.GetSummonsRecipeData(1));
+		Assert.NotNull(master.GetPurchaseItemData(2));
+		foreach (int message in new[] { 150, 10000, 30000, 30004 })  // the title's error texts
+			Assert.NotEqual(string.Empty, master.GetMessagText(message));
+		Assert.Empty(Host.Exceptions);
+	}
+
+	[Theory]
+	[InlineData("Perse")]
+	[InlineData("Parse in frames")]
+	public void RepeatedCsvHeadersFillOneArray(string parser)
+	{
+		Host.Reset();
+		var csv = new TextAsset("id,val,val,val\n7,1,2,3\n8,4,5,6");
+		Row row;
+		if (parser == "Perse")
+		{
+			var rows = new Dictionary<string, Row>();
+			CSVPerser.Perse(csv, rows, new[] { "id" });
+			row = rows["8"];
+		}
+		else
+		{
+			var perser = new CSVPerser<int, Row>();
+			perser.Parse(new GameObject("parser").AddComponent<Updater>(), csv, new[] { "id" });
+			Assert.True(Host.RunUntil(() => perser.IsReady, 10) >= 0);
+			row = perser.ParsedDatas[8];
+		}
+		Assert.Equal(new[] { 4, 5, 6 }, row.val);
+	}
+
+	[Fact]
+	public void UnixTimeRoundTrips()
+	{
+		var newYear = new DateTime(2016, 1, 1, 0, 0, 0, DateTimeKind.Utc);
+		Assert.Equal(1451606400L, Utils.DateTime2UnixTime(newYear));
+		Assert.Equal(newYear, Utils.UnixTime2DateTime(1451606400L, false));
+		Assert.Equal(1451606400L, Utils.DateTime2UnixTime(Utils.UnixTime2DateTime(1451606400L)));
+	}
+
+	[Fact]
+	public void ANewUserIsSavedAndReadBackOnTheNextStart()
+	{
+		string folder = Play.Boot();
+		var manager = Controller.getInstance().SaveDataManager;
+		Assert.True(manager.IsFisrt);
+		string id = ApiRequestManager.Instance.UserID;
+
+		Play.Boot(folder);
+
+		Assert.False(Controller.getInstance().SaveDataManager.IsFisrt);
+		Assert.Equal(id, ApiRequestManager.Instance.UserID);
+		Assert.Equal(15000, Play.User.Money);
+		Assert.Equal(10010, Play.User.SelectedNyankoData.main_character_id);
+	}
+
+	[Fact]
+	public void ABackupStringRestoresTheUser()
+	{
+		Play.Boot();
+		var manager = Controller.getInstance().SaveDataManager;
+		HttpClientAlternative.AddItem(ItemID.ID_FREE_JEWEL, 8, true);
+		string backup = manager.SaveUserData();
+		HttpClientAlternative.UseItem(ItemID.ID_FREE_JEWEL, 8, true);
+		Assert.Equal(0, Play.User.FreeJewel);
+
+		Assert.True(manager.LoadUserData(backup));
+
+		Assert.Equal(8, Play.User.FreeJewel);
+	}
+
+	[Fact]
+	public void AQuestStartChargesTheChosenRunItemsInCoins()
+	{
+		Play.Boot();
+		int money = Play.User.Money;
+		var load = Controller.getInstance().GameData.RunGameLoad;
+		load.StageId = 1;
+		load.CheatItemList = new List<int> { 1, 2 };   // 100 + 200 coins
+
+		var answer = Play.Call((api, done) => api.RequestQuest(QuestProtocol.start, done, Controller.getInstance().GameData));
+
+		Assert.True(answer.IsSucceed());
+		Assert.Equal(money - 300, Play.User.Money);
+	}
+
+	// Shop exchanges (and the other jewel costs) spend free jewels first, then paid ones, and refuse when short.
+	[Theory]
+	[InlineData(5, 0, true, 0, 0)]
+	[InlineData(2, 4, true, 0, 1)]
+	[InlineData(2, 2, false, 2, 2)]
+	public void JewelsAreSpentFreeFirstThenPaid(int free, int paid, bool bought, int freeLeft, int paidLeft)
+	{
+		Play.Boot();
+		HttpClientAlternative.AddItem(ItemID.ID_FREE_JEWEL, free);
+		HttpClientAlternative.AddItem(ItemID.ID_JEWEL_A, paid, true);
+		int money = Play.User.Money;
+
+		var exchange = ApiFlowManager.Instance.CreateApi<ApiReqShopExchange>();
+		exchange.PurchaseItemId = 2;    // 5 jewels
+		Play.Send(exchange);
+
+		Assert.Equal(bought, exchange.IsSuccess);
+		if (!bought)
+			Assert.Equal(ApiResultCode.ShortOfJewel, exchange.ResultData.result_code);
+		Assert.Equal(money + (bought ? 1000 : 0), Play.User.Money);
+		Assert.Equal(freeLeft, Play.User.FreeJewel);
+		Assert.Equal(paidLeft, Play.User.PurchaseJewel);
+	}
+}
