@@ -30,6 +30,8 @@ public class HttpClientAlternative
 		result.IsAppVersionUp = false;
 		result.IsDataVersionUp = false;
 		result.IsDispose = false;
+		// A new result holds an empty response; only the categories answered below set one.
+		result.response_parameter = null;
 		
 		switch (data.category){
 		case ApiCategory.quest:

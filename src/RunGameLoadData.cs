@@ -8,7 +8,9 @@ public class RunGameLoadData
 {
 	public RunGameLoadData()
 	{
-		StageId = 0;
+		// The first stage: a new user's tutorial run goes there straight from the title, before
+		// any menu has chosen a stage.
+		StageId = 1;
 		StageGrade = 1;
 		MissionId = 0;
 		ClearStatus = 0;

@@ -120,6 +120,36 @@ public class RuleTests
 		Assert.Equal(money - 300, Play.User.Money);
 	}
 
+	// The paid path the billing stand-in takes only when a test says the store charged.
+	[Theory]
+	[InlineData("bought now")]
+	[InlineData("left unfinished, restored at the next title")]
+	public void APaidPurchaseGrantsItsJewelsOnce(string when)
+	{
+		try
+		{
+			Billing.BillingStore.PurchaseSucceeds = true;
+			bool restore = when != "bought now";
+			if (restore)
+				Billing.BillingStore.AddUnfinishedPurchase(new Billing.BillingReceipt { ProductId = "jewel_small", TransactionId = "unfinished" });
+			Play.Boot();
+			Assert.True(Host.RunUntil(() => Controller.getInstance().PurchaseManager != null && Controller.getInstance().PurchaseManager.IsEnd, 300) >= 0);
+			var shop = Controller.getInstance().PurchaseManager;
+			if (!restore)
+				shop.Activate(1);   // Jewel x10
+
+			Assert.True(shop.Result);
+			Assert.Equal(10, Play.User.PurchaseJewel);
+			var left = new List<Billing.BillingReceipt>();
+			Billing.BillingStore.Restore(r => left = r);
+			Assert.Empty(left);
+		}
+		finally
+		{
+			Billing.BillingStore.Reset();
+		}
+	}
+
 	// Shop exchanges (and the other jewel costs) spend free jewels first, then paid ones, and refuse when short.
 	[Theory]
 	[InlineData(5, 0, true, 0, 0)]

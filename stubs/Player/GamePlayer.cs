@@ -48,7 +48,10 @@ namespace StandInPlayer
 		/// </summary>
 		static readonly Dictionary<string, KeyValuePair<string, Type>[]> SceneObjects = new Dictionary<string, KeyValuePair<string, Type>[]>
 		{
-			{ "RunGame", new[] { new KeyValuePair<string, Type>("RunGameController", typeof(RunGame)) } },
+			{ "RunGame", new[] {
+				new KeyValuePair<string, Type>("Navi", typeof(Navi)),
+				new KeyValuePair<string, Type>("RunGameController", typeof(RunGame)),
+			} },
 		};
 
 		static void OnSceneLoaded(string scene)

@@ -10,6 +10,17 @@ namespace StandInPlayer
 	{
 		const int AutoFrameLimit = 20000;
 
+		static int reported;
+
+		/// <summary>Prints the exceptions the game's code threw (the engine catches them, as Unity does) since the last report.</summary>
+		static void ReportExceptions()
+		{
+			for (; reported < Host.Exceptions.Count; reported++)
+			{
+				Console.WriteLine("Exception: " + Host.Exceptions[reported]);
+			}
+		}
+
 		public static int Main(string[] args)
 		{
 			string data = null;
@@ -19,6 +30,7 @@ namespace StandInPlayer
 				if (args[i] == "--data" && i + 1 < args.Length) data = args[++i];
 				else if (args[i] == "--auto") auto = true;
 			}
+			Host.Quiet = true;
 			GamePlayer.Boot(GamePlayer.ResolveDataPath(data));
 			string line = auto ? null : Console.In.ReadLine();
 			if (line == null)
@@ -26,7 +38,7 @@ namespace StandInPlayer
 				// No commands (no standard input, or --auto): run to the home screen.
 				bool reached = GamePlayer.PlayUntilScene("GameMain", AutoFrameLimit);
 				Console.WriteLine(reached ? "reached GameMain" : "stopped in " + GamePlayer.CurrentScene);
-				foreach (Exception e in Host.Exceptions) Console.Error.WriteLine(e);
+				ReportExceptions();
 				return reached && Host.Exceptions.Count == 0 ? 0 : 1;
 			}
 			for (; line != null; line = Console.In.ReadLine())
@@ -56,6 +68,7 @@ namespace StandInPlayer
 					Console.WriteLine("commands: frames N | until SCENE [N] | click PATH | labels | quit");
 					break;
 				}
+				ReportExceptions();
 			}
 			return 0;
 		}

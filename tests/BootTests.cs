@@ -1,0 +1,61 @@
+using System;
+using System.Diagnostics;
+using System.IO;
+using Xunit;
+
+/// <summary>
+/// The start command, as a person runs it: the player in a process of its own on a data folder,
+/// once on a fresh folder and again on the same one.
+/// </summary>
+public class BootTests
+{
+	const string NameOk = "click UI Root(Popup)/Camera/InputNamePopup(Clone)/OnTouchOkButton";
+
+	static string RunPlayer(string dataPath, string commands, out int exitCode)
+	{
+		var start = new ProcessStartInfo("dotnet", "\"" + Path.Combine(AppContext.BaseDirectory, "GamePlayer.dll") + "\" --data \"" + dataPath + "\"");
+		start.RedirectStandardInput = true;
+		start.RedirectStandardOutput = true;
+		start.RedirectStandardError = true;
+		start.UseShellExecute = false;
+		using (Process process = Process.Start(start))
+		{
+			if (commands != null) process.StandardInput.Write(commands);
+			process.StandardInput.Close();
+			var error = process.StandardError.ReadToEndAsync();
+			string output = process.StandardOutput.ReadToEnd();
+			Assert.True(process.WaitForExit(240000), "the player did not stop");
+			exitCode = process.ExitCode;
+			return output + error.Result;
+		}
+	}
+
+	static string Scenes(string output)
+	{
+		var scenes = new System.Text.StringBuilder();
+		foreach (string line in output.Split('\n'))
+		{
+			if (line.StartsWith("scene: ")) scenes.Append(line.Trim().Substring(7)).Append(' ');
+		}
+		return scenes.ToString().Trim();
+	}
+
+	[Fact]
+	public void ANewUserReachesTheTutorialRunAndComesBackToTheHomeScreen()
+	{
+		string data = Play.NewFolder();
+		int exitCode;
+		// The name popup, then the popup that shows the name the server took.
+		string first = RunPlayer(data, "until Title\nframes 200\n" + NameOk + "\nframes 100\n" + NameOk + "\nuntil RunGame 3000\nframes 300\nquit\n", out exitCode);
+		Assert.Equal(0, exitCode);
+		Assert.Equal("Login Title RunGameLoad RunGame", Scenes(first));
+		Assert.DoesNotContain("Exception", first);
+		Assert.NotEmpty(Directory.GetFiles(data));
+
+		string second = RunPlayer(data, null, out exitCode);
+		Assert.Equal("Login Title GameMainLoad GameMain", Scenes(second));
+		Assert.DoesNotContain("tap:", second);
+		Assert.DoesNotContain("Exception", second);
+		Assert.Equal(0, exitCode);
+	}
+}
