@@ -53,6 +53,14 @@ public class PurchaseManager : MonoBehaviour
 	private void Awake()
 	{
 		initializeStore();
+	}
+
+	/// <summary>
+	/// The restore runs once the Controller holds this manager (it is added in
+	/// Controller.setPurchaseManager, and the local server prices a restored purchase through it).
+	/// </summary>
+	private void Start()
+	{
 		restore();
 	}
 

@@ -17,8 +17,22 @@ public class RunGameRuntimeData : SingletonMonoBehaviour<RunGameRuntimeData>
 		get { return assetResourceHandles; }
 	}
 
-	/// <summary>マップデータ</summary>
-	public MapData MapData { get; set; }
+	private MapData mapData;
+
+	/// <summary>マップデータ (the master data's map data unless one was set)</summary>
+	public MapData MapData
+	{
+		get { return !ReferenceEquals(mapData, null) ? mapData : SingletonBase<Data.MasterData>.Instance.MapData; }
+		set { mapData = value; }
+	}
+
+	/// <summary>
+	/// Made by the load scene and read by the run scene, which destroys it when the run ends.
+	/// </summary>
+	protected override void LateAwake()
+	{
+		DontDestroyOnLoad(gameObject);
+	}
 
 	/// <summary>この走りで使うスキル</summary>
 	public Network.Api.DataModel.Skill[] skills = new Network.Api.DataModel.Skill[0];

@@ -140,9 +140,13 @@ public class JobTests
 	{
 		Play.Boot();
 
-		var answer = Play.Call((api, done) => api.RequestMainCharacter(MainCharacterProtocol.evolution, done, 10010));
+		// A protocol the served category leaves out, and a category with no server at all.
+		var unservedProtocol = Play.Call((api, done) => api.RequestMainCharacter(MainCharacterProtocol.evolution, done, 10010));
+		var unservedCategory = Play.Call((api, done) => api.RequestFriend(FriendProtocol.list, done, 1, null));
 
-		Assert.False(answer.IsSucceed());
-		Assert.Equal(ApiResultCode.Unknown, answer.result_code);
+		Assert.False(unservedProtocol.IsSucceed());
+		Assert.Equal(ApiResultCode.Unknown, unservedProtocol.result_code);
+		Assert.False(unservedCategory.IsSucceed());
+		Assert.Equal(ApiResultCode.Unknown, unservedCategory.result_code);
 	}
 }

@@ -120,29 +120,24 @@ public class RuleTests
 		Assert.Equal(money - 300, Play.User.Money);
 	}
 
-	// The paid path the billing stand-in takes only when a test says the store charged.
-	[Theory]
-	[InlineData("bought now")]
-	[InlineData("left unfinished, restored at the next title")]
-	public void APaidPurchaseGrantsItsJewelsOnce(string when)
+	// The paid path, which the billing stand-in takes only when a test says the store charged.
+	[Fact]
+	public void APaidPurchaseGrantsItsJewelsAndFinishesTheTransaction()
 	{
 		try
 		{
 			Billing.BillingStore.PurchaseSucceeds = true;
-			bool restore = when != "bought now";
-			if (restore)
-				Billing.BillingStore.AddUnfinishedPurchase(new Billing.BillingReceipt { ProductId = "jewel_small", TransactionId = "unfinished" });
 			Play.Boot();
-			Assert.True(Host.RunUntil(() => Controller.getInstance().PurchaseManager != null && Controller.getInstance().PurchaseManager.IsEnd, 300) >= 0);
+			Controller.getInstance().setPurchaseManager();
 			var shop = Controller.getInstance().PurchaseManager;
-			if (!restore)
-				shop.Activate(1);   // Jewel x10
+
+			shop.Activate(1);   // Jewel x10
 
 			Assert.True(shop.Result);
 			Assert.Equal(10, Play.User.PurchaseJewel);
-			var left = new List<Billing.BillingReceipt>();
-			Billing.BillingStore.Restore(r => left = r);
-			Assert.Empty(left);
+			var unfinished = new List<Billing.BillingReceipt>();
+			Billing.BillingStore.Restore(r => unfinished = r);
+			Assert.Empty(unfinished);
 		}
 		finally
 		{

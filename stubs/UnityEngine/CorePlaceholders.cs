@@ -83,6 +83,24 @@ namespace UnityEngine
 			return current;
 		}
 
+		/// <summary>
+		/// A chain of numbered children, each under the one before ("_0/_1/_2..."), is walked by
+		/// looking up the next number until a miss. A placeholder chain has ten links (0 to 9):
+		/// the lookup of number 10 or more under the link before it misses, so such walks end.
+		/// </summary>
+		internal static bool EndsNumberedChain(Transform from, string name)
+		{
+			int digits = name.Length;
+			while (digits > 0 && char.IsDigit(name[digits - 1])) {
+				digits--;
+			}
+			int n;
+			if (digits == name.Length || name.Length - digits > 6 || !int.TryParse(name.Substring(digits), out n) || n < 10) {
+				return false;
+			}
+			return from.gameObject.name == name.Substring(0, digits) + (n - 1);
+		}
+
 		/// <summary>FindObjectOfType missed: a kept placeholder object carrying that type.</summary>
 		internal static Object ForFindObjectOfType(Type type)
 		{
@@ -173,7 +191,8 @@ namespace UnityEngine
 			}
 			for (Type t = c.GetType(); t != null && !IsEngineBase(t); t = t.BaseType) {
 				foreach (FieldInfo f in t.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly)) {
-					if (!IsSerialized(f)) {
+					// A field hidden from the inspector can't have been set in the editor: it stays unset.
+					if (!IsSerialized(f) || f.IsDefined(typeof(HideInInspector), true)) {
 						continue;
 					}
 					Type ft = f.FieldType;

@@ -182,7 +182,7 @@ namespace UnityEngine
 		public Transform Find(string name)
 		{
 			Transform t = FindNoPlaceholder(name);
-			if (t == null && gameObject.m_placeholder && !string.IsNullOrEmpty(name)) {
+			if (t == null && gameObject.m_placeholder && !string.IsNullOrEmpty(name) && !Placeholders.EndsNumberedChain(this, name)) {
 				t = Placeholders.ForTransformFind(this, name);
 			}
 			return t;

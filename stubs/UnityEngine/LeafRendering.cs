@@ -189,7 +189,7 @@ namespace UnityEngine
 
 		public Material sharedMaterial
 		{
-			get { return m_Shared.Length > 0 ? m_Shared[0] : null; }
+			get { Placeholder(); return m_Shared.Length > 0 ? m_Shared[0] : null; }
 			set
 			{
 				if (m_Shared.Length == 0) m_Shared = new Material[1];
@@ -200,7 +200,7 @@ namespace UnityEngine
 
 		public Material[] sharedMaterials
 		{
-			get { return (Material[])m_Shared.Clone(); }
+			get { Placeholder(); return (Material[])m_Shared.Clone(); }
 			set { m_Shared = value != null ? (Material[])value.Clone() : new Material[0]; m_Instanced = false; }
 		}
 
@@ -209,6 +209,7 @@ namespace UnityEngine
 		{
 			get
 			{
+				Placeholder();
 				if (m_Shared.Length == 0 || (object)m_Shared[0] == null) return null;
 				Instance();
 				return m_Shared[0];
@@ -227,8 +228,18 @@ namespace UnityEngine
 			set { m_Shared = value != null ? (Material[])value.Clone() : new Material[0]; m_Instanced = true; }
 		}
 
+		/// <summary>A renderer of placeholder content has the blank material its scene or prefab gave it.</summary>
+		private void Placeholder()
+		{
+			if (m_Shared.Length == 0 && (object)gameObject != null && gameObject.m_placeholder)
+			{
+				m_Shared = new Material[] { (Material)Placeholders.Blank(typeof(Material), gameObject.name) };
+			}
+		}
+
 		private void Instance()
 		{
+			Placeholder();
 			if (m_Instanced) return;
 			for (int i = 0; i < m_Shared.Length; i++)
 			{
