@@ -23,10 +23,12 @@ public class BootTests
 			if (commands != null) process.StandardInput.Write(commands);
 			process.StandardInput.Close();
 			var error = process.StandardError.ReadToEndAsync();
-			string output = process.StandardOutput.ReadToEnd();
-			Assert.True(process.WaitForExit(240000), "the player did not stop");
+			var output = process.StandardOutput.ReadToEndAsync();
+			bool stopped = process.WaitForExit(240000);
+			if (!stopped) process.Kill(true);
+			Assert.True(stopped, "the player did not stop");
 			exitCode = process.ExitCode;
-			return output + error.Result;
+			return output.Result + error.Result;
 		}
 	}
 
@@ -41,7 +43,7 @@ public class BootTests
 	}
 
 	[Fact]
-	public void ANewUserReachesTheTutorialRunAndComesBackToTheHomeScreen()
+	public void ANewUserIsMadeAndSentToTheTutorialRunAndIsLoadedOnTheNextStart()
 	{
 		string data = Play.NewFolder();
 		int exitCode;
@@ -52,10 +54,27 @@ public class BootTests
 		Assert.DoesNotContain("Exception", first);
 		Assert.NotEmpty(Directory.GetFiles(data));
 
+		// No commands: the saved user is loaded, so no name is asked for; with no tutorial progress
+		// yet the code sends the user to the tutorial run again.
 		string second = RunPlayer(data, null, out exitCode);
-		Assert.Equal("Login Title GameMainLoad GameMain", Scenes(second));
+		Assert.Equal("Login Title RunGameLoad RunGame", Scenes(second));
 		Assert.DoesNotContain("tap:", second);
 		Assert.DoesNotContain("Exception", second);
 		Assert.Equal(0, exitCode);
+	}
+
+	[Fact]
+	public void AUserWithTutorialProgressStartsAtTheHomeScreenAndTheScenesKeepTheirHistory()
+	{
+		string data = Play.Boot();
+		Assert.Equal("RunGame", StandInPlayer.GamePlayer.PlayUntilScene(new[] { "GameMain", "RunGame" }, 3000));
+		// What the tutorial run's first guide does.
+		TutorialManager.getInstance().saveTutorialProgress(1);
+
+		Play.Boot(data);
+		Assert.True(StandInPlayer.GamePlayer.PlayUntilScene("GameMain", 3000));
+		Assert.Equal(new[] { "Login", "Title", "GameMainLoad", "GameMain" }, StandInPlayer.GamePlayer.ScenesLoaded.ToArray());
+		Assert.Equal("GameMainLoad", SceneBase.beforeSceneName.Peek());
+		Assert.Empty(UnityEngine.Host.Exceptions);
 	}
 }

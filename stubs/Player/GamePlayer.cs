@@ -35,6 +35,7 @@ namespace StandInPlayer
 			Host.Reset();
 			if (!string.IsNullOrEmpty(dataPath)) Host.DataPath = dataPath;
 			Host.SceneClassNames["Menu"] = "MenueScene";
+			Host.PrefabComponents["GamePrefabs/UIs/Tutorial/TutorialManager"] = new[] { typeof(TutorialManager) };
 			ScenesLoaded.Clear();
 			Host.SceneLoaded -= OnSceneLoaded;
 			Host.SceneLoaded += OnSceneLoaded;
@@ -151,7 +152,7 @@ namespace StandInPlayer
 			return false;
 		}
 
-		static readonly Regex ConfirmHandler = new Regex("^On(Touch|Click)?(Ok|OK|Yes|Decide|Close)[A-Za-z]*$");
+		static readonly Regex ConfirmHandler = new Regex("^On(Touch|Click|Tap)?(Ok|OK|Yes|Decide|Close)[A-Za-z]*$");
 
 		/// <summary>
 		/// What a player does when the game waits on a popup: taps its confirm button. Returns the
@@ -184,10 +185,16 @@ namespace StandInPlayer
 		/// </summary>
 		public static bool PlayUntilScene(string scene, int maxFrames)
 		{
+			return PlayUntilScene(new[] { scene }, maxFrames) != null;
+		}
+
+		/// <summary>The same, until one of the scenes is current; returns it, or null at the limit.</summary>
+		public static string PlayUntilScene(string[] scenes, int maxFrames)
+		{
 			const int patience = 90;
 			int idle = 0;
 			string lastScene = Host.CurrentScene;
-			for (int frame = 0; frame < maxFrames && Host.CurrentScene != scene; frame++)
+			for (int frame = 0; frame < maxFrames && Array.IndexOf(scenes, Host.CurrentScene) < 0; frame++)
 			{
 				Host.Frame();
 				idle = Host.CurrentScene == lastScene ? idle + 1 : 0;
@@ -199,7 +206,7 @@ namespace StandInPlayer
 					if (tapped != null && Out != null) Out.WriteLine("tap: " + tapped);
 				}
 			}
-			return Host.CurrentScene == scene;
+			return Array.IndexOf(scenes, Host.CurrentScene) < 0 ? null : Host.CurrentScene;
 		}
 
 		/// <summary>The text of every active UILabel.</summary>

@@ -36,10 +36,11 @@ namespace StandInPlayer
 			if (line == null)
 			{
 				// No commands (no standard input, or --auto): run to the home screen.
-				bool reached = GamePlayer.PlayUntilScene("GameMain", AutoFrameLimit);
-				Console.WriteLine(reached ? "reached GameMain" : "stopped in " + GamePlayer.CurrentScene);
+				// The home screen, or the tutorial run where the code sends a new user.
+				string reached = GamePlayer.PlayUntilScene(new[] { "GameMain", "RunGame" }, AutoFrameLimit);
+				Console.WriteLine(reached != null ? "reached " + reached : "stopped in " + GamePlayer.CurrentScene);
 				ReportExceptions();
-				return reached && Host.Exceptions.Count == 0 ? 0 : 1;
+				return reached != null && Host.Exceptions.Count == 0 ? 0 : 1;
 			}
 			for (; line != null; line = Console.In.ReadLine())
 			{

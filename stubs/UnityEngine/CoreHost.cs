@@ -37,6 +37,12 @@ namespace UnityEngine
 		/// <summary>Scene name -> scene class name, where they differ.</summary>
 		public static Dictionary<string, string> SceneClassNames = new Dictionary<string, string>();
 
+		/// <summary>
+		/// Components of prefabs that no file holds, by Resources path: Resources.Load of that path
+		/// gives a blank prefab carrying them (the host knows its content; the code expects them).
+		/// </summary>
+		public static Dictionary<string, Type[]> PrefabComponents = new Dictionary<string, Type[]>();
+
 		/// <summary>The class (and root object) name of a scene: SceneClassNames first, else name + "Scene".</summary>
 		public static Func<string, string> SceneClassName = DefaultSceneClassName;
 
@@ -379,10 +385,32 @@ namespace UnityEngine
 			obj.m_destroyed = true;
 		}
 
+		/// <summary>
+		/// As in Unity, the whole tree is still there while its OnDisable/OnDestroy run: every
+		/// callback first, then every object is marked destroyed.
+		/// </summary>
 		private static void DestroyTree(GameObject go)
 		{
+			NotifyTree(go);
+			MarkTree(go);
+		}
+
+		private static void NotifyTree(GameObject go)
+		{
 			foreach (Transform child in go.transform.m_children.ToArray()) {
-				DestroyTree(child.gameObject);
+				NotifyTree(child.gameObject);
+			}
+			foreach (Component c in go.m_components.ToArray()) {
+				if (!c.m_destroyed) {
+					NotifyComponent(c);
+				}
+			}
+		}
+
+		private static void MarkTree(GameObject go)
+		{
+			foreach (Transform child in go.transform.m_children.ToArray()) {
+				MarkTree(child.gameObject);
 			}
 			foreach (Component c in go.m_components.ToArray()) {
 				DestroyComponent(c);
@@ -396,6 +424,16 @@ namespace UnityEngine
 			if (c.m_destroyed) {
 				return;
 			}
+			NotifyComponent(c);
+			MonoBehaviour mb = c as MonoBehaviour;
+			if (mb != null) {
+				s_behaviours.Remove(mb);
+			}
+			c.m_destroyed = true;
+		}
+
+		private static void NotifyComponent(Component c)
+		{
 			MonoBehaviour mb = c as MonoBehaviour;
 			if (mb != null) {
 				if (mb.m_onEnableCalled) {
@@ -408,9 +446,7 @@ namespace UnityEngine
 					mb.m_destroyCalled = true;
 					Messages.Call(mb, "OnDestroy");
 				}
-				s_behaviours.Remove(mb);
 			}
-			c.m_destroyed = true;
 		}
 
 		// ---- invoke ----

@@ -138,6 +138,13 @@ namespace UnityEngine
 				if (!s_prefabs.TryGetValue(path, out go) || !Object.IsAlive(go)) {
 					go = NewObject(name, null, true);
 					s_prefabs[path] = go;
+					// The components the host says this prefab carries.
+					Type[] components;
+					if (Host.PrefabComponents.TryGetValue(path, out components)) {
+						foreach (Type component in components) {
+							go.AddComponent(component);
+						}
+					}
 				}
 				if (typeof(Component).IsAssignableFrom(type)) {
 					return go.GetComponent(type);

@@ -174,6 +174,11 @@ namespace UnityEngine
 		{
 			s_Touches = touches != null ? (Touch[])touches.Clone() : new Touch[0];
 			s_TouchFrame = NextFrame;
+			// The touch-gesture plugin hears of each finger that goes down.
+			foreach (Touch touch in s_Touches)
+			{
+				if (touch.phase == TouchPhase.Began) Gesture.TouchDown(touch.position);
+			}
 		}
 
 		/// <summary>Stand-in only: moves the mouse and sets button 0 pressed or released for the next frame.</summary>
