@@ -1,4 +1,5 @@
 using Data;
+using Kayac.Lobi.SDK;
 using Network;
 using Network.Api;
 using Network.Api.Response;
@@ -148,5 +149,67 @@ public class JobTests
 		Assert.Equal(ApiResultCode.Unknown, unservedProtocol.result_code);
 		Assert.False(unservedCategory.IsSucceed());
 		Assert.Equal(ApiResultCode.Unknown, unservedCategory.result_code);
+	}
+
+	[Fact]
+	public void ADrawnBossTakesItsBattleValuesFromItsLevel()
+	{
+		Play.Boot();
+		// What the area makes once the fixed encounters are used up: a boss drawn from the area level's choices.
+		var choice = Assert.Single(MasterData.Instance.GetBossChoiseDatas(1));
+		var enemy = new Network.Api.DataModel.Enemy { enemy_id = choice.enemy_id, grade_id = choice.enemy_lv, level = choice.enemy_lv, order = 1, stage_enemy_sequence_id = 1 };
+
+		// What BossManager does with the loaded prefab: finds the script by the resource name and gives it the data.
+		var prefab = new UnityEngine.GameObject(enemy.ResourceName);
+		prefab.AddComponent<UnityEngine.Animator>();
+		prefab.AddComponent<Boss01>();
+		var boss = prefab.GetComponent(enemy.ResourceName) as BossBase;
+		boss.SetData(enemy);
+
+		Assert.True(boss.IsLoad);
+		Assert.Equal(600f, boss.Parameter.HealthMax);   // enemy 1, level 1
+		Assert.Equal(25f, boss.Parameter.Attack);
+		Assert.Equal(1000, boss.Parameter.Score);
+	}
+
+	[Fact]
+	public void ASummonedCatFillsTheCollection()
+	{
+		Play.Boot();
+		var missions = Play.User.AchievementData;
+		Assert.Equal(33, missions.GetAchievementValue(Achievement.Type.Nyanko, Achievement.Term.Total));   // 1 of 3 cats
+
+		// Summon until a cat other than the first one comes.
+		HttpClientAlternative.AddItem(ItemID.ID_FREE_JEWEL, 60, true);
+		for (int i = 0; i < 20 && Play.User.NyankoList.Count < 2; i++)
+		{
+			var summon = ApiFlowManager.Instance.CreateApi<ApiReqSummonsDo>();
+			summon.RecipeId = 1;
+			Assert.True(Play.Send(summon).IsSuccess);
+		}
+
+		Assert.Equal(66, missions.GetAchievementValue(Achievement.Type.Nyanko, Achievement.Term.Total));
+	}
+
+	public class RankingReader : UnityEngine.MonoBehaviour
+	{
+		public string Answer;
+		void GetRankingCallback(string message) { Answer = message; }
+	}
+
+	[Fact]
+	public void TheLoginEntersTheNewUserInTheScoreRanking()
+	{
+		Play.Boot();
+
+		var reader = new UnityEngine.GameObject("RankingReader").AddComponent<RankingReader>();
+		LobiRankingAPIBridge.GetRanking("RankingReader", "GetRankingCallback", "score",
+			LobiRankingAPIBridge.RankingRange.All, LobiRankingAPIBridge.RankingCursorOrigin.Self, 1, 1);
+		Assert.True(UnityEngine.Host.RunUntil(() => reader.Answer != null, 10) >= 0);
+
+		var self = LitJson.JsonMapper.ToObject(reader.Answer)["result"]["self_order"];
+		Assert.NotNull(self);
+		Assert.Equal(0, (int)self["score"]);
+		Assert.Equal(Play.User.Name, (string)self["name"]);
 	}
 }
