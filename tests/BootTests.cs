@@ -9,6 +9,7 @@ using Xunit;
 /// </summary>
 public class BootTests
 {
+	const string ErrorOk = "click UI Root(Popup)/Camera/Common1ButtonPopup(Clone)/OnTouch";
 	const string NameOk = "click UI Root(Popup)/Camera/InputNamePopup(Clone)/OnTouchOkButton";
 
 	static string RunPlayer(string dataPath, string commands, out int exitCode)
@@ -47,17 +48,19 @@ public class BootTests
 	{
 		string data = Play.NewFolder();
 		int exitCode;
-		// The name popup, then the popup that shows the name the server took.
-		string first = RunPlayer(data, "until Title\nframes 200\n" + NameOk + "\nframes 100\n" + NameOk + "\nuntil RunGame 3000\nframes 300\nquit\n", out exitCode);
+		// Title's error for a user with no Lobi account: its popup, then a tap on the screen; Login
+		// makes the user; back in Title the name popup, then the popup that shows the name taken.
+		string first = RunPlayer(data, "until Title\nframes 100\n" + ErrorOk + "\nframes 60\ntap\nuntil Login\nuntil Title\nframes 200\n"
+			+ NameOk + "\nframes 100\n" + NameOk + "\nuntil RunGame 3000\nframes 300\nquit\n", out exitCode);
 		Assert.Equal(0, exitCode);
-		Assert.Equal("Login Title RunGameLoad RunGame", Scenes(first));
+		Assert.Equal("Logo Title Login Title RunGameLoad RunGame", Scenes(first));
 		Assert.DoesNotContain("Exception", first);
 		Assert.NotEmpty(Directory.GetFiles(data));
 
 		// No commands: the saved user is loaded, so no name is asked for; with no tutorial progress
 		// yet the code sends the user to the tutorial run again.
 		string second = RunPlayer(data, null, out exitCode);
-		Assert.Equal("Login Title RunGameLoad RunGame", Scenes(second));
+		Assert.Equal("Logo Title RunGameLoad RunGame", Scenes(second));
 		Assert.DoesNotContain("tap:", second);
 		Assert.DoesNotContain("Exception", second);
 		Assert.Equal(0, exitCode);
@@ -73,7 +76,7 @@ public class BootTests
 
 		Play.Boot(data);
 		Assert.True(StandInPlayer.GamePlayer.PlayUntilScene("GameMain", 3000));
-		Assert.Equal(new[] { "Login", "Title", "GameMainLoad", "GameMain" }, StandInPlayer.GamePlayer.ScenesLoaded.ToArray());
+		Assert.Equal(new[] { "Logo", "Title", "GameMainLoad", "GameMain" }, StandInPlayer.GamePlayer.ScenesLoaded.ToArray());
 		Assert.Equal("GameMainLoad", SceneBase.beforeSceneName.Peek());
 		Assert.Empty(UnityEngine.Host.Exceptions);
 	}

@@ -27,8 +27,9 @@ static class Play
 		Host.Quiet = true;
 		StandInPlayer.GamePlayer.Out = null;
 		StandInPlayer.GamePlayer.Boot(dataPath);
-		int frames = Host.RunUntil(() => Host.CurrentScene == "Title" && MasterData.Instance.IsReadySecondary, 3000);
-		Assert.True(frames >= 0, "the title never had the master data; scene " + Host.CurrentScene);
+		// A new user is sent from the title to Login (no Lobi account yet), which makes the user.
+		bool ready = StandInPlayer.GamePlayer.PlayUntil(() => Host.CurrentScene == "Title" && MasterData.Instance.IsReadySecondary && Kayac.Lobi.SDK.LobiCoreBridge.IsSignedIn(), 3000);
+		Assert.True(ready, "the title never had the user and the master data; scene " + Host.CurrentScene);
 		Assert.Empty(Host.Exceptions);
 		return dataPath;
 	}

@@ -12,10 +12,11 @@ namespace StandInPlayer
 	public static class GamePlayer
 	{
 		/// <summary>
-		/// The scene the build starts with: Login loads the saved user or makes a new one, and signs
-		/// in to Lobi, both of which Title needs.
+		/// The scene the build starts with: Logo, the one scene that no code loads, which goes on to
+		/// Title. A new user, not signed in to Lobi, is sent from Title's error to the error default
+		/// scene, Login, where the account is made.
 		/// </summary>
-		public const string FirstScene = "Login";
+		public const string FirstScene = "Logo";
 
 		/// <summary>Every scene loaded since Boot, in order.</summary>
 		public static readonly List<string> ScenesLoaded = new List<string>();
@@ -152,7 +153,7 @@ namespace StandInPlayer
 			return false;
 		}
 
-		static readonly Regex ConfirmHandler = new Regex("^On(Touch|Click|Tap)?(Ok|OK|Yes|Decide|Close)[A-Za-z]*$");
+		static readonly Regex ConfirmHandler = new Regex("^On(Touch|Click|Tap)?(Ok|OK|Yes|Decide|Close)[A-Za-z]*$|^On(Touch|Click|Tap)$");
 
 		/// <summary>
 		/// What a player does when the game waits on a popup: taps its confirm button. Returns the
@@ -174,6 +175,28 @@ namespace StandInPlayer
 			return null;
 		}
 
+		/// <summary>
+		/// A tap on the screen where no widget is: the finger goes down for a frame and comes up
+		/// (Input's touch and mouse button, the gesture plugin), and UICamera sends the click to its
+		/// fall-through object.
+		/// </summary>
+		public static void TapScreen()
+		{
+			var centre = new Vector2(Screen.width / 2f, Screen.height / 2f);
+			var touch = new Touch();
+			touch.position = centre;
+			touch.tapCount = 1;
+			touch.phase = TouchPhase.Began;
+			Input.SetTouches(touch);
+			Input.SimulateMouse(centre, true);
+			if (UICamera.fallThrough != null) UICamera.SimulateClick(UICamera.fallThrough);
+			Host.Frame();
+			touch.phase = TouchPhase.Ended;
+			Input.SetTouches(touch);
+			Input.SimulateMouse(centre, false);
+			Host.Frame();
+		}
+
 		static string PathOf(Transform t)
 		{
 			return t.parent == null ? t.name : PathOf(t.parent) + "/" + t.name;
@@ -191,10 +214,16 @@ namespace StandInPlayer
 		/// <summary>The same, until one of the scenes is current; returns it, or null at the limit.</summary>
 		public static string PlayUntilScene(string[] scenes, int maxFrames)
 		{
+			return PlayUntil(() => Array.IndexOf(scenes, Host.CurrentScene) >= 0, maxFrames) ? Host.CurrentScene : null;
+		}
+
+		/// <summary>The same, until the condition holds; false at the limit.</summary>
+		public static bool PlayUntil(Func<bool> done, int maxFrames)
+		{
 			const int patience = 90;
 			int idle = 0;
 			string lastScene = Host.CurrentScene;
-			for (int frame = 0; frame < maxFrames && Array.IndexOf(scenes, Host.CurrentScene) < 0; frame++)
+			for (int frame = 0; frame < maxFrames && !done(); frame++)
 			{
 				Host.Frame();
 				idle = Host.CurrentScene == lastScene ? idle + 1 : 0;
@@ -203,10 +232,15 @@ namespace StandInPlayer
 				{
 					idle = 0;
 					string tapped = TapShownPopup();
+					if (tapped == null && (PopupManager.Instance == null || !PopupManager.Instance.IsShowing()))
+					{
+						TapScreen();
+						tapped = "the screen";
+					}
 					if (tapped != null && Out != null) Out.WriteLine("tap: " + tapped);
 				}
 			}
-			return Array.IndexOf(scenes, Host.CurrentScene) < 0 ? null : Host.CurrentScene;
+			return done();
 		}
 
 		/// <summary>The text of every active UILabel.</summary>

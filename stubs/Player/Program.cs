@@ -60,13 +60,16 @@ namespace StandInPlayer
 					string path = line.Trim().Substring(5).Trim();
 					if (!GamePlayer.Click(path)) Console.WriteLine("no object at " + path);
 					break;
+				case "tap":
+					GamePlayer.TapScreen();
+					break;
 				case "labels":
 					foreach (string text in GamePlayer.Labels()) Console.WriteLine(text);
 					break;
 				case "quit":
 					return 0;
 				default:
-					Console.WriteLine("commands: frames N | until SCENE [N] | click PATH | labels | quit");
+					Console.WriteLine("commands: frames N | until SCENE [N] | click PATH | tap | labels | quit");
 					break;
 				}
 				ReportExceptions();
