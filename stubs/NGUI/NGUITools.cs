@@ -209,20 +209,6 @@ public static class NGUITools
 		if (go != null) go.SetActive(state);
 	}
 
-	public static void Destroy(Object obj)
-	{
-		if (obj == null) return;
-		if (obj is Transform tr)
-		{
-			GameObject go = tr.gameObject;
-			tr.parent = null;
-			Object.Destroy(go);
-			return;
-		}
-		if (obj is GameObject g) g.transform.parent = null;
-		Object.Destroy(obj);
-	}
-
 }
 
 public static class NGUIMath

@@ -51,8 +51,6 @@ public class UICamera : MonoBehaviour
 		}
 	}
 
-	public static GameObject hoveredObject;
-
 	void Awake()
 	{
 		if (!list.Contains(this)) list.Add(this);
@@ -112,7 +110,7 @@ public class UICamera : MonoBehaviour
 	/// Stand-in only: what UICamera does for a tap (press, release, click) on the object.
 	/// An inactive object or one whose colliders are disabled (as a disabled UIButton leaves it) is not hit, and
 	/// an object none of whose components handles OnClick does not take the tap: either way the events go to
-	/// UICamera.fallThrough. While they are delivered, UICamera.current, currentTouch, hoveredObject and
+	/// UICamera.fallThrough. While they are delivered, UICamera.current, currentTouch and
 	/// selectedObject are set as UICamera sets them. Returns the object that received the events (null if none).
 	/// </summary>
 	public static GameObject SimulateClick(GameObject go)
@@ -143,7 +141,6 @@ public class UICamera : MonoBehaviour
 
 		try
 		{
-			hoveredObject = target;
 			if (target == null) return null;
 
 			Notify(target, "OnPress", true);

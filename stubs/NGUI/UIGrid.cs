@@ -32,18 +32,12 @@ public class UIGrid : UIWidgetContainer
 	public OnReposition onReposition;
 	public System.Comparison<Transform> onCustomSort;
 
-	bool mReposition = false;
-
 	/// <summary>Asks for a Reposition on the next Update.</summary>
 	public bool repositionNow
 	{
 		set
 		{
-			if (value)
-			{
-				mReposition = true;
-				enabled = true;
-			}
+			if (value) enabled = true;
 		}
 	}
 
@@ -99,7 +93,6 @@ public class UIGrid : UIWidgetContainer
 	/// <summary>Lays the children out, row by row (or column by column), from the pivot corner.</summary>
 	public void Reposition()
 	{
-		mReposition = false;
 		List<Transform> list = GetChildList();
 		ResetPosition(list);
 		if (onReposition != null) onReposition();
@@ -107,7 +100,6 @@ public class UIGrid : UIWidgetContainer
 
 	void ResetPosition(List<Transform> list)
 	{
-		mReposition = false;
 		int x = 0;
 		int y = 0;
 		int maxX = 0;

@@ -47,24 +47,6 @@ public class UILabel : UIWidget
 		lock (mAll) mAll.Remove(this);
 	}
 
-	/// <summary>Stand-in only: the labels that are shown now (enabled and active in the hierarchy), oldest first.</summary>
-	public static List<UILabel> activeLabels
-	{
-		get
-		{
-			List<UILabel> list = new List<UILabel>();
-			lock (mAll)
-			{
-				mAll.RemoveAll(l => l == null);
-				foreach (UILabel l in mAll)
-				{
-					if (l.enabled && l.gameObject.activeInHierarchy) list.Add(l);
-				}
-			}
-			return list;
-		}
-	}
-
 	public string text
 	{
 		get { return mText; }

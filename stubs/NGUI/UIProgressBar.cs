@@ -4,21 +4,12 @@ using UnityEngine;
 
 public class UIProgressBar : UIWidgetContainer
 {
-	public enum FillDirection
-	{
-		LeftToRight,
-		RightToLeft,
-		BottomToTop,
-		TopToBottom,
-	}
-
 	public static UIProgressBar current;
 
 	public List<EventDelegate> onChange = new List<EventDelegate>();
 
 	[SerializeField] protected UIWidget mFG;
 	[SerializeField] protected float mValue = 1f;
-	[SerializeField] protected FillDirection mFill = FillDirection.LeftToRight;
 
 	/// <summary>0 to 1; a change runs the onChange delegates (with UIProgressBar.current set) while the bar is active.</summary>
 	public float value
@@ -57,7 +48,6 @@ public class UIProgressBar : UIWidgetContainer
 		UIBasicSprite sprite = mFG as UIBasicSprite;
 		if (sprite != null && sprite.type == UIBasicSprite.Type.Filled)
 		{
-			sprite.invert = mFill == FillDirection.RightToLeft || mFill == FillDirection.TopToBottom;
 			sprite.fillAmount = mValue;
 		}
 	}
@@ -69,14 +59,6 @@ public class UISlider : UIProgressBar
 
 public class UIScrollBar : UISlider
 {
-	[SerializeField] protected float mSize = 1f;
-
-	/// <summary>The part of the content in view, set by the scroll view the bar belongs to.</summary>
-	internal float barSize
-	{
-		get { return mSize; }
-		set { mSize = Mathf.Clamp01(value); }
-	}
 }
 
 public class UIToggle : UIWidgetContainer

@@ -261,8 +261,6 @@ public class UIScrollView : MonoBehaviour
 		else if (inverted) value = Mathf.Clamp01((contentMax - viewMax) / contentPadding);
 		else value = Mathf.Clamp01((viewMin - contentMin) / contentPadding);
 
-		UIScrollBar sb = bar as UIScrollBar;
-		if (sb != null) sb.barSize = contentSize > 0f ? Mathf.Clamp01(viewSize / contentSize) : 1f;
 		bar.value = value;
 	}
 

@@ -14,7 +14,6 @@ public abstract class UIBasicSprite : UIWidget
 
 	[SerializeField] protected Type mType = Type.Simple;
 	[SerializeField] protected float mFillAmount = 1f;
-	[SerializeField] protected bool mInvert = false;
 
 	public Type type
 	{
@@ -26,12 +25,6 @@ public abstract class UIBasicSprite : UIWidget
 	{
 		get { return mFillAmount; }
 		set { mFillAmount = Mathf.Clamp01(value); }
-	}
-
-	public bool invert
-	{
-		get { return mInvert; }
-		set { mInvert = value; }
 	}
 }
 

@@ -15,11 +15,6 @@ namespace UnityEngine
 			get { return Host.DataPath; }
 		}
 
-		public static string dataPath
-		{
-			get { return AppContext.BaseDirectory.TrimEnd('/', '\\'); }
-		}
-
 		public static string streamingAssetsPath
 		{
 			get { return Path.GetFullPath(Path.Combine(Host.ResourcesRoot, "..", "StreamingAssets")); }
@@ -36,40 +31,7 @@ namespace UnityEngine
 
 		public static RuntimePlatform platform { get; set; } = RuntimePlatform.Android;
 
-		public static bool isEditor
-		{
-			get { return false; }
-		}
-
-		public static bool isMobilePlatform
-		{
-			get { return platform == RuntimePlatform.Android || platform == RuntimePlatform.IPhonePlayer; }
-		}
-
-		public static bool isPlaying
-		{
-			get { return true; }
-		}
-
 		public static int targetFrameRate { get; set; } = -1;
-
-		public static bool runInBackground { get; set; }
-
-		public static string version { get; set; } = "1.0.0";
-
-		public static string bundleIdentifier { get; set; } = "com.example.game";
-
-		public static string identifier
-		{
-			get { return bundleIdentifier; }
-		}
-
-		public static string productName { get; set; } = "Game";
-
-		public static string unityVersion
-		{
-			get { return "5.6.0f3"; }
-		}
 
 		/// <summary>Set by a test to simulate no network; the default is a reachable carrier network.</summary>
 		public static NetworkReachability internetReachability { get; set; } = NetworkReachability.ReachableViaLocalAreaNetwork;
@@ -79,42 +41,14 @@ namespace UnityEngine
 			Host.RequestSceneLoad(name, false);
 		}
 
-		public static void LoadLevel(int index)
-		{
-			LoadLevel(SceneNameOf(index));
-		}
-
 		public static void LoadLevelAdditive(string name)
 		{
 			Host.RequestSceneLoad(name, true);
 		}
 
-		public static void LoadLevelAdditive(int index)
-		{
-			LoadLevelAdditive(SceneNameOf(index));
-		}
-
-		internal static string SceneNameOf(int index)
-		{
-			if (index >= 0 && index < Host.BuildScenes.Count) {
-				return Host.BuildScenes[index];
-			}
-			throw new ArgumentException("Scene index " + index + " is not in Host.BuildScenes");
-		}
-
 		public static string loadedLevelName
 		{
 			get { return Host.CurrentScene ?? ""; }
-		}
-
-		public static int loadedLevel
-		{
-			get { return Host.CurrentScene == null ? -1 : Host.BuildScenes.IndexOf(Host.CurrentScene); }
-		}
-
-		public static bool isLoadingLevel
-		{
-			get { return false; }
 		}
 
 		public static void OpenURL(string url)
@@ -147,11 +81,6 @@ namespace UnityEngine
 			get { return FrameLength; }
 		}
 
-		public static float smoothDeltaTime
-		{
-			get { return deltaTime; }
-		}
-
 		private static double s_time;
 		private static double s_unscaledTime;
 
@@ -170,23 +99,11 @@ namespace UnityEngine
 			get { return (float)s_unscaledTime; }
 		}
 
-		public static float fixedTime
-		{
-			get { return time; }
-		}
-
 		/// <summary>The frame clock's unscaled seconds: runs are deterministic, one frame = 1/30 s.</summary>
 		public static float realtimeSinceStartup
 		{
 			get { return unscaledTime; }
 		}
-
-		public static float timeSinceLevelLoad
-		{
-			get { return time - s_levelLoadTime; }
-		}
-
-		private static float s_levelLoadTime;
 
 		public static float timeScale
 		{
@@ -205,8 +122,6 @@ namespace UnityEngine
 			set { s_fixedDeltaTime = value; }
 		}
 
-		public static float maximumDeltaTime { get; set; } = 1f / 3f;
-
 		public static int frameCount
 		{
 			get { return Host.FrameCount; }
@@ -218,16 +133,10 @@ namespace UnityEngine
 			s_unscaledTime += 1.0 / 30.0;
 		}
 
-		internal static void OnLevelLoaded()
-		{
-			s_levelLoadTime = (float)s_time;
-		}
-
 		internal static void ResetClock()
 		{
 			s_time = 0.0;
 			s_unscaledTime = 0.0;
-			s_levelLoadTime = 0f;
 			s_timeScale = 1f;
 			s_fixedDeltaTime = 0.02f;
 		}
@@ -235,11 +144,6 @@ namespace UnityEngine
 
 	public static class Debug
 	{
-		public static bool isDebugBuild
-		{
-			get { return true; }
-		}
-
 		private static string Text(object message)
 		{
 			return message == null ? "Null" : message.ToString();
@@ -250,29 +154,9 @@ namespace UnityEngine
 			Write("", Text(message));
 		}
 
-		public static void Log(object message, Object context)
-		{
-			Log(message);
-		}
-
-		public static void LogFormat(string format, params object[] args)
-		{
-			Log(string.Format(format, args));
-		}
-
 		public static void LogWarning(object message)
 		{
 			Write("Warning: ", Text(message));
-		}
-
-		public static void LogWarning(object message, Object context)
-		{
-			LogWarning(message);
-		}
-
-		public static void LogWarningFormat(string format, params object[] args)
-		{
-			LogWarning(string.Format(format, args));
 		}
 
 		public static void LogError(object message)
@@ -280,66 +164,9 @@ namespace UnityEngine
 			WriteError("Error: " + Text(message));
 		}
 
-		public static void LogError(object message, Object context)
-		{
-			LogError(message);
-		}
-
-		public static void LogErrorFormat(string format, params object[] args)
-		{
-			LogError(string.Format(format, args));
-		}
-
 		public static void LogException(Exception exception)
 		{
 			WriteError("Exception: " + exception);
-		}
-
-		public static void LogException(Exception exception, Object context)
-		{
-			LogException(exception);
-		}
-
-		public static void Assert(bool condition)
-		{
-			if (!condition) {
-				LogError("Assertion failed");
-			}
-		}
-
-		public static void Assert(bool condition, object message)
-		{
-			if (!condition) {
-				LogError("Assertion failed: " + Text(message));
-			}
-		}
-
-		public static void DrawLine(Vector3 start, Vector3 end)
-		{
-		}
-
-		public static void DrawLine(Vector3 start, Vector3 end, Color color)
-		{
-		}
-
-		public static void DrawLine(Vector3 start, Vector3 end, Color color, float duration)
-		{
-		}
-
-		public static void DrawRay(Vector3 start, Vector3 dir)
-		{
-		}
-
-		public static void DrawRay(Vector3 start, Vector3 dir, Color color)
-		{
-		}
-
-		public static void DrawRay(Vector3 start, Vector3 dir, Color color, float duration)
-		{
-		}
-
-		public static void Break()
-		{
 		}
 
 		private static void Write(string prefix, string text)
@@ -500,81 +327,6 @@ namespace UnityEngine
 			sb.Append("}\n");
 			File.WriteAllText(s_file ?? FilePath, sb.ToString(), new UTF8Encoding(false));
 			s_dirty = false;
-		}
-
-		private static void Changed()
-		{
-			// Unity writes the prefs on Save and on quit; the stand-in also writes them at the end of each frame.
-			s_dirty = true;
-		}
-
-		public static void SetInt(string key, int value)
-		{
-			Values[key] = value;
-			Changed();
-		}
-
-		public static void SetFloat(string key, float value)
-		{
-			Values[key] = value;
-			Changed();
-		}
-
-		public static void SetString(string key, string value)
-		{
-			Values[key] = value ?? "";
-			Changed();
-		}
-
-		public static int GetInt(string key)
-		{
-			return GetInt(key, 0);
-		}
-
-		public static int GetInt(string key, int defaultValue)
-		{
-			object v;
-			return Values.TryGetValue(key, out v) && v is int ? (int)v : defaultValue;
-		}
-
-		public static float GetFloat(string key)
-		{
-			return GetFloat(key, 0f);
-		}
-
-		public static float GetFloat(string key, float defaultValue)
-		{
-			object v;
-			return Values.TryGetValue(key, out v) && v is float ? (float)v : defaultValue;
-		}
-
-		public static string GetString(string key)
-		{
-			return GetString(key, "");
-		}
-
-		public static string GetString(string key, string defaultValue)
-		{
-			object v;
-			return Values.TryGetValue(key, out v) && v is string ? (string)v : defaultValue;
-		}
-
-		public static bool HasKey(string key)
-		{
-			return Values.ContainsKey(key);
-		}
-
-		public static void DeleteKey(string key)
-		{
-			if (Values.Remove(key)) {
-				Changed();
-			}
-		}
-
-		public static void DeleteAll()
-		{
-			Values.Clear();
-			Changed();
 		}
 	}
 }

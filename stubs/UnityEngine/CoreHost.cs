@@ -1,7 +1,6 @@
 // Stand-in for Unity (UnityEngine): the engine's player loop — a stand-in-only class `Host` that the player and the
 // tests drive: frames, scene loading, destroys, invokes, coroutines, logs and the folders the engine would provide.
 using System;
-using System.Collections;
 using System.Collections.Generic;
 using System.IO;
 using System.Reflection;
@@ -62,11 +61,7 @@ namespace UnityEngine
 
 		public static string CurrentScene { get; private set; }
 
-		public static bool QuitRequested { get; internal set; }
-
 		internal static bool InEndOfFrame { get; private set; }
-
-		internal static bool InFrame { get; private set; }
 
 		public static string ResourcesRoot
 		{
@@ -127,7 +122,6 @@ namespace UnityEngine
 			s_pendingScene = null;
 			CurrentScene = null;
 			FrameCount = 0;
-			QuitRequested = false;
 			s_fixedAccumulator = 0f;
 			Time.ResetClock();
 			PlayerPrefs.Flush();
@@ -143,7 +137,6 @@ namespace UnityEngine
 		{
 			FrameCount++;
 			Time.AdvanceFrame();
-			InFrame = true;
 			try {
 				Action begin = FrameBegin;
 				if (begin != null) {
@@ -204,7 +197,6 @@ namespace UnityEngine
 				}
 			} finally {
 				InEndOfFrame = false;
-				InFrame = false;
 			}
 			PlayerPrefs.Flush();
 			Action end = FrameEnd;
@@ -244,7 +236,6 @@ namespace UnityEngine
 
 		internal static void ApplicationQuit()
 		{
-			QuitRequested = true;
 			SendToAll("OnApplicationQuit", null);
 			PlayerPrefs.Flush();
 		}
@@ -313,20 +304,6 @@ namespace UnityEngine
 				return null;
 			}
 			return GameObject.FindInScene(path);
-		}
-
-		internal static int RootIndex(GameObject go)
-		{
-			int i = 0;
-			foreach (GameObject g in s_objects) {
-				if (g == go) {
-					return i;
-				}
-				if (!g.m_destroyed && !g.m_isAsset && g.transform.parent == null) {
-					i++;
-				}
-			}
-			return -1;
 		}
 
 		// ---- destroy ----
@@ -542,7 +519,6 @@ namespace UnityEngine
 			}
 			if (!additive) {
 				CurrentScene = scene;
-				Time.OnLevelLoaded();
 			}
 			int index = BuildScenes.IndexOf(scene);
 			SendToAll("OnLevelWasLoaded", index);

@@ -1,5 +1,5 @@
 // Stand-in for Unity (UnityEngine): MonoBehaviour — the script messages in Unity's order, coroutines and
-// Invoke/InvokeRepeating; YieldInstruction, Coroutine, WaitForSeconds, WaitForEndOfFrame, CustomYieldInstruction.
+// Invoke; YieldInstruction, Coroutine, WaitForSeconds, WaitForEndOfFrame, CustomYieldInstruction.
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -15,8 +15,6 @@ namespace UnityEngine
 		internal bool m_destroyCalled;
 		internal readonly List<Coroutine> m_coroutines = new List<Coroutine>();
 		internal readonly List<Host.InvokeEntry> m_invokes = new List<Host.InvokeEntry>();
-
-		public bool useGUILayout { get; set; }
 
 		internal override void OnEnabledChanged()
 		{
@@ -54,11 +52,6 @@ namespace UnityEngine
 		// ---- coroutines ----
 
 		public Coroutine StartCoroutine(IEnumerator routine)
-		{
-			return StartCoroutineNamed(routine, null);
-		}
-
-		public Coroutine StartCoroutine_Auto(IEnumerator routine)
 		{
 			return StartCoroutineNamed(routine, null);
 		}
@@ -144,45 +137,11 @@ namespace UnityEngine
 			Host.AddInvoke(this, methodName, time, -1f);
 		}
 
-		public void InvokeRepeating(string methodName, float time, float repeatRate)
-		{
-			Host.AddInvoke(this, methodName, time, repeatRate);
-		}
-
 		public void CancelInvoke()
 		{
 			foreach (Host.InvokeEntry e in m_invokes.ToArray()) {
 				e.Cancel();
 			}
-		}
-
-		public void CancelInvoke(string methodName)
-		{
-			foreach (Host.InvokeEntry e in m_invokes.ToArray()) {
-				if (e.MethodName == methodName) {
-					e.Cancel();
-				}
-			}
-		}
-
-		public bool IsInvoking()
-		{
-			return m_invokes.Count > 0;
-		}
-
-		public bool IsInvoking(string methodName)
-		{
-			foreach (Host.InvokeEntry e in m_invokes) {
-				if (e.MethodName == methodName) {
-					return true;
-				}
-			}
-			return false;
-		}
-
-		public static void print(object message)
-		{
-			Debug.Log(message);
 		}
 	}
 

@@ -37,16 +37,6 @@ namespace UnityEngine
 			}
 		}
 
-		public byte[] bytes
-		{
-			get {
-				if (m_bytes == null) {
-					m_bytes = Encoding.UTF8.GetBytes(m_text ?? "");
-				}
-				return m_bytes;
-			}
-		}
-
 		internal static string DecodeText(byte[] data)
 		{
 			if (data == null) {
@@ -73,15 +63,6 @@ namespace UnityEngine
 		{
 			get { return m_isDone; }
 		}
-
-		public float progress
-		{
-			get { return m_isDone ? 1f : 0f; }
-		}
-
-		public int priority { get; set; }
-
-		public bool allowSceneActivation { get; set; } = true;
 	}
 
 	public class ResourceRequest : AsyncOperation
@@ -164,50 +145,6 @@ namespace UnityEngine
 			return result;
 		}
 
-		public static Object[] LoadAll(string path)
-		{
-			return LoadAll(path, typeof(Object));
-		}
-
-		public static T[] LoadAll<T>(string path) where T : Object
-		{
-			Object[] all = LoadAll(path, typeof(T));
-			List<T> list = new List<T>();
-			foreach (Object o in all) {
-				T t = o as T;
-				if (t != null) {
-					list.Add(t);
-				}
-			}
-			return list.ToArray();
-		}
-
-		public static Object[] LoadAll(string path, Type systemTypeInstance)
-		{
-			List<Object> list = new List<Object>();
-			string dir = Path.Combine(Host.ResourcesRoot, path ?? "");
-			if (Directory.Exists(dir) && (systemTypeInstance == typeof(Object) || typeof(TextAsset).IsAssignableFrom(systemTypeInstance))) {
-				string[] files = Directory.GetFiles(dir);
-				Array.Sort(files, StringComparer.Ordinal);
-				foreach (string f in files) {
-					if (f.EndsWith(".meta", StringComparison.Ordinal)) {
-						continue;
-					}
-					string rel = (path ?? "").TrimEnd('/') + "/" + Path.GetFileNameWithoutExtension(f);
-					Object o = Load(rel.TrimStart('/'), typeof(TextAsset));
-					if (o != null) {
-						list.Add(o);
-					}
-				}
-			}
-			return list.ToArray();
-		}
-
-		public static ResourceRequest LoadAsync(string path)
-		{
-			return LoadAsync(path, typeof(Object));
-		}
-
 		public static ResourceRequest LoadAsync<T>(string path) where T : Object
 		{
 			return LoadAsync(path, typeof(T));
@@ -219,18 +156,6 @@ namespace UnityEngine
 			r.m_asset = Load(path, type);
 			r.m_isDone = true;
 			return r;
-		}
-
-		public static void UnloadAsset(Object assetToUnload)
-		{
-			if (assetToUnload == null) {
-				return;
-			}
-			foreach (KeyValuePair<string, Object> kv in new List<KeyValuePair<string, Object>>(s_cache)) {
-				if (ReferenceEquals(kv.Value, assetToUnload) && assetToUnload is TextAsset) {
-					s_cache.Remove(kv.Key);
-				}
-			}
 		}
 
 		public static AsyncOperation UnloadUnusedAssets()

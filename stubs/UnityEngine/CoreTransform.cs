@@ -130,54 +130,6 @@ namespace UnityEngine
 			return new List<Transform>(m_children).GetEnumerator();
 		}
 
-		public void DetachChildren()
-		{
-			foreach (Transform c in m_children.ToArray()) {
-				c.SetParent(null, true);
-			}
-		}
-
-		public int GetSiblingIndex()
-		{
-			return m_parent != null ? m_parent.m_children.IndexOf(this) : Host.RootIndex(gameObject);
-		}
-
-		public void SetSiblingIndex(int index)
-		{
-			if (m_parent == null) {
-				return;
-			}
-			List<Transform> list = m_parent.m_children;
-			list.Remove(this);
-			if (index < 0) {
-				index = 0;
-			}
-			if (index > list.Count) {
-				index = list.Count;
-			}
-			list.Insert(index, this);
-		}
-
-		public void SetAsFirstSibling()
-		{
-			SetSiblingIndex(0);
-		}
-
-		public void SetAsLastSibling()
-		{
-			SetSiblingIndex(int.MaxValue);
-		}
-
-		public bool IsChildOf(Transform parent)
-		{
-			for (Transform t = this; t != null; t = t.m_parent) {
-				if (t == parent) {
-					return true;
-				}
-			}
-			return false;
-		}
-
 		/// <summary>Finds a descendant by a path of names ("a/b"); a miss on a placeholder tree makes a placeholder.</summary>
 		public Transform Find(string name)
 		{
@@ -245,12 +197,6 @@ namespace UnityEngine
 			set { m_localScale = value; }
 		}
 
-		public Vector3 localEulerAngles
-		{
-			get { return m_localRotation.eulerAngles; }
-			set { m_localRotation = Quaternion.Euler(value); }
-		}
-
 		// ---- world values ----
 
 		public Vector3 position
@@ -282,35 +228,12 @@ namespace UnityEngine
 			}
 		}
 
-		public Vector3 right
-		{
-			get { return Rotate(rotation, new Vector3(1f, 0f, 0f)); }
-			set { rotation = FromToRotation(new Vector3(1f, 0f, 0f), value); }
-		}
-
-		public Vector3 up
-		{
-			get { return Rotate(rotation, new Vector3(0f, 1f, 0f)); }
-			set { rotation = FromToRotation(new Vector3(0f, 1f, 0f), value); }
-		}
-
-		public Vector3 forward
-		{
-			get { return Rotate(rotation, new Vector3(0f, 0f, 1f)); }
-			set { rotation = LookRotationOf(value, new Vector3(0f, 1f, 0f)); }
-		}
-
 		// ---- conversions ----
 
 		public Vector3 TransformPoint(Vector3 p)
 		{
 			Vector3 local = Add(Rotate(m_localRotation, Scale(m_localScale, p)), m_localPosition);
 			return m_parent != null ? m_parent.TransformPoint(local) : local;
-		}
-
-		public Vector3 TransformPoint(float x, float y, float z)
-		{
-			return TransformPoint(new Vector3(x, y, z));
 		}
 
 		public Vector3 InverseTransformPoint(Vector3 p)
@@ -320,30 +243,9 @@ namespace UnityEngine
 			return new Vector3(Div(v.x, m_localScale.x), Div(v.y, m_localScale.y), Div(v.z, m_localScale.z));
 		}
 
-		public Vector3 InverseTransformPoint(float x, float y, float z)
-		{
-			return InverseTransformPoint(new Vector3(x, y, z));
-		}
-
 		public Vector3 TransformDirection(Vector3 d)
 		{
 			return Rotate(rotation, d);
-		}
-
-		public Vector3 TransformDirection(float x, float y, float z)
-		{
-			return TransformDirection(new Vector3(x, y, z));
-		}
-
-		public Vector3 InverseTransformDirection(Vector3 d)
-		{
-			return Rotate(Inverse(rotation), d);
-		}
-
-		public Vector3 TransformVector(Vector3 v)
-		{
-			Vector3 s = lossyScale;
-			return Rotate(rotation, Scale(s, v));
 		}
 
 		// ---- movement ----
@@ -367,20 +269,6 @@ namespace UnityEngine
 			Translate(new Vector3(x, y, z), Space.Self);
 		}
 
-		public void Translate(float x, float y, float z, Space relativeTo)
-		{
-			Translate(new Vector3(x, y, z), relativeTo);
-		}
-
-		public void Translate(Vector3 translation, Transform relativeTo)
-		{
-			if (relativeTo != null) {
-				position = Add(position, relativeTo.TransformDirection(translation));
-			} else {
-				position = Add(position, translation);
-			}
-		}
-
 		public void Rotate(Vector3 eulers)
 		{
 			Rotate(eulers, Space.Self);
@@ -399,61 +287,6 @@ namespace UnityEngine
 		public void Rotate(float xAngle, float yAngle, float zAngle)
 		{
 			Rotate(new Vector3(xAngle, yAngle, zAngle), Space.Self);
-		}
-
-		public void Rotate(float xAngle, float yAngle, float zAngle, Space relativeTo)
-		{
-			Rotate(new Vector3(xAngle, yAngle, zAngle), relativeTo);
-		}
-
-		public void Rotate(Vector3 axis, float angle)
-		{
-			Rotate(axis, angle, Space.Self);
-		}
-
-		public void Rotate(Vector3 axis, float angle, Space relativeTo)
-		{
-			Quaternion q = AxisAngle(axis, angle);
-			if (relativeTo == Space.Self) {
-				localRotation = Mul(m_localRotation, q);
-			} else {
-				rotation = Mul(q, rotation);
-			}
-		}
-
-		public void RotateAround(Vector3 point, Vector3 axis, float angle)
-		{
-			Quaternion q = AxisAngle(axis, angle);
-			position = Add(point, Rotate(q, Sub(position, point)));
-			rotation = Mul(q, rotation);
-		}
-
-		public void LookAt(Transform target)
-		{
-			if (target != null) {
-				LookAt(target.position, new Vector3(0f, 1f, 0f));
-			}
-		}
-
-		public void LookAt(Transform target, Vector3 worldUp)
-		{
-			if (target != null) {
-				LookAt(target.position, worldUp);
-			}
-		}
-
-		public void LookAt(Vector3 worldPosition)
-		{
-			LookAt(worldPosition, new Vector3(0f, 1f, 0f));
-		}
-
-		public void LookAt(Vector3 worldPosition, Vector3 worldUp)
-		{
-			Vector3 dir = Sub(worldPosition, position);
-			if (Dot(dir, dir) < 1e-12f) {
-				return;
-			}
-			rotation = LookRotationOf(dir, worldUp);
 		}
 
 		// ---- maths on the leaf structs' fields ----
@@ -486,12 +319,6 @@ namespace UnityEngine
 		private static Vector3 Cross(Vector3 a, Vector3 b)
 		{
 			return new Vector3(a.y * b.z - a.z * b.y, a.z * b.x - a.x * b.z, a.x * b.y - a.y * b.x);
-		}
-
-		private static Vector3 Norm(Vector3 v)
-		{
-			float m = (float)Math.Sqrt(Dot(v, v));
-			return m > 1e-8f ? new Vector3(v.x / m, v.y / m, v.z / m) : new Vector3(0f, 0f, 0f);
 		}
 
 		internal static Quaternion Mul(Quaternion a, Quaternion b)
@@ -532,74 +359,6 @@ namespace UnityEngine
 			Vector3 c = Cross(u, v);
 			c = new Vector3(c.x * 2f * s, c.y * 2f * s, c.z * 2f * s);
 			return Add(Add(a, b), c);
-		}
-
-		private static Quaternion AxisAngle(Vector3 axis, float angleDeg)
-		{
-			Vector3 n = Norm(axis);
-			double half = angleDeg * Math.PI / 360.0;
-			float sn = (float)Math.Sin(half);
-			return new Quaternion(n.x * sn, n.y * sn, n.z * sn, (float)Math.Cos(half));
-		}
-
-		private static Quaternion FromToRotation(Vector3 from, Vector3 to)
-		{
-			Vector3 f = Norm(from), t = Norm(to);
-			float d = Dot(f, t);
-			if (d < -0.999999f) {
-				Vector3 axis = Cross(new Vector3(1f, 0f, 0f), f);
-				if (Dot(axis, axis) < 1e-6f) {
-					axis = Cross(new Vector3(0f, 1f, 0f), f);
-				}
-				return AxisAngle(axis, 180f);
-			}
-			Vector3 c = Cross(f, t);
-			return Normalize(new Quaternion(c.x, c.y, c.z, 1f + d));
-		}
-
-		private static Quaternion LookRotationOf(Vector3 forward, Vector3 up)
-		{
-			Vector3 f = Norm(forward);
-			if (Dot(f, f) < 1e-12f) {
-				return new Quaternion(0f, 0f, 0f, 1f);
-			}
-			Vector3 r = Norm(Cross(up, f));
-			if (Dot(r, r) < 1e-12f) {
-				return FromToRotation(new Vector3(0f, 0f, 1f), f);
-			}
-			Vector3 u = Cross(f, r);
-			// rotation matrix with columns r, u, f
-			float m00 = r.x, m01 = u.x, m02 = f.x;
-			float m10 = r.y, m11 = u.y, m12 = f.y;
-			float m20 = r.z, m21 = u.z, m22 = f.z;
-			float trace = m00 + m11 + m22;
-			float x, y, z, w;
-			if (trace > 0f) {
-				float s = (float)Math.Sqrt(trace + 1f) * 2f;
-				w = 0.25f * s;
-				x = (m21 - m12) / s;
-				y = (m02 - m20) / s;
-				z = (m10 - m01) / s;
-			} else if (m00 > m11 && m00 > m22) {
-				float s = (float)Math.Sqrt(1f + m00 - m11 - m22) * 2f;
-				w = (m21 - m12) / s;
-				x = 0.25f * s;
-				y = (m01 + m10) / s;
-				z = (m02 + m20) / s;
-			} else if (m11 > m22) {
-				float s = (float)Math.Sqrt(1f + m11 - m00 - m22) * 2f;
-				w = (m02 - m20) / s;
-				x = (m01 + m10) / s;
-				y = 0.25f * s;
-				z = (m12 + m21) / s;
-			} else {
-				float s = (float)Math.Sqrt(1f + m22 - m00 - m11) * 2f;
-				w = (m10 - m01) / s;
-				x = (m02 + m20) / s;
-				y = (m12 + m21) / s;
-				z = 0.25f * s;
-			}
-			return Normalize(new Quaternion(x, y, z, w));
 		}
 	}
 

@@ -13,26 +13,18 @@ namespace UnityEngine
 	{
 		private static readonly HttpClient s_http = new HttpClient();
 
-		private readonly string m_url;
 		private volatile bool m_isDone;
 		private byte[] m_bytes;
 		private string m_error;
 		private string m_text;
-		private Dictionary<string, string> m_responseHeaders = new Dictionary<string, string>();
-		private bool m_disposed;
 		private Task m_task;
 
 		public WWW(string url) : this(url, (byte[])null, null)
 		{
 		}
 
-		public WWW(string url, byte[] postData) : this(url, postData, null)
-		{
-		}
-
 		public WWW(string url, byte[] postData, Dictionary<string, string> headers)
 		{
-			m_url = url;
 			if (string.IsNullOrEmpty(url)) {
 				Finish(null, "Empty URL");
 				return;
@@ -42,11 +34,6 @@ namespace UnityEngine
 			} else {
 				ReadFile(url);
 			}
-		}
-
-		public string url
-		{
-			get { return m_url; }
 		}
 
 		private void ReadFile(string url)
@@ -87,15 +74,6 @@ namespace UnityEngine
 					}
 					using (HttpResponseMessage resp = await s_http.SendAsync(req).ConfigureAwait(false)) {
 						byte[] body = await resp.Content.ReadAsByteArrayAsync().ConfigureAwait(false);
-						Dictionary<string, string> rh = new Dictionary<string, string>(StringComparer.OrdinalIgnoreCase);
-						rh["STATUS"] = "HTTP/1.1 " + (int)resp.StatusCode + " " + resp.ReasonPhrase;
-						foreach (KeyValuePair<string, IEnumerable<string>> h in resp.Headers) {
-							rh[h.Key.ToUpperInvariant()] = string.Join(", ", h.Value);
-						}
-						foreach (KeyValuePair<string, IEnumerable<string>> h in resp.Content.Headers) {
-							rh[h.Key.ToUpperInvariant()] = string.Join(", ", h.Value);
-						}
-						m_responseHeaders = rh;
 						string err = resp.IsSuccessStatusCode ? null : ((int)resp.StatusCode + " " + resp.ReasonPhrase);
 						Finish(body, err);
 					}
@@ -139,11 +117,6 @@ namespace UnityEngine
 			get { return isDone ? 1f : 0f; }
 		}
 
-		public float uploadProgress
-		{
-			get { return isDone ? 1f : 0f; }
-		}
-
 		public string error
 		{
 			get { return isDone ? m_error : null; }
@@ -152,11 +125,6 @@ namespace UnityEngine
 		public byte[] bytes
 		{
 			get { return isDone ? m_bytes : new byte[0]; }
-		}
-
-		public int bytesDownloaded
-		{
-			get { return bytes.Length; }
 		}
 
 		public string text
@@ -172,30 +140,8 @@ namespace UnityEngine
 			}
 		}
 
-		public Dictionary<string, string> responseHeaders
-		{
-			get { return m_responseHeaders; }
-		}
-
-		/// <summary>The downloaded image as a blank texture (nothing is drawn).</summary>
-		public Texture2D texture
-		{
-			get { return (Texture2D)Placeholders.Blank(typeof(Texture2D), m_url ?? ""); }
-		}
-
-		public static string EscapeURL(string s)
-		{
-			return Uri.EscapeDataString(s ?? "");
-		}
-
-		public static string UnEscapeURL(string s)
-		{
-			return Uri.UnescapeDataString((s ?? "").Replace('+', ' '));
-		}
-
 		public void Dispose()
 		{
-			m_disposed = true;
 		}
 	}
 }

@@ -55,26 +55,13 @@ namespace UnityEngine
 		public string name { get; set; }
 		public float speed { get; set; }
 		public float weight { get; set; }
-		public int layer { get; set; }
 		public WrapMode wrapMode { get; set; }
 		public float length { get { return clip != null ? clip.length : 0f; } }
-
-		public bool enabled
-		{
-			get { Advance(); return m_Enabled; }
-			set { Advance(); m_Enabled = value; }
-		}
 
 		public float time
 		{
 			get { Advance(); return m_Time; }
 			set { Advance(); m_Time = value; }
-		}
-
-		public float normalizedTime
-		{
-			get { float l = length; return l > 0f ? time / l : 0f; }
-			set { time = value * length; }
 		}
 
 		internal WrapMode EffectiveWrapMode
@@ -191,15 +178,6 @@ namespace UnityEngine
 			}
 		}
 
-		public void AddClip(AnimationClip clip, string newName)
-		{
-			if (clip == null) return;
-			AnimationState s = Find(newName);
-			if (s != null) m_States.Remove(s);
-			m_States.Add(new AnimationState(this, clip, newName));
-			if (m_Clip == null) m_Clip = clip;
-		}
-
 		public bool isPlaying
 		{
 			get
@@ -210,12 +188,6 @@ namespace UnityEngine
 				}
 				return false;
 			}
-		}
-
-		public bool IsPlaying(string name)
-		{
-			AnimationState s = Find(name);
-			return s != null && s.IsActive;
 		}
 
 		public bool Play()
@@ -244,17 +216,9 @@ namespace UnityEngine
 			return true;
 		}
 
-		public void CrossFade(string animation) { Play(animation); }
-		public void CrossFade(string animation, float fadeLength) { Play(animation); }
-
 		public void Stop()
 		{
 			foreach (AnimationState s in m_States) s.Halt();
-		}
-		public void Stop(string name)
-		{
-			AnimationState s = Find(name);
-			if (s != null) s.Halt();
 		}
 
 		public IEnumerator GetEnumerator() { return new List<AnimationState>(m_States).GetEnumerator(); }
@@ -264,7 +228,6 @@ namespace UnityEngine
 	{
 		internal string stateName;
 		internal float m_NormalizedTime;
-		internal float m_Length;
 
 		public bool IsName(string name)
 		{
@@ -273,20 +236,17 @@ namespace UnityEngine
 			return stateName == name || name.EndsWith("." + stateName, StringComparison.Ordinal);
 		}
 		public float normalizedTime { get { return m_NormalizedTime; } }
-		public float length { get { return m_Length; } }
 	}
 
 	public struct AnimatorClipInfo
 	{
 		internal AnimationClip m_Clip;
-		internal float m_Weight;
 
 		public AnimationClip clip { get { return m_Clip; } }
 	}
 
 	/// <summary>Animator: keeps parameters and, per layer, the last played state and the time it started.
-	/// There is no controller asset, so states have no transitions of their own; a state lasts 1 second unless
-	/// the host gives its length (SetStateLength).</summary>
+	/// There is no controller asset, so states have no transitions of their own; a state lasts 1 second.</summary>
 	public class Animator : Behaviour
 	{
 		private class LayerState
@@ -294,23 +254,17 @@ namespace UnityEngine
 			public string name;
 			public float startTime;
 			public float startNormalized;
-			public float speedAtStart;
 		}
 
 		private readonly Dictionary<int, LayerState> m_Layers = new Dictionary<int, LayerState>();
 		private readonly Dictionary<string, bool> m_Bools = new Dictionary<string, bool>();
 		private readonly Dictionary<string, int> m_Ints = new Dictionary<string, int>();
-		private readonly Dictionary<string, float> m_Floats = new Dictionary<string, float>();
 		private readonly HashSet<string> m_Triggers = new HashSet<string>();
 		private float m_Speed = 1f;
 
 		public Animator() { }
 
-		private readonly Dictionary<string, float> m_StateLengths = new Dictionary<string, float>();
 		private readonly Dictionary<string, AnimationClip> m_StateClips = new Dictionary<string, AnimationClip>();
-
-		/// <summary>Stand-in only: the length in seconds of a state's motion.</summary>
-		public void SetStateLength(string state, float seconds) { m_StateLengths[state] = seconds; }
 
 		public float speed
 		{
@@ -328,10 +282,10 @@ namespace UnityEngine
 			}
 		}
 
+		/// <summary>Every state lasts 1 second (no controller asset gives lengths).</summary>
 		private float StateLength(string state)
 		{
-			float len;
-			return state != null && m_StateLengths.TryGetValue(state, out len) ? len : 1f;
+			return 1f;
 		}
 
 		private float Progress(LayerState l)
@@ -361,11 +315,6 @@ namespace UnityEngine
 		}
 
 		public void CrossFade(string stateName, float transitionDuration) { Play(stateName, -1, 0f); }
-		public void CrossFade(string stateName, float transitionDuration, int layer) { Play(stateName, layer, 0f); }
-		public void CrossFade(string stateName, float transitionDuration, int layer, float normalizedTime)
-		{
-			Play(stateName, layer, float.IsNegativeInfinity(normalizedTime) ? 0f : normalizedTime);
-		}
 
 		public AnimatorStateInfo GetCurrentAnimatorStateInfo(int layerIndex)
 		{
@@ -375,7 +324,6 @@ namespace UnityEngine
 			{
 				info.stateName = l.name;
 				info.m_NormalizedTime = Progress(l);
-				info.m_Length = StateLength(l.name);
 			}
 			return info;
 		}
@@ -395,19 +343,11 @@ namespace UnityEngine
 			clip.length = StateLength(l.name);
 			AnimatorClipInfo info = new AnimatorClipInfo();
 			info.m_Clip = clip;
-			info.m_Weight = 1f;
 			return new AnimatorClipInfo[] { info };
 		}
 
 		public void SetTrigger(string name) { if (name != null) m_Triggers.Add(name); }
-		public void ResetTrigger(string name) { if (name != null) m_Triggers.Remove(name); }
-		/// <summary>Stand-in only: whether a trigger is set and not yet reset.</summary>
-		public bool IsTriggerSet(string name) { return name != null && m_Triggers.Contains(name); }
 		public void SetBool(string name, bool value) { m_Bools[name] = value; }
-		public bool GetBool(string name) { bool v; return m_Bools.TryGetValue(name, out v) && v; }
 		public void SetInteger(string name, int value) { m_Ints[name] = value; }
-		public int GetInteger(string name) { int v; return m_Ints.TryGetValue(name, out v) ? v : 0; }
-		public void SetFloat(string name, float value) { m_Floats[name] = value; }
-		public float GetFloat(string name) { float v; return m_Floats.TryGetValue(name, out v) ? v : 0f; }
 	}
 }

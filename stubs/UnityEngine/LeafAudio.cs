@@ -26,7 +26,6 @@ namespace UnityEngine
 		public float volume { get; set; } = 1f;
 		public float pitch { get; set; } = 1f;
 		public bool loop { get; set; }
-		public bool mute { get; set; }
 		public bool playOnAwake { get; set; } = true;
 
 		private void Advance()
@@ -78,14 +77,6 @@ namespace UnityEngine
 			m_Playing = clip != null && (clip.length > 0f || loop);
 		}
 
-		public void PlayOneShot(AudioClip clip) { PlayOneShot(clip, 1f); }
-		public void PlayOneShot(AudioClip clip, float volumeScale)
-		{
-			if (clip == null) return;
-			float p = Math.Abs(pitch) > 0f ? Math.Abs(pitch) : 1f;
-			m_OneShotEnd = Math.Max(m_OneShotEnd, Time.unscaledTime + clip.length / p);
-		}
-
 		public void Stop()
 		{
 			Advance();
@@ -93,16 +84,6 @@ namespace UnityEngine
 			m_Paused = false;
 			m_Time = 0f;
 			m_OneShotEnd = float.NegativeInfinity;
-		}
-		public void Pause()
-		{
-			Advance();
-			if (m_Playing) m_Paused = true;
-		}
-		public void UnPause()
-		{
-			Advance();
-			m_Paused = false;
 		}
 	}
 }

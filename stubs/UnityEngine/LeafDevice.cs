@@ -4,8 +4,6 @@ using System;
 using System.Collections.Generic;
 using System.IO;
 using System.Runtime.InteropServices;
-using System.Security.Cryptography;
-using System.Text;
 
 namespace UnityEngine
 {
@@ -64,24 +62,12 @@ namespace UnityEngine
 
 		public static int width { get { return s_Width; } }
 		public static int height { get { return s_Height; } }
-		public static float dpi { get; set; } = 326f;
-		public static bool fullScreen { get; set; } = true;
 		public static ScreenOrientation orientation { get; set; } = ScreenOrientation.Portrait;
-		public static bool autorotateToPortrait { get; set; } = true;
-		public static bool autorotateToPortraitUpsideDown { get; set; }
 		public static bool autorotateToLandscapeLeft { get; set; }
 		public static bool autorotateToLandscapeRight { get; set; }
-		/// <summary>-1 never sleep, -2 the system setting (Unity's SleepTimeout values).</summary>
-		public static int sleepTimeout { get; set; } = -2;
-		public static bool showCursor { get; set; } = true;
 
 		/// <summary>Every SetResolution call (width, height, fullscreen, refresh rate), for the host to inspect.</summary>
 		public static readonly List<Resolution> ResolutionRequests = new List<Resolution>();
-
-		public static Resolution currentResolution
-		{
-			get { Resolution r = new Resolution(); r.width = s_Width; r.height = s_Height; r.refreshRate = 60; return r; }
-		}
 
 		public static void SetResolution(int width, int height, bool fullscreen) { SetResolution(width, height, fullscreen, 0); }
 		public static void SetResolution(int width, int height, bool fullscreen, int preferredRefreshRate)
@@ -93,7 +79,6 @@ namespace UnityEngine
 			ResolutionRequests.Add(r);
 			if (width > 0) s_Width = width;
 			if (height > 0) s_Height = height;
-			fullScreen = fullscreen;
 		}
 
 		/// <summary>Stand-in only: back to the default screen.</summary>
@@ -101,13 +86,9 @@ namespace UnityEngine
 		{
 			s_Width = 640;
 			s_Height = 1136;
-			fullScreen = true;
 			orientation = ScreenOrientation.Portrait;
-			autorotateToPortrait = true;
-			autorotateToPortraitUpsideDown = false;
 			autorotateToLandscapeLeft = false;
 			autorotateToLandscapeRight = false;
-			sleepTimeout = -2;
 			ResolutionRequests.Clear();
 		}
 	}
@@ -123,13 +104,9 @@ namespace UnityEngine
 
 	public struct Touch
 	{
-		public int fingerId { get; set; }
 		public Vector2 position { get; set; }
-		public Vector2 deltaPosition { get; set; }
-		public float deltaTime { get; set; }
 		public int tapCount { get; set; }
 		public TouchPhase phase { get; set; }
-		public float pressure { get; set; }
 	}
 
 	public enum KeyCode
@@ -161,10 +138,6 @@ namespace UnityEngine
 		private static readonly Dictionary<KeyCode, int> s_UpFrame = new Dictionary<KeyCode, int>();
 		private static readonly Dictionary<string, float> s_Axes = new Dictionary<string, float>();
 
-		public static bool multiTouchEnabled { get; set; } = true;
-		public static Vector3 acceleration { get; set; } = new Vector3(0f, -1f, 0f);
-		public static Vector3 mousePosition { get { return s_MousePosition; } }
-
 		private static int NextFrame { get { return Time.frameCount + 1; } }
 
 		// ---- stand-in only: what the host sends ----
@@ -188,7 +161,6 @@ namespace UnityEngine
 			SimulateKey(KeyCode.Mouse0, buttonDown);
 		}
 		public static void SimulateMouse(Vector3 position) { s_MousePosition = position; }
-		public static void SimulateMouseButton(int button, bool down) { SimulateKey(KeyCode.Mouse0 + button, down); }
 
 		/// <summary>Stand-in only: presses or releases a key from the next frame on.</summary>
 		public static void SimulateKey(KeyCode key, bool down)
@@ -199,9 +171,6 @@ namespace UnityEngine
 			s_Held[key] = down;
 			if (down) s_DownFrame[key] = NextFrame; else s_UpFrame[key] = NextFrame;
 		}
-
-		/// <summary>Stand-in only: the value GetAxis returns for an axis.</summary>
-		public static void SetAxis(string axisName, float value) { s_Axes[axisName] = value; }
 
 		/// <summary>Stand-in only: nothing pressed, no touches.</summary>
 		public static void ResetInputAxes()
@@ -214,25 +183,9 @@ namespace UnityEngine
 			s_Axes.Clear();
 		}
 
-		// ---- what the game reads ----
-
-		public static Touch[] touches
-		{
-			get { return s_TouchFrame == Time.frameCount ? (Touch[])s_Touches.Clone() : new Touch[0]; }
-		}
-		public static int touchCount { get { return s_TouchFrame == Time.frameCount ? s_Touches.Length : 0; } }
-		public static Touch GetTouch(int index)
-		{
-			if (index < 0 || index >= touchCount) throw new ArgumentException("Index out of bounds.");
-			return s_Touches[index];
-		}
-
 		public static bool GetKey(KeyCode key) { bool b; return s_Held.TryGetValue(key, out b) && b; }
 		public static bool GetKeyDown(KeyCode key) { int f; return s_DownFrame.TryGetValue(key, out f) && f == Time.frameCount; }
 		public static bool GetKeyUp(KeyCode key) { int f; return s_UpFrame.TryGetValue(key, out f) && f == Time.frameCount; }
-		public static bool GetMouseButton(int button) { return GetKey(KeyCode.Mouse0 + button); }
-		public static bool GetMouseButtonDown(int button) { return GetKeyDown(KeyCode.Mouse0 + button); }
-		public static bool GetMouseButtonUp(int button) { return GetKeyUp(KeyCode.Mouse0 + button); }
 
 		// Unity's default input manager: Fire1 = left ctrl / mouse 0, Fire2 = left alt / mouse 1,
 		// Fire3 = left shift / mouse 2, Jump = space, Submit = return, Cancel = escape.
@@ -249,34 +202,13 @@ namespace UnityEngine
 			}
 			throw new ArgumentException("Input Button " + buttonName + " is not setup.");
 		}
-		public static bool GetButton(string buttonName) { foreach (KeyCode k in ButtonKeys(buttonName)) if (GetKey(k)) return true; return false; }
 		public static bool GetButtonDown(string buttonName) { foreach (KeyCode k in ButtonKeys(buttonName)) if (GetKeyDown(k)) return true; return false; }
 		public static bool GetButtonUp(string buttonName) { foreach (KeyCode k in ButtonKeys(buttonName)) if (GetKeyUp(k)) return true; return false; }
-
-		public static float GetAxis(string axisName) { float v; return s_Axes.TryGetValue(axisName, out v) ? v : 0f; }
 	}
 
 	/// <summary>Device information from the machine the stand-in runs on.</summary>
 	public static class SystemInfo
 	{
-		private static string s_DeviceId;
-
-		/// <summary>A stable id per machine and user: a hash of the machine and user names.</summary>
-		public static string deviceUniqueIdentifier
-		{
-			get
-			{
-				if (s_DeviceId == null)
-				{
-					byte[] hash = SHA1.HashData(Encoding.UTF8.GetBytes(Environment.MachineName + "/" + Environment.UserName));
-					StringBuilder sb = new StringBuilder();
-					foreach (byte b in hash) sb.Append(b.ToString("x2"));
-					s_DeviceId = sb.ToString();
-				}
-				return s_DeviceId;
-			}
-		}
-		public static string deviceName { get { return Environment.MachineName; } }
 		public static string deviceModel { get { return RuntimeInformation.OSArchitecture + " " + RuntimeInformation.FrameworkDescription; } }
 		public static string operatingSystem { get { return RuntimeInformation.OSDescription; } }
 	}
@@ -284,11 +216,7 @@ namespace UnityEngine
 	/// <summary>Phone features: calls are recorded for the host to inspect; nothing vibrates or plays.</summary>
 	public static class Handheld
 	{
-		public static int VibrateCount { get; private set; }
 		public static readonly List<string> MoviesPlayed = new List<string>();
-		public static bool ActivityIndicatorShown { get; private set; }
-
-		public static void Vibrate() { VibrateCount++; }
 
 		/// <summary>Records the movie; true when its file exists (a path under StreamingAssets, as Unity reads it, or a full path).</summary>
 		public static bool PlayFullScreenMovie(string path, Color bgColor)
@@ -309,13 +237,8 @@ namespace UnityEngine
 
 		internal static void ResetForHost()
 		{
-			VibrateCount = 0;
 			MoviesPlayed.Clear();
-			ActivityIndicatorShown = false;
 		}
-
-		public static void StartActivityIndicator() { ActivityIndicatorShown = true; }
-		public static void StopActivityIndicator() { ActivityIndicatorShown = false; }
 	}
 
 	public sealed class GUILayoutOption

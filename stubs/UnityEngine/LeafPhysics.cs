@@ -1,7 +1,6 @@
 // Stand-in for Unity (UnityEngine): colliders, Rigidbody and Physics. Colliders are boxes/spheres in world space;
 // Physics.Raycast tests a ray against the bounds of the live, enabled colliders (no simulation runs).
 using System;
-using System.Collections.Generic;
 
 namespace UnityEngine
 {
@@ -20,14 +19,6 @@ namespace UnityEngine
 		public bool enabled { get; set; } = true;
 		public bool isTrigger { get; set; }
 
-		public Rigidbody attachedRigidbody
-		{
-			get { return gameObject != null ? gameObject.GetComponentInParent<Rigidbody>() : null; }
-		}
-
-		/// <summary>World-space axis-aligned bounds of the collider.</summary>
-		public Bounds bounds { get { return WorldBounds(); } }
-
 		internal virtual Bounds WorldBounds()
 		{
 			Transform t = transform;
@@ -40,7 +31,7 @@ namespace UnityEngine
 			hitInfo = new RaycastHit();
 			float d;
 			if (!WorldBounds().IntersectRay(ray, out d) || d > maxDistance) return false;
-			hitInfo = new RaycastHit(this, ray.GetPoint(d), d, -ray.direction);
+			hitInfo = new RaycastHit(this, ray.GetPoint(d), d);
 			return true;
 		}
 
@@ -99,19 +90,6 @@ namespace UnityEngine
 		public bool useGravity { get; set; } = true;
 		public bool isKinematic { get; set; }
 
-		private bool m_Sleeping;
-
-		public Vector3 position
-		{
-			get { return transform != null ? transform.position : Vector3.zero; }
-			set { if (transform != null) transform.position = value; }
-		}
-		public Quaternion rotation
-		{
-			get { return transform != null ? transform.rotation : Quaternion.identity; }
-			set { if (transform != null) transform.rotation = value; }
-		}
-
 		private static Vector3 Change(Vector3 amount, ForceMode mode, float mass)
 		{
 			float dt = Time.fixedDeltaTime;
@@ -124,61 +102,38 @@ namespace UnityEngine
 				default: return amount;
 			}
 		}
-
-		public void AddForce(Vector3 force) { AddForce(force, ForceMode.Force); }
 		public void AddForce(Vector3 force, ForceMode mode)
 		{
 			if (isKinematic) return;
-			m_Sleeping = false;
 			velocity += Change(force, mode, mass);
 		}
-		public void AddForce(float x, float y, float z) { AddForce(new Vector3(x, y, z), ForceMode.Force); }
-		public void AddForce(float x, float y, float z, ForceMode mode) { AddForce(new Vector3(x, y, z), mode); }
-
-		public void AddTorque(Vector3 torque) { AddTorque(torque, ForceMode.Force); }
 		public void AddTorque(Vector3 torque, ForceMode mode)
 		{
 			if (isKinematic) return;
-			m_Sleeping = false;
 			angularVelocity += Change(torque, mode, mass);
 		}
 		public void AddTorque(float x, float y, float z) { AddTorque(new Vector3(x, y, z), ForceMode.Force); }
-		public void AddTorque(float x, float y, float z, ForceMode mode) { AddTorque(new Vector3(x, y, z), mode); }
-
-		public void MovePosition(Vector3 position) { this.position = position; }
-		public void Sleep() { m_Sleeping = true; velocity = Vector3.zero; angularVelocity = Vector3.zero; }
-		public void WakeUp() { m_Sleeping = false; }
-		public bool IsSleeping() { return m_Sleeping; }
 	}
 
 	public struct RaycastHit
 	{
 		private Collider m_Collider;
 		private Vector3 m_Point;
-		private Vector3 m_Normal;
 		private float m_Distance;
 
-		internal RaycastHit(Collider collider, Vector3 point, float distance, Vector3 normal)
+		internal RaycastHit(Collider collider, Vector3 point, float distance)
 		{
 			m_Collider = collider;
 			m_Point = point;
 			m_Distance = distance;
-			m_Normal = normal;
 		}
-
-		public Collider collider { get { return m_Collider; } }
 		public Vector3 point { get { return m_Point; } set { m_Point = value; } }
-		public Vector3 normal { get { return m_Normal; } set { m_Normal = value; } }
 		public float distance { get { return m_Distance; } set { m_Distance = value; } }
 		public Transform transform { get { return m_Collider != null ? m_Collider.transform : null; } }
 	}
 
 	public static class Physics
 	{
-		public const int IgnoreRaycastLayer = 1 << 2;
-		public const int DefaultRaycastLayers = ~IgnoreRaycastLayer;
-
-		public static Vector3 gravity { get; set; } = new Vector3(0f, -9.81f, 0f);
 		public static bool queriesHitTriggers { get; set; } = true;
 
 		private static bool Candidate(Collider c, int layerMask)
@@ -209,23 +164,6 @@ namespace UnityEngine
 				}
 			}
 			return found;
-		}
-		public static bool Raycast(Vector3 origin, Vector3 direction, out RaycastHit hitInfo, float maxDistance)
-		{
-			return Raycast(origin, direction, out hitInfo, maxDistance, DefaultRaycastLayers);
-		}
-		public static bool Raycast(Vector3 origin, Vector3 direction, out RaycastHit hitInfo)
-		{
-			return Raycast(origin, direction, out hitInfo, Mathf.Infinity, DefaultRaycastLayers);
-		}
-		public static bool Raycast(Vector3 origin, Vector3 direction, float maxDistance, int layerMask)
-		{
-			RaycastHit h;
-			return Raycast(origin, direction, out h, maxDistance, layerMask);
-		}
-		public static bool Raycast(Ray ray, out RaycastHit hitInfo, float maxDistance, int layerMask)
-		{
-			return Raycast(ray.origin, ray.direction, out hitInfo, maxDistance, layerMask);
 		}
 	}
 }

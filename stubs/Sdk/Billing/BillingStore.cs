@@ -1,6 +1,6 @@
 // Stand-in for the app store's in-app billing service (the IAP store the game's PurchaseManager talks to):
 // a product catalogue with prices, purchases and restore. It answers unpaid: every purchase fails and restore
-// finds nothing, unless a test's own call sets PurchaseSucceeds or queues purchases to restore.
+// finds nothing, unless a test's own call sets PurchaseSucceeds.
 using System;
 using System.Collections.Generic;
 
@@ -49,11 +49,6 @@ namespace Billing
 		public BillingResultCode Code { get; set; }
 		public BillingReceipt Receipt { get; set; }
 		public string Message { get; set; }
-
-		public bool IsSuccess
-		{
-			get { return Code == BillingResultCode.Success; }
-		}
 	}
 
 	/// <summary>
@@ -154,7 +149,7 @@ namespace Billing
 		}
 
 		/// <summary>
-		/// The purchases charged but not yet finished (handed out). Empty unless a test queued some.
+		/// The purchases charged but not yet finished (handed out).
 		/// </summary>
 		public static void Restore(Action<List<BillingReceipt>> callback)
 		{
@@ -173,17 +168,6 @@ namespace Billing
 			if (receipt != null)
 			{
 				s_unfinished.RemoveAll(r => r.TransactionId == receipt.TransactionId);
-			}
-		}
-
-		/// <summary>
-		/// Queues a charged but unfinished purchase for restore (a test's own setting).
-		/// </summary>
-		public static void AddUnfinishedPurchase(BillingReceipt receipt)
-		{
-			if (receipt != null)
-			{
-				s_unfinished.Add(receipt);
 			}
 		}
 

@@ -174,11 +174,6 @@ public class ES2Writer : IDisposable
 		this.settings = settings ?? new ES2Settings();
 	}
 
-	public static ES2Writer Create(string path)
-	{
-		return new ES2Writer(path, null);
-	}
-
 	public static ES2Writer Create(string path, ES2Settings settings)
 	{
 		return new ES2Writer(path, settings);
@@ -208,11 +203,6 @@ public class ES2Writer : IDisposable
 		pending.Clear();
 	}
 
-	public void Save()
-	{
-		Save(true);
-	}
-
 	public void Dispose()
 	{
 		disposed = true;
@@ -235,11 +225,6 @@ public class ES2Reader : IDisposable
 	{
 		fullPath = ES2File.FullPath(path);
 		this.settings = settings ?? new ES2Settings();
-	}
-
-	public static ES2Reader Create(string path)
-	{
-		return new ES2Reader(path, null);
 	}
 
 	public static ES2Reader Create(string path, ES2Settings settings)

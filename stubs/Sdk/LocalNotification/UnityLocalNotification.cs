@@ -11,7 +11,6 @@ public class UnityLocalNotification : MonoBehaviour
 	public struct Notification
 	{
 		public int Id;
-		public DateTime FireTime;
 		public string Title;
 		public string Message;
 	}
@@ -21,11 +20,6 @@ public class UnityLocalNotification : MonoBehaviour
 	/// </summary>
 	private static readonly List<Notification> scheduled = new List<Notification>();
 
-	public static IList<Notification> Scheduled
-	{
-		get { return scheduled.AsReadOnly(); }
-	}
-
 	public static int CancelCount { get; private set; }
 
 	/// <summary>
@@ -34,7 +28,7 @@ public class UnityLocalNotification : MonoBehaviour
 	public void SendNotify(int id, DateTime fireTime, string title, string message)
 	{
 		scheduled.RemoveAll(n => n.Id == id);
-		scheduled.Add(new Notification { Id = id, FireTime = fireTime, Title = title, Message = message });
+		scheduled.Add(new Notification { Id = id, Title = title, Message = message });
 	}
 
 	/// <summary>

@@ -10,7 +10,6 @@ namespace UnityEngine.SocialPlatforms
 	{
 		string id { get; }
 		string userName { get; }
-		bool authenticated { get; }
 		void Authenticate(Action<bool> callback);
 	}
 
@@ -36,11 +35,6 @@ namespace UnityEngine.SocialPlatforms
 		public string userName
 		{
 			get { return signedIn ? Environment.UserName : string.Empty; }
-		}
-
-		public bool authenticated
-		{
-			get { return signedIn; }
 		}
 
 		public void Authenticate(Action<bool> callback)

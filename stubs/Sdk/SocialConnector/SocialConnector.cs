@@ -1,15 +1,9 @@
 // Stand-in for the SocialConnector plugin (OS share sheet): records the shared text; nothing is shown.
 using System.Collections.Generic;
-using UnityEngine;
 
 public static class SocialConnector
 {
 	private static readonly List<string> shared = new List<string>();
-
-	public static IList<string> SharedTexts
-	{
-		get { return shared.AsReadOnly(); }
-	}
 
 	public static void Share(string text)
 	{

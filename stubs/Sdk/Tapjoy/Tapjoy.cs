@@ -16,10 +16,7 @@ namespace TapjoyUnity
 		public static event Action<string> OnGetCurrencyBalanceResponseFailure;
 		public static event Action<string, int> OnEarnedCurrency;
 
-		private static string appDataVersion;
-		private static string userId;
 		private static int userLevel;
-		private static int userFriendCount;
 		private static readonly Dictionary<int, string> cohortVariables = new Dictionary<int, string>();
 		private static readonly List<string> trackedEvents = new List<string>();
 		private static readonly List<string> trackedPurchases = new List<string>();
@@ -38,12 +35,10 @@ namespace TapjoyUnity
 
 		public static void SetAppDataVersion(string version)
 		{
-			appDataVersion = version;
 		}
 
 		public static void SetUserID(string id)
 		{
-			userId = id;
 		}
 
 		public static void SetUserLevel(int level)
@@ -53,7 +48,6 @@ namespace TapjoyUnity
 
 		public static void SetUserFriendCount(int count)
 		{
-			userFriendCount = count;
 		}
 
 		public static void SetUserCohortVariable(int index, string value)
@@ -97,7 +91,6 @@ namespace TapjoyUnity
 	public class TJActionRequest
 	{
 		public string requestID { get; private set; }
-		public bool IsCompleted { get; private set; }
 
 		internal TJActionRequest(string requestId)
 		{
@@ -106,7 +99,6 @@ namespace TapjoyUnity
 
 		public void Completed()
 		{
-			IsCompleted = true;
 		}
 	}
 

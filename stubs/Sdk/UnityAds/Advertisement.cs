@@ -17,8 +17,6 @@ namespace UnityEngine.Advertisements
 
 	public static class Advertisement
 	{
-		private static string gameId;
-		private static bool testMode;
 		private static int shownCount;
 
 		public static bool isSupported
@@ -30,8 +28,6 @@ namespace UnityEngine.Advertisements
 
 		public static void Initialize(string appId, bool isTestMode)
 		{
-			gameId = appId;
-			testMode = isTestMode;
 			isInitialized = true;
 		}
 
