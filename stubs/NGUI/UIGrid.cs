@@ -235,64 +235,22 @@ public class UIWrapContent : MonoBehaviour
 		{
 			Transform t = mChildren[i];
 			if (t == null) continue;
-			if (mHorizontal)
+			// Along the grid's axis: a child past either edge moves a whole span to the other side.
+			float distance = mHorizontal ? t.localPosition.x - center.x : t.localPosition.y - center.y;
+			float shift = distance < -extents ? ext2 : (distance > extents ? -ext2 : 0f);
+			if (shift != 0f)
 			{
-				float distance = t.localPosition.x - center.x;
-				if (distance < -extents)
+				Vector3 pos = t.localPosition;
+				if (mHorizontal) pos.x += shift; else pos.y += shift;
+				int realIndex = Mathf.RoundToInt((mHorizontal ? pos.x : pos.y) / itemSize);
+				if (minIndex == maxIndex || (minIndex <= realIndex && realIndex <= maxIndex))
 				{
-					Vector3 pos = t.localPosition;
-					pos.x += ext2;
-					int realIndex = Mathf.RoundToInt(pos.x / itemSize);
-					if (minIndex == maxIndex || (minIndex <= realIndex && realIndex <= maxIndex))
-					{
-						t.localPosition = pos;
-						UpdateItem(t, i);
-					}
-					else allWithinRange = false;
+					t.localPosition = pos;
+					UpdateItem(t, i);
 				}
-				else if (distance > extents)
-				{
-					Vector3 pos = t.localPosition;
-					pos.x -= ext2;
-					int realIndex = Mathf.RoundToInt(pos.x / itemSize);
-					if (minIndex == maxIndex || (minIndex <= realIndex && realIndex <= maxIndex))
-					{
-						t.localPosition = pos;
-						UpdateItem(t, i);
-					}
-					else allWithinRange = false;
-				}
-				else if (mFirstTime) UpdateItem(t, i);
+				else allWithinRange = false;
 			}
-			else
-			{
-				float distance = t.localPosition.y - center.y;
-				if (distance < -extents)
-				{
-					Vector3 pos = t.localPosition;
-					pos.y += ext2;
-					int realIndex = Mathf.RoundToInt(pos.y / itemSize);
-					if (minIndex == maxIndex || (minIndex <= realIndex && realIndex <= maxIndex))
-					{
-						t.localPosition = pos;
-						UpdateItem(t, i);
-					}
-					else allWithinRange = false;
-				}
-				else if (distance > extents)
-				{
-					Vector3 pos = t.localPosition;
-					pos.y -= ext2;
-					int realIndex = Mathf.RoundToInt(pos.y / itemSize);
-					if (minIndex == maxIndex || (minIndex <= realIndex && realIndex <= maxIndex))
-					{
-						t.localPosition = pos;
-						UpdateItem(t, i);
-					}
-					else allWithinRange = false;
-				}
-				else if (mFirstTime) UpdateItem(t, i);
-			}
+			else if (mFirstTime) UpdateItem(t, i);
 		}
 		if (mScroll != null)
 		{
