@@ -9,9 +9,6 @@ using Xunit;
 /// </summary>
 public class BootTests
 {
-	const string ErrorOk = "click UI Root(Popup)/Camera/Common1ButtonPopup(Clone)/OnTouch";
-	const string NameOk = "click UI Root(Popup)/Camera/InputNamePopup(Clone)/OnTouchOkButton";
-
 	static string RunPlayer(string dataPath, string commands, out int exitCode)
 	{
 		var start = new ProcessStartInfo("dotnet", "\"" + Path.Combine(AppContext.BaseDirectory, "GamePlayer.dll") + "\" --data \"" + dataPath + "\"");
@@ -44,18 +41,19 @@ public class BootTests
 	}
 
 	[Fact]
-	public void ANewUserIsMadeAndSentToTheTutorialRunAndIsLoadedOnTheNextStart()
+	public void ANewUserRunsTheTutorialRunToTheHomeScreenAndIsLoadedOnTheNextStart()
 	{
 		string data = Play.NewFolder();
 		int exitCode;
-		// Title's error for a user with no Lobi account: its popup, then a tap on the screen; Login
-		// makes the user; back in Title the name popup, then the popup that shows the name taken.
-		string first = RunPlayer(data, "until Title\nframes 100\n" + ErrorOk + "\nframes 60\ntap\nuntil Login\nuntil Title\nframes 200\n"
-			+ NameOk + "\nframes 100\n" + NameOk + "\nuntil RunGame 3000\nframes 300\nquit\n", out exitCode);
+		// The README's example: Title's error for a user with no Lobi account, Login, the name,
+		// the tutorial run (it sets off), pause, retire.
+		string first = RunPlayer(data, File.ReadAllText(Path.Combine(AppContext.BaseDirectory, "new-user.txt")), out exitCode);
 		Assert.Equal(0, exitCode);
-		Assert.Equal("Logo Title Login Title RunGameLoad RunGame", Scenes(first));
+		Assert.Equal("Logo Title Login Title RunGameLoad RunGame GameMainLoad GameMain", Scenes(first));
 		Assert.DoesNotContain("Exception", first);
-		Assert.NotEmpty(Directory.GetFiles(data));
+		Assert.DoesNotContain("no object at", first);
+		var meter = System.Text.RegularExpressions.Regex.Match(first, @"^(\d+)m$", System.Text.RegularExpressions.RegexOptions.Multiline);
+		Assert.True(meter.Success && int.Parse(meter.Groups[1].Value) > 0, "the run never set off");
 
 		// No commands: the saved user is loaded, so no name is asked for; with no tutorial progress
 		// yet the code sends the user to the tutorial run again.
@@ -69,15 +67,64 @@ public class BootTests
 	[Fact]
 	public void AUserWithTutorialProgressStartsAtTheHomeScreenAndTheScenesKeepTheirHistory()
 	{
-		string data = Play.Boot();
-		Assert.Equal("RunGame", StandInPlayer.GamePlayer.PlayUntilScene(new[] { "GameMain", "RunGame" }, 3000));
-		// What the tutorial run's first guide does.
-		TutorialManager.getInstance().saveTutorialProgress(1);
+		Play.BootToGameMain();
 
-		Play.Boot(data);
-		Assert.True(StandInPlayer.GamePlayer.PlayUntilScene("GameMain", 3000));
 		Assert.Equal(new[] { "Logo", "Title", "GameMainLoad", "GameMain" }, StandInPlayer.GamePlayer.ScenesLoaded.ToArray());
 		Assert.Equal("GameMainLoad", SceneBase.beforeSceneName.Peek());
+		Assert.Empty(UnityEngine.Host.Exceptions);
+	}
+
+	/// <summary>A tap that changes the scene, then the time the new scene takes to open.</summary>
+	static void TapAndWait(string path, string scene)
+	{
+		Assert.True(StandInPlayer.GamePlayer.Click(path), "no object at " + path);
+		Assert.True(StandInPlayer.GamePlayer.RunUntilScene(scene, 300), "not at " + scene + " but " + UnityEngine.Host.CurrentScene);
+		UnityEngine.Host.RunFrames(60);
+	}
+
+	// The menu looks up the roots of GameMain and the friend list: only a loaded scene's root is found.
+	[Fact]
+	public void TheMenuFindsOnlyTheSceneThatIsLoaded()
+	{
+		Play.BootToGameMain();
+		// No friend list in GameMain: no friend request and its error, and GameMain stays the current scene.
+		Assert.Equal(Controller.GAME_FLG.GAMEMAIN, Controller.getInstance().game_flg);
+		Assert.IsNotType<Common1ButtonPopup>(PopupManager.Instance.GetCurrent());
+
+		// No GameMain in Menu: Back from Notice goes back to Menu by the menu's history.
+		TapAndWait("UI Root/Camera/MenuPanel(Clone)/setting/OnTapListMenu", "Menu");
+		TapAndWait("MenuScene/OnTapNotice", "Notice");
+		TapAndWait("NoticeScene/OnTouchBack", "Menu");
+		Assert.Empty(UnityEngine.Host.Exceptions);
+	}
+
+	// Each serialized field of a screen holds its own object: the header's figures, the shop's list and its row templates.
+	[Fact]
+	public void EachFieldOfAScreenHoldsItsOwnWidget()
+	{
+		Play.BootToGameMain();
+		HttpClientAlternative.AddItem(ItemID.ID_FREE_JEWEL, 7, true);
+		// Back to GameMain through the menu: the header shows the figures on arrival.
+		TapAndWait("UI Root/Camera/MenuPanel(Clone)/setting/OnTapListMenu", "Menu");
+		TapAndWait("MenuScene/OnTapBack", "GameMain");
+		Assert.Contains("15,000", StandInPlayer.GamePlayer.Labels());
+		Assert.Contains("7", StandInPlayer.GamePlayer.Labels());
+
+		Assert.True(StandInPlayer.GamePlayer.Click("UI Root/Camera/MenuPanel(Clone)/shop/OnTapListMenu"));
+		UnityEngine.Host.RunFrames(60);
+		Assert.NotNull(UnityEngine.Host.FindExisting("UI Root(Popup)/Camera/ShopMainPopup(Clone)/objViewMain/objListRoot/list_00"));
+		Assert.Empty(UnityEngine.Host.Exceptions);
+	}
+
+	// A wired list-menu button: the menu reads which button was tapped.
+	[Fact]
+	public void AListMenuButtonOpensItsScene()
+	{
+		Play.BootToGameMain();
+
+		Assert.True(StandInPlayer.GamePlayer.Click("UI Root/Camera/MenuPanel(Clone)/summon/OnTapListMenu"));
+
+		Assert.True(StandInPlayer.GamePlayer.RunUntilScene("Summon", 300));
 		Assert.Empty(UnityEngine.Host.Exceptions);
 	}
 }

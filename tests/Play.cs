@@ -34,6 +34,20 @@ static class Play
 		return dataPath;
 	}
 
+	/// <summary>A user who has been through the tutorial run, started again: runs to the home screen.</summary>
+	public static string BootToGameMain()
+	{
+		string dataPath = Boot();
+		Assert.Equal("RunGame", StandInPlayer.GamePlayer.PlayUntilScene(new[] { "GameMain", "RunGame" }, 3000));
+		TutorialManager.getInstance().saveTutorialProgress(1);
+		Boot(dataPath);
+		Assert.True(StandInPlayer.GamePlayer.PlayUntilScene("GameMain", 3000), "never at GameMain; at " + Host.CurrentScene);
+		// GameMain's own tutorial page, closed as the user does.
+		Host.RunFrames(60);
+		Assert.True(StandInPlayer.GamePlayer.PlayUntil(() => !PopupManager.Instance.IsShowing(), 600));
+		return dataPath;
+	}
+
 	public static void FreshSingleton(Type singleton)
 	{
 		singleton.GetField("s_instance", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, null);

@@ -37,6 +37,18 @@ namespace StandInPlayer
 			if (!string.IsNullOrEmpty(dataPath)) Host.DataPath = dataPath;
 			Host.SceneClassNames["Menu"] = "MenueScene";
 			Host.PrefabComponents["GamePrefabs/UIs/Tutorial/TutorialManager"] = new[] { typeof(TutorialManager) };
+			// The shop list's header row is no item row.
+			Host.PrefabFieldComponents["ShopBodyView.prefabHeaderItem"] = new Type[0];
+			// The guide balloons' appear clip (GuidTweet plays the first clip of the Animation).
+			for (int balloon = 1; balloon <= 3; balloon++)
+			{
+				Host.PrefabClips["GamePrefabs/UIs/GameMain/balloon_0" + balloon] = "balloon_appear";
+			}
+			// The run's start: the camera clips' event at their end, and the nyanko animator's
+			// transition on the start trigger (clip and controller content).
+			Host.ClipEndEvents["cam_start"] = "SetStartTrigger";
+			Host.ClipEndEvents["cam_start_boss"] = "SetStartTrigger";
+			Host.TriggerStates["trigger_start"] = "pl_start";
 			ScenesLoaded.Clear();
 			Host.SceneLoaded -= OnSceneLoaded;
 			Host.SceneLoaded += OnSceneLoaded;
@@ -53,6 +65,7 @@ namespace StandInPlayer
 			{ "RunGame", new[] {
 				new KeyValuePair<string, Type>("Navi", typeof(Navi)),
 				new KeyValuePair<string, Type>("RunGameController", typeof(RunGame)),
+				new KeyValuePair<string, Type>("Navi/CameraPos/CameraTree/CameraLeaf", typeof(CameraAnimationEvent)),
 			} },
 		};
 
@@ -123,34 +136,96 @@ namespace StandInPlayer
 		}
 
 		/// <summary>
-		/// What UICamera does for a tap on the object at the path. The popups' prefabs, whose
-		/// buttons are wired to the popup's handlers, are blank here: a path that ends in a public
-		/// handler of a component on the object before it ("Popup(Clone)/OnTouchOkButton") calls
-		/// that handler, as the wired button would.
+		/// What UICamera does for a tap on the object at the path. The prefabs, whose buttons are
+		/// wired to handlers, are blank here: a path that ends in a public handler of a component on
+		/// the object before it or on an ancestor of that object ("Popup(Clone)/OnTouchOkButton",
+		/// "MenuPanel(Clone)/summon/OnTapListMenu") calls that handler as the wired button would,
+		/// with UIButton.current set to the button; a handler that takes a GameObject gets the button.
 		/// </summary>
 		public static bool Click(string path)
 		{
-			var go = Host.FindExisting(path);
-			if (go != null)
+			string[] parts = path.Split('/');
+			GameObject go = Resolve(parts, parts.Length, false);
+			if (go != null && go.activeInHierarchy)
 			{
 				UICamera.SimulateClick(go);
 				return true;
 			}
-			int slash = path.LastIndexOf('/');
-			if (slash <= 0) return false;
-			go = Host.FindExisting(path.Substring(0, slash));
-			if (go == null) return false;
-			string handler = path.Substring(slash + 1);
-			foreach (MonoBehaviour component in go.GetComponents<MonoBehaviour>())
+			GameObject button = parts.Length > 1 ? Resolve(parts, parts.Length - 1, true) : null;
+			if (button == null) return false;
+			string handler = parts[parts.Length - 1];
+			for (Transform owner = button.transform; owner != null; owner = owner.parent)
 			{
-				MethodInfo method = component.GetType().GetMethod(handler, BindingFlags.Public | BindingFlags.Instance, null, Type.EmptyTypes, null);
-				if (method != null)
+				foreach (MonoBehaviour component in owner.gameObject.GetComponents<MonoBehaviour>())
 				{
-					method.Invoke(component, null);
+					const BindingFlags flags = BindingFlags.Public | BindingFlags.Instance;
+					MethodInfo method = component.GetType().GetMethod(handler, flags, null, Type.EmptyTypes, null)
+						?? component.GetType().GetMethod(handler, flags, null, new[] { typeof(GameObject) }, null);
+					if (method == null) continue;
+					UIButton.current = button.GetComponent<UIButton>();
+					try
+					{
+						method.Invoke(component, method.GetParameters().Length == 0 ? null : new object[] { button });
+					}
+					catch (TargetInvocationException e)
+					{
+						Host.Exceptions.Add(e.InnerException ?? e);
+					}
+					finally
+					{
+						UIButton.current = null;
+					}
 					return true;
 				}
 			}
 			return false;
+		}
+
+		/// <summary>
+		/// The object at the first count parts of the path, taking the active one where several
+		/// share a name; with make, a missing part of a placeholder tree is made as Transform.Find
+		/// makes it.
+		/// </summary>
+		static GameObject Resolve(string[] parts, int count, bool make)
+		{
+			GameObject root = Host.FindExisting("/" + parts[0]);
+			Transform current = root != null ? root.transform : null;
+			for (int i = 1; i < count && current != null; i++)
+			{
+				Transform next = null;
+				foreach (Transform child in current)
+				{
+					if (child.name == parts[i] && (next == null || !next.gameObject.activeInHierarchy)) next = child;
+				}
+				current = next ?? (make ? current.Find(parts[i]) : null);
+			}
+			return current != null ? current.gameObject : null;
+		}
+
+		/// <summary>
+		/// Typing into the UIInput at the start of the line: the shortest path that names an input
+		/// takes it, the rest of the line is the text. False if no input is named.
+		/// </summary>
+		public static bool TypeText(string pathAndText)
+		{
+			for (int space = pathAndText.IndexOf(' '); space > 0; space = pathAndText.IndexOf(' ', space + 1))
+			{
+				string[] parts = pathAndText.Substring(0, space).Split('/');
+				GameObject go = Resolve(parts, parts.Length, false);
+				UIInput[] inputs = go != null ? go.GetComponents<UIInput>() : new UIInput[0];
+				if (inputs.Length == 0) continue;
+				inputs[0].value = pathAndText.Substring(space + 1);
+				return true;
+			}
+			return false;
+		}
+
+		/// <summary>A key held for a frame (the Android back key is KeyCode.Escape).</summary>
+		public static void Key(KeyCode key)
+		{
+			Input.SimulateKey(key, true);
+			Host.Frame();
+			Input.SimulateKey(key, false);
 		}
 
 		static readonly Regex ConfirmHandler = new Regex("^On(Touch|Click|Tap)?(Ok|OK|Yes|Decide|Close)[A-Za-z]*$|^On(Touch|Click|Tap)$");

@@ -63,13 +63,25 @@ namespace StandInPlayer
 				case "tap":
 					GamePlayer.TapScreen();
 					break;
+				case "type":
+					if (!GamePlayer.TypeText(line.Trim().Substring(4).Trim())) Console.WriteLine("no input at the start of " + line.Trim());
+					break;
+				case "key":
+					KeyCode key;
+					if (words.Length > 1 && Enum.TryParse(words[1], out key)) GamePlayer.Key(key);
+					else Console.WriteLine("usage: key NAME (a KeyCode, e.g. Escape)");
+					break;
+				case "pause":
+					if (words.Length > 1 && (words[1] == "on" || words[1] == "off")) Host.ApplicationPause(words[1] == "on");
+					else Console.WriteLine("usage: pause on|off");
+					break;
 				case "labels":
 					foreach (string text in GamePlayer.Labels()) Console.WriteLine(text);
 					break;
 				case "quit":
 					return 0;
 				default:
-					Console.WriteLine("commands: frames N | until SCENE [N] | click PATH | tap | labels | quit");
+					Console.WriteLine("commands: frames N | until SCENE [N] | click PATH | tap | type PATH TEXT | key NAME | pause on|off | labels | quit");
 					break;
 				}
 				ReportExceptions();

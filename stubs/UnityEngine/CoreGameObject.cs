@@ -21,7 +21,8 @@ namespace UnityEngine
 		internal bool m_dontDestroyOnLoad;
 		/// <summary>A prefab asset (from Resources): not part of the scene, gets no messages.</summary>
 		internal bool m_isAsset;
-		internal Dictionary<Type, Object> m_placeholderCache;
+		/// <summary>A placeholder whose components the host declared: lookups of others miss.</summary>
+		internal bool m_componentsKnown;
 
 		public GameObject() : this("New Game Object")
 		{
@@ -195,7 +196,7 @@ namespace UnityEngine
 
 		internal bool CanAddPlaceholderComponent(Type type)
 		{
-			return m_placeholder && !m_destroyed && typeof(Component).IsAssignableFrom(type) && !type.IsAbstract && !type.IsInterface;
+			return m_placeholder && !m_componentsKnown && !m_destroyed && typeof(Component).IsAssignableFrom(type) && !type.IsAbstract && !type.IsInterface;
 		}
 
 		public T GetComponent<T>()
@@ -219,7 +220,8 @@ namespace UnityEngine
 					return c;
 				}
 			}
-			return null;
+			Type named = Host.FindType(type);
+			return named != null && CanAddPlaceholderComponent(named) ? AddComponent(named) : null;
 		}
 
 		public T[] GetComponents<T>()
@@ -299,7 +301,7 @@ namespace UnityEngine
 				return null;
 			}
 			GameObject found = FindInScene(name);
-			if (found != null) {
+			if (found != null || Host.IsSceneRoot(name.TrimStart('/').Split('/')[0])) {
 				return found;
 			}
 			return Placeholders.ForGameObjectFind(name);

@@ -15,6 +15,7 @@ namespace UnityEngine
 		private static readonly List<InvokeEntry> s_invokes = new List<InvokeEntry>();
 		private static readonly List<KeyValuePair<Object, float>> s_timedDestroys = new List<KeyValuePair<Object, float>>();
 		private static readonly List<Object> s_pendingDestroys = new List<Object>();
+		private static readonly List<(float due, int frame, Action action)> s_scheduled = new List<(float, int, Action)>();
 		private static string s_pendingScene;
 		private static bool s_pendingAdditive;
 		private static string s_resourcesRoot;
@@ -41,6 +42,25 @@ namespace UnityEngine
 		/// gives a blank prefab carrying them (the host knows its content; the code expects them).
 		/// </summary>
 		public static Dictionary<string, Type[]> PrefabComponents = new Dictionary<string, Type[]>();
+
+		/// <summary>
+		/// Components of prefabs that serialized GameObject fields hold, by "Class.field": the
+		/// placeholder filled into that field carries these and no others (a lookup of another
+		/// component misses, as on the real prefab).
+		/// </summary>
+		public static Dictionary<string, Type[]> PrefabFieldComponents = new Dictionary<string, Type[]>();
+
+		/// <summary>The clip of the Animation of prefabs that no file holds, by Resources path (a second long).</summary>
+		public static Dictionary<string, string> PrefabClips = new Dictionary<string, string>();
+
+		/// <summary>
+		/// Events of clips that no file holds, by clip name: the function an Animation sends to its
+		/// object's scripts when the clip ends (the host knows the clip's content).
+		/// </summary>
+		public static Dictionary<string, string> ClipEndEvents = new Dictionary<string, string>();
+
+		/// <summary>Transitions of animator controllers that no file holds: the state a trigger enters.</summary>
+		public static Dictionary<string, string> TriggerStates = new Dictionary<string, string>();
 
 		/// <summary>The class (and root object) name of a scene: SceneClassNames first, else name + "Scene".</summary>
 		public static Func<string, string> SceneClassName = DefaultSceneClassName;
@@ -93,6 +113,16 @@ namespace UnityEngine
 			}
 		}
 
+		/// <summary>Whether the name is a scene's root ("XScene" whose scene class exists): made only by loading X.</summary>
+		internal static bool IsSceneRoot(string name)
+		{
+			if (!name.EndsWith("Scene", StringComparison.Ordinal)) {
+				return false;
+			}
+			Type type = FindType((SceneClassName ?? DefaultSceneClassName)(name.Substring(0, name.Length - 5)));
+			return type != null && typeof(MonoBehaviour).IsAssignableFrom(type);
+		}
+
 		private static string DefaultSceneClassName(string scene)
 		{
 			string cls;
@@ -119,6 +149,7 @@ namespace UnityEngine
 			s_invokes.Clear();
 			s_timedDestroys.Clear();
 			s_pendingDestroys.Clear();
+			s_scheduled.Clear();
 			s_pendingScene = null;
 			CurrentScene = null;
 			FrameCount = 0;
@@ -173,6 +204,7 @@ namespace UnityEngine
 				}
 				CallAll("Update");
 				RunInvokes();
+				RunScheduled();
 				foreach (Coroutine c in s_coroutines.ToArray()) {
 					if (c.IsReady()) {
 						c.Step();
@@ -422,6 +454,29 @@ namespace UnityEngine
 				if (mb.m_awoken && !mb.m_destroyCalled) {
 					mb.m_destroyCalled = true;
 					Messages.Call(mb, "OnDestroy");
+				}
+			}
+		}
+
+		// ---- scheduled ----
+
+		/// <summary>Runs the action on a later frame, the first when the scaled time has passed the delay (0: the next frame).</summary>
+		internal static void Schedule(float delay, Action action)
+		{
+			s_scheduled.Add((Time.time + delay, FrameCount, action));
+		}
+
+		private static void RunScheduled()
+		{
+			foreach (var entry in s_scheduled.ToArray()) {
+				if (entry.due > Time.time || entry.frame >= FrameCount) {
+					continue;
+				}
+				s_scheduled.Remove(entry);
+				try {
+					entry.action();
+				} catch (Exception e) {
+					ReportException(e);
 				}
 			}
 		}

@@ -145,6 +145,13 @@ namespace UnityEngine
 							go.AddComponent(component);
 						}
 					}
+					string clipName;
+					if (Host.PrefabClips.TryGetValue(path, out clipName)) {
+						AnimationClip clip = new AnimationClip();
+						clip.name = clipName;
+						clip.length = 1f;
+						go.GetComponent<Animation>().clip = clip;
+					}
 				}
 				if (typeof(Component).IsAssignableFrom(type)) {
 					return go.GetComponent(type);
@@ -185,17 +192,17 @@ namespace UnityEngine
 				|| t == typeof(Transform) || t == typeof(object);
 		}
 
-		/// <summary>Fills the null serialized fields of a component added to a placeholder object.</summary>
+		/// <summary>The components whose fields are being filled, innermost last.</summary>
+		private static readonly List<Component> s_filling = new List<Component>();
+
+		/// <summary>
+		/// Fills the null serialized fields of a component added to a placeholder object: each
+		/// reference field gets its own placeholder, a child named after the field, as each field of
+		/// a real scene holds its own object (a component of the object's own is its own part).
+		/// </summary>
 		internal static void FillFields(Component c)
 		{
-			GameObject root = c.transform.root.gameObject;
-			if (root.m_placeholderCache == null) {
-				root.m_placeholderCache = new Dictionary<Type, Object>();
-			}
-			Dictionary<Type, Object> cache = root.m_placeholderCache;
-			if (!cache.ContainsKey(c.GetType())) {
-				cache[c.GetType()] = c;
-			}
+			s_filling.Add(c);
 			for (Type t = c.GetType(); t != null && !IsEngineBase(t); t = t.BaseType) {
 				foreach (FieldInfo f in t.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly)) {
 					// A field hidden from the inspector can't have been set in the editor: it stays unset.
@@ -213,7 +220,7 @@ namespace UnityEngine
 						if (Object.IsAlive((Object)value)) {
 							continue;
 						}
-						Object filled = ForField(ft, c, f.Name, cache);
+						Object filled = ForField(ft, c, f.Name);
 						if (filled != null) {
 							f.SetValue(c, filled);
 						}
@@ -225,6 +232,7 @@ namespace UnityEngine
 					}
 				}
 			}
+			s_filling.Remove(c);
 		}
 
 		private static object EmptyValue(Type ft)
@@ -249,33 +257,47 @@ namespace UnityEngine
 			return null;
 		}
 
-		private static Object ForField(Type ft, Component owner, string fieldName, Dictionary<Type, Object> cache)
+		private static Object ForField(Type ft, Component owner, string fieldName)
 		{
-			Object o;
-			if (cache.TryGetValue(ft, out o) && Object.IsAlive(o)) {
-				return o;
-			}
 			if (ft == typeof(Object) || ft == typeof(Component) || ft == typeof(Behaviour) || ft == typeof(MonoBehaviour)) {
 				return null;
 			}
+			// A field of the type of a component of its own object refers to that one, as the
+			// inspector wires the parts of one object; so does one of the type of a component being
+			// filled (no endless chain).
+			if (typeof(Component).IsAssignableFrom(ft) && ft != typeof(Transform)) {
+				Component sibling = owner.gameObject.GetComponentNoAdd(ft);
+				if (sibling != null) {
+					return sibling;
+				}
+			}
+			for (int i = s_filling.Count - 1; i >= 0; i--) {
+				if (ft.IsInstanceOfType(s_filling[i])) {
+					return s_filling[i];
+				}
+			}
 			bool asset = owner.gameObject.m_isAsset;
 			if (ft == typeof(GameObject)) {
-				o = NewObject(fieldName, owner.transform, asset);
-			} else if (ft == typeof(Transform)) {
-				o = NewObject(fieldName, owner.transform, asset).transform;
-			} else if (typeof(Component).IsAssignableFrom(ft)) {
+				GameObject go = NewObject(fieldName, owner.transform, asset);
+				Type[] components;
+				if (Host.PrefabFieldComponents.TryGetValue(owner.GetType().Name + "." + fieldName, out components)) {
+					foreach (Type component in components) {
+						go.AddComponent(component);
+					}
+					go.m_componentsKnown = true;
+				}
+				return go;
+			}
+			if (ft == typeof(Transform)) {
+				return NewObject(fieldName, owner.transform, asset).transform;
+			}
+			if (typeof(Component).IsAssignableFrom(ft)) {
 				if (ft.IsAbstract || ft.IsInterface) {
 					return null;
 				}
-				GameObject go = NewObject(fieldName, owner.transform, asset);
-				o = go.AddComponent(ft);
-			} else {
-				o = Blank(ft, fieldName);
+				return NewObject(fieldName, owner.transform, asset).AddComponent(ft);
 			}
-			if (o != null) {
-				cache[ft] = o;
-			}
-			return o;
+			return Blank(ft, fieldName);
 		}
 	}
 
@@ -342,6 +364,7 @@ namespace UnityEngine
 			dst.layer = src.layer;
 			dst.tag = src.tag;
 			dst.m_placeholder = src.m_placeholder;
+			dst.m_componentsKnown = src.m_componentsKnown;
 			dst.hideFlags = src.hideFlags;
 			dst.transform.localPosition = src.transform.localPosition;
 			dst.transform.localRotation = src.transform.localRotation;

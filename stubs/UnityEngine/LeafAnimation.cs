@@ -75,8 +75,12 @@ namespace UnityEngine
 			}
 		}
 
+		/// <summary>Counts starts and stops, so an end event fires only for the play that scheduled it.</summary>
+		internal int plays;
+
 		internal void Start()
 		{
+			plays++;
 			m_LastStamp = Time.time;
 			m_Enabled = clip != null;
 			weight = 1f;
@@ -84,6 +88,7 @@ namespace UnityEngine
 
 		internal void Halt()
 		{
+			plays++;
 			m_Enabled = false;
 			m_Time = 0f;
 		}
@@ -202,6 +207,16 @@ namespace UnityEngine
 		public bool Play(string animation)
 		{
 			AnimationState s = FindOrDefault(animation);
+			string function;
+			if ((s == null || s.clip == null) && Host.ClipEndEvents.TryGetValue(animation, out function))
+			{
+				// A clip the host knows: it lasts a second and sends its event at the end.
+				AnimationClip known = new AnimationClip();
+				known.name = animation;
+				known.length = 1f;
+				m_States.Remove(s);
+				s = EnsureState(known, animation);
+			}
 			if (s == null || s.clip == null)
 			{
 				Stop();
@@ -213,6 +228,11 @@ namespace UnityEngine
 			}
 			s.Start();
 			s.time = s.speed < 0f ? s.length : 0f;
+			if (Host.ClipEndEvents.TryGetValue(animation, out function))
+			{
+				int play = s.plays;
+				Host.Schedule(s.length, () => { if (s.plays == play && IsAlive(this)) Messages.SendToObject(gameObject, function, null); });
+			}
 			return true;
 		}
 
@@ -221,7 +241,12 @@ namespace UnityEngine
 			foreach (AnimationState s in m_States) s.Halt();
 		}
 
-		public IEnumerator GetEnumerator() { return new List<AnimationState>(m_States).GetEnumerator(); }
+		/// <summary>The states of the clips, the default clip's among them.</summary>
+		public IEnumerator GetEnumerator()
+		{
+			if (m_Clip != null) EnsureState(m_Clip, m_Clip.name);
+			return new List<AnimationState>(m_States).GetEnumerator();
+		}
 	}
 
 	public struct AnimatorStateInfo
@@ -346,7 +371,13 @@ namespace UnityEngine
 			return new AnimatorClipInfo[] { info };
 		}
 
-		public void SetTrigger(string name) { if (name != null) m_Triggers.Add(name); }
+		/// <summary>A trigger whose transition the host knows enters that state at once.</summary>
+		public void SetTrigger(string name)
+		{
+			string state;
+			if (name != null && Host.TriggerStates.TryGetValue(name, out state)) Play(state, 0, 0f);
+			else if (name != null) m_Triggers.Add(name);
+		}
 		public void SetBool(string name, bool value) { m_Bools[name] = value; }
 		public void SetInteger(string name, int value) { m_Ints[name] = value; }
 	}

@@ -1,4 +1,4 @@
-// Stand-in for the Tapjoy Unity plugin (TapjoyUnity): connect succeeds, placements get content, shown content plays its video to the end; no currency or reward is granted.
+// Stand-in for the Tapjoy Unity plugin (TapjoyUnity): connect succeeds, placements get content, shown content plays its video to the end on the next frame; no currency or reward is granted.
 using System;
 using System.Collections.Generic;
 using UnityEngine;
@@ -168,8 +168,8 @@ namespace TapjoyUnity
 		}
 
 		/// <summary>
-		/// Shows the fetched content (nothing is drawn): show, the video to its end, dismiss. The
-		/// content is used up; RequestContent fetches new content.
+		/// Shows the fetched content (nothing is drawn): on the next frame, as the SDK reports it,
+		/// show, the video to its end, dismiss. The content is used up; RequestContent fetches new content.
 		/// </summary>
 		public void ShowContent()
 		{
@@ -177,13 +177,15 @@ namespace TapjoyUnity
 				return;
 			contentReady = false;
 			contentAvailable = false;
-			Action<TJPlacement> show = OnContentShow;
-			if (show != null)
-				show(this);
-			Tapjoy.PlayVideo();
-			Action<TJPlacement> dismiss = OnContentDismiss;
-			if (dismiss != null)
-				dismiss(this);
+			Host.Schedule(0f, () => {
+				Action<TJPlacement> show = OnContentShow;
+				if (show != null)
+					show(this);
+				Tapjoy.PlayVideo();
+				Action<TJPlacement> dismiss = OnContentDismiss;
+				if (dismiss != null)
+					dismiss(this);
+			});
 		}
 	}
 }

@@ -1,4 +1,4 @@
-// Stand-in for Unity Ads (UnityEngine.Advertisements): initialising makes every placement ready; a shown ad plays to the end and grants nothing itself.
+// Stand-in for Unity Ads (UnityEngine.Advertisements): initialising makes every placement ready; a shown ad plays to the end, reported on the next frame, and grants nothing itself.
 using System;
 
 namespace UnityEngine.Advertisements
@@ -42,8 +42,8 @@ namespace UnityEngine.Advertisements
 		}
 
 		/// <summary>
-		/// Plays the ad (nothing is drawn) and reports Finished, or Failed when the SDK is not
-		/// initialised.
+		/// Plays the ad (nothing is drawn) and, on a later frame as the SDK does, reports Finished,
+		/// or Failed when the SDK is not initialised.
 		/// </summary>
 		public static void Show(string placementId, ShowOptions options)
 		{
@@ -52,7 +52,7 @@ namespace UnityEngine.Advertisements
 				shownCount++;
 			Debug.Log("Unity Ads: show " + (placementId ?? "(default)") + " -> " + result);
 			if (options != null && options.resultCallback != null)
-				options.resultCallback(result);
+				Host.Schedule(0f, () => options.resultCallback(result));
 		}
 	}
 }
