@@ -94,6 +94,10 @@ public class WorldMapView : MonoBehaviour
     /// </summary>
     private void ExpandSiroInfo()
     {
+        foreach (int castleId in MasterData.Instance.TerritoriesDatas.Keys)
+        {
+            RefreshCastleInfo(NGUITools.AddChild(m_objSiroList, m_prefSiroInfo), WorldMapCastleDataList.Instance.GetCastleById(castleId));
+        }
     }
 
     private void RefreshCastleInfo(GameObject item, WorldMapCastleData data)

@@ -1,3 +1,4 @@
+using System.Linq;
 using Data;
 using Kayac.Lobi.SDK;
 using Network;
@@ -114,6 +115,45 @@ public class JobTests
 		Assert.True(position.IsSuccess);
 		Assert.Equal(10020, Play.User.SelectedNyankoData.main_character_id);
 		Assert.Equal(SetUpType.None, Play.User.GetMainCharacter(10010).SetUp);
+	}
+
+	[Fact]
+	public void TheCatSetInOrganizeIsSavedAsTheSelectedCat()
+	{
+		string data = Play.Boot();
+		var calico = DataUtil.CreateMainCharaData(10020, 1, 1, 0, 1, 0, 0, (int)Controller.getInstance().CurrentUnixTime);
+		Play.User.NyankoList.Add(calico);
+
+		// What the menu's organize_nyanko button leaves for the scene it loads.
+		var organize = new OrganizeSaveInfo();
+		organize.Mode = OrganizeSaveInfo.eMode.Nyanko;
+		organize.IsReinforge = true;
+		MenuSceneInfo.Instance.RequestInfo = organize;
+		UnityEngine.Application.LoadLevel("Organize");
+		Assert.True(UnityEngine.Host.RunUntil(() => UnityEngine.Host.CurrentScene == "Organize" && !Controller.getInstance().is_lock, 300) >= 0);
+
+		// A tap on the cat's icon, then on the sortie button.
+		UnityEngine.Object.FindObjectsOfType<NyankoListItem>().First(item => item.NekoID == 10020).OnSelect_();
+		UnityEngine.Object.FindObjectOfType<OrganizeNyanko>().OnTouchNyankoSetting();
+		UnityEngine.Host.RunFrames(10);
+
+		Play.Boot(data);
+		Assert.Equal(10020, Play.User.SelectedNyankoData.main_character_id);
+	}
+
+	[Fact]
+	public void TheWorldMapsBackReturnsToTheSavedScene()
+	{
+		Play.Boot();
+		// What the menu saves when it leaves, and what its world button asks of the map.
+		MenuSceneInfo.Instance.SaveNowScene(new MenuSaveInfo());
+		MenuSceneInfo.Instance.RequestInfo = new WorldMapSaveInfo();
+		UnityEngine.Application.LoadLevel("WorldMapView");
+		Assert.True(UnityEngine.Host.RunUntil(() => UnityEngine.Host.CurrentScene == "WorldMapView" && !Controller.getInstance().is_lock, 300) >= 0);
+
+		UnityEngine.Object.FindObjectOfType<WorldMapViewHud>().OnTouchBack();
+
+		Assert.True(UnityEngine.Host.RunUntil(() => UnityEngine.Host.CurrentScene == "Menu", 300) >= 0);
 	}
 
 	[Fact]
