@@ -12,10 +12,10 @@ public class JobTests
 	public void ASummonGivesACharacterAndSpendsItsJewels()
 	{
 		Play.Boot();
-		HttpClientAlternative.AddItem(ItemID.ID_FREE_JEWEL, 3, true);   // recipe 1 costs 3 jewels
+		HttpClientAlternative.AddItem(ItemID.ID_FREE_JEWEL, 3, true);   // the high summon (recipe 2) costs 3 jewels
 
 		var summon = ApiFlowManager.Instance.CreateApi<ApiReqSummonsDo>();
-		summon.RecipeId = 1;
+		summon.RecipeId = 2;
 		Play.Send(summon);
 
 		Assert.True(summon.IsSuccess);
@@ -184,7 +184,7 @@ public class JobTests
 		for (int i = 0; i < 20 && Play.User.NyankoList.Count < 2; i++)
 		{
 			var summon = ApiFlowManager.Instance.CreateApi<ApiReqSummonsDo>();
-			summon.RecipeId = 1;
+			summon.RecipeId = 2;
 			Assert.True(Play.Send(summon).IsSuccess);
 		}
 
