@@ -251,6 +251,7 @@ public class BodyGameMain : MonoBehaviour
         if (this.isGameMainScene == true)
 		{
 			CreateModel();
+			StartCoroutine(BannerLoadCoroutine());
         }
 	}
 

@@ -199,7 +199,7 @@ public class HttpClientAlternative
                      _recipe_data = SingletonBase<MasterData>.Instance.SummonsRecipeDatas[_recipe_data.chain_summon_id];
                      for ( int j = 0 ; j < _recipe_data.summons_count ; j++ )
                      {
-                       response.summons_result.Add(summonsDo(_recipe_data.summons_id));
+                       response.summons_result.Add(summonsDo(_recipe_data.summons_id, response));
                      }                     
                  } while (_recipe_data.chain_summon_id != 0);
                 }
@@ -211,7 +211,7 @@ public class HttpClientAlternative
 		return null;
 	}
 	
-	private static SummonsData summonsDo(int summons_recipe_id)
+	private static SummonsData summonsDo(int summons_recipe_id, SummonsDoResponse response)
 	{
 		var master_data = SingletonBase<MasterData>.Instance;
 		var user_data   = SingletonBase<UserData>.Instance;
@@ -351,7 +351,11 @@ public class HttpClientAlternative
                         {
                             case 1:
                             case 102:
-                                UseJewel(cond.quantity);
+                                if(false == UseJewel(cond.quantity))
+                                {
+                                    response.result_code = Network.Api.ApiResultCode.ShortOfJewel;
+                                    return null;
+                                }
                                 break;
                             case 5:
                                 UseItem(cond.summons_material_id, DataUtil.GetSoulNumInSpecialSummon());
@@ -475,6 +479,7 @@ public class HttpClientAlternative
 					}
 				}
 
+				user.UpdataUserData(user.UserParam, (int)Controller.getInstance().CurrentUnixTime );
                 response.user = user.UserParam;
 				return response;
 			}

@@ -111,7 +111,6 @@ public class PurchaseManager : MonoBehaviour
 	public void Activate(int purchaseItemId)
 	{
 		isEnd = false;
-		isNone = false;
 		result = false;
 		resultState = PurchaseController.PurchaseResult.None;
 

@@ -373,7 +373,7 @@ public class ShopMainPopup : PopupBase
 			param.CallbackBtn = () => {
 				// The buttons stay disabled here since the scene is being left.
 				controller.GetCurrentScene().requestReturnErrorDefaultScene();
-				PopupManager.Instance.Hide();
+				PopupManager.Instance.HideAll();
 			};
 			PopupManager.Instance.ShowPut<Common1ButtonPopup>( param );
 

@@ -172,7 +172,7 @@ public class TitleScene : SceneBase
         var tutocMNGER = TutorialManager.getInstance();
         if (tutocMNGER != null)
         {
-            Destroy(tutocMNGER.gameObject);
+            DestroyImmediate(tutocMNGER.gameObject);
             tutocMNGER = null;
         }
 

@@ -28,7 +28,7 @@ public class JobTests
 	[Fact]
 	public void AShopExchangeTurnsJewelsIntoCoins()
 	{
-		Play.Boot();
+		string data = Play.Boot();
 		HttpClientAlternative.AddItem(ItemID.ID_FREE_JEWEL, 5, true);
 		int money = Play.User.Money;
 
@@ -39,6 +39,40 @@ public class JobTests
 		Assert.True(exchange.IsSuccess);
 		Assert.Equal(money + 1000, Play.User.Money);
 		Assert.Equal(0, Play.User.Jewel);
+
+		// The next start loads what the exchange saved.
+		Play.Boot(data);
+		Assert.Equal(money + 1000, Play.User.Money);
+		Assert.Equal(0, Play.User.Jewel);
+	}
+
+	[Fact]
+	public void ASummonWithTooFewJewelsIsRefusedAndGrantsNothing()
+	{
+		Play.Boot();   // a new user has no jewels; the high summon costs 3
+
+		var summon = ApiFlowManager.Instance.CreateApi<ApiReqSummonsDo>();
+		summon.RecipeId = 2;
+		Play.Send(summon);
+
+		Assert.True(summon.IsFailed);
+		Assert.Equal(ApiResultCode.ShortOfJewel, summon.ResultData.result_code);
+		Assert.Single(Play.User.NyankoList);
+	}
+
+	[Fact]
+	public void TheTutorialRunsGuideSavesProgressSoTheNextStartReachesTheHomeScreen()
+	{
+		string data = Play.Boot();   // a new user: Title, Login, back to Title
+		Assert.Equal("RunGame", StandInPlayer.GamePlayer.PlayUntilScene(new[] { "GameMain", "RunGame" }, 3000));
+		// What the run's first animation event does: its first guide, which saves a progress bit.
+		UnityEngine.Object.FindObjectOfType<RunGame>().StartTutorialGuid((int)TutorialManager.TutorialList.TUTORIAL);
+		Assert.Equal(1, Play.User.UserParam.tutorial_progress);
+
+		Play.Boot(data);
+		Assert.True(StandInPlayer.GamePlayer.PlayUntilScene("GameMain", 3000));
+		// GameMain's own tutorial page saves its bit as it is shown.
+		Assert.True(UnityEngine.Host.RunUntil(() => (Play.User.UserParam.tutorial_progress & 128) != 0, 60) >= 0);
 	}
 
 	[Fact]
@@ -54,6 +88,27 @@ public class JobTests
 		Assert.False(shop.Result);
 		Assert.NotEqual(PurchaseController.PurchaseResult.Success, shop.ResultState);
 		Assert.Equal(0, Play.User.Jewel);
+	}
+
+	[Fact]
+	public void AnUnpaidPurchaseInTheShopGoesBackThroughLoginToTheHomeScreen()
+	{
+		Play.BootAtHomeScreen();
+		Assert.True(StandInPlayer.GamePlayer.PlayUntil(() => !Controller.getInstance().is_lock && !PopupManager.Instance.IsShowing(), 1000));
+		int money = Play.User.Money, jewels = Play.User.Jewel;
+
+		UnityEngine.GameObject.Find("GameMainScene").GetComponent<GameMainScene>().OnTouchJewel();
+		UnityEngine.Host.Frame();
+		var shop = UnityEngine.Host.FindExisting("UI Root(Popup)/Camera/ShopMainPopup(Clone)").GetComponent<ShopMainPopup>();
+		shop.OnTradeButtonAction(new Network.Api.DataModel.PurchaseItem { purchase_item_id = 1 });   // Jewel x10 for real money
+
+		// The player taps the error's OK (and any tutorial page) and is sent to Login, Title, GameMain.
+		Assert.True(StandInPlayer.GamePlayer.PlayUntilScene("Login", 1000));
+		Assert.True(StandInPlayer.GamePlayer.PlayUntilScene("GameMain", 3000));
+		Assert.Equal(new[] { "Login", "Title", "GameMainLoad", "GameMain" }, StandInPlayer.GamePlayer.ScenesLoaded.GetRange(4, 4).ToArray());
+		Assert.Equal(money, Play.User.Money);
+		Assert.Equal(jewels, Play.User.Jewel);
+		Assert.False(shop.gameObject.activeInHierarchy);   // closed with the error
 	}
 
 	[Fact]

@@ -34,6 +34,17 @@ static class Play
 		return dataPath;
 	}
 
+	/// <summary>A user whose tutorial run has saved progress, started again up to the home screen (GameMain).</summary>
+	public static string BootAtHomeScreen()
+	{
+		string dataPath = Boot();
+		Assert.Equal("RunGame", StandInPlayer.GamePlayer.PlayUntilScene(new[] { "GameMain", "RunGame" }, 3000));
+		TutorialManager.getInstance().saveTutorialProgress(1);
+		Boot(dataPath);
+		Assert.True(StandInPlayer.GamePlayer.PlayUntilScene("GameMain", 3000));
+		return dataPath;
+	}
+
 	public static void FreshSingleton(Type singleton)
 	{
 		singleton.GetField("s_instance", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, null);

@@ -28,6 +28,7 @@ namespace Data
 			Friend = new Buff.FriendBuff();
 			Present = new Buff.PresentBuff();
 			Helper = new Buff.HelperBuff();
+			FriendRequstList = new List<Network.Api.DataModel.FriendRequest>();
 			CheckTerritory = null;
 			SelectedNyankoIndex = 0;
 			SelectedToriIndex = 0;
