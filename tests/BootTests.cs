@@ -55,10 +55,10 @@ public class BootTests
 		var meter = System.Text.RegularExpressions.Regex.Match(first, @"^(\d+)m$", System.Text.RegularExpressions.RegexOptions.Multiline);
 		Assert.True(meter.Success && int.Parse(meter.Groups[1].Value) > 0, "the run never set off");
 
-		// No commands: the saved user is loaded, so no name is asked for; with no tutorial progress
-		// yet the code sends the user to the tutorial run again.
+		// No commands: the saved user is loaded, so no name is asked for; GameMain's tutorial page
+		// saved its progress, so the start goes to the home screen.
 		string second = RunPlayer(data, null, out exitCode);
-		Assert.Equal("Logo Title RunGameLoad RunGame", Scenes(second));
+		Assert.Equal("Logo Title GameMainLoad GameMain", Scenes(second));
 		Assert.DoesNotContain("tap:", second);
 		Assert.DoesNotContain("Exception", second);
 		Assert.Equal(0, exitCode);

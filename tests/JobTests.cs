@@ -13,10 +13,10 @@ public class JobTests
 	public void ASummonGivesACharacterAndSpendsItsJewels()
 	{
 		Play.Boot();
-		HttpClientAlternative.AddItem(ItemID.ID_FREE_JEWEL, 3, true);   // recipe 1 costs 3 jewels
+		HttpClientAlternative.AddItem(ItemID.ID_FREE_JEWEL, 3, true);   // the high summon (recipe 2) costs 3 jewels
 
 		var summon = ApiFlowManager.Instance.CreateApi<ApiReqSummonsDo>();
-		summon.RecipeId = 1;
+		summon.RecipeId = 2;
 		Play.Send(summon);
 
 		Assert.True(summon.IsSuccess);
@@ -29,7 +29,7 @@ public class JobTests
 	[Fact]
 	public void AShopExchangeTurnsJewelsIntoCoins()
 	{
-		Play.Boot();
+		string data = Play.Boot();
 		HttpClientAlternative.AddItem(ItemID.ID_FREE_JEWEL, 5, true);
 		int money = Play.User.Money;
 
@@ -40,6 +40,25 @@ public class JobTests
 		Assert.True(exchange.IsSuccess);
 		Assert.Equal(money + 1000, Play.User.Money);
 		Assert.Equal(0, Play.User.Jewel);
+
+		// The next start loads what the exchange saved.
+		Play.Boot(data);
+		Assert.Equal(money + 1000, Play.User.Money);
+		Assert.Equal(0, Play.User.Jewel);
+	}
+
+	[Fact]
+	public void ASummonWithTooFewJewelsIsRefusedAndGrantsNothing()
+	{
+		Play.Boot();   // a new user has no jewels; the high summon costs 3
+
+		var summon = ApiFlowManager.Instance.CreateApi<ApiReqSummonsDo>();
+		summon.RecipeId = 2;
+		Play.Send(summon);
+
+		Assert.True(summon.IsFailed);
+		Assert.Equal(ApiResultCode.ShortOfJewel, summon.ResultData.result_code);
+		Assert.Single(Play.User.NyankoList);
 	}
 
 	[Fact]
@@ -55,6 +74,27 @@ public class JobTests
 		Assert.False(shop.Result);
 		Assert.NotEqual(PurchaseController.PurchaseResult.Success, shop.ResultState);
 		Assert.Equal(0, Play.User.Jewel);
+	}
+
+	[Fact]
+	public void AnUnpaidPurchaseInTheShopGoesBackThroughLoginToTheHomeScreen()
+	{
+		Play.BootToGameMain();
+		Assert.True(StandInPlayer.GamePlayer.PlayUntil(() => !Controller.getInstance().is_lock && !PopupManager.Instance.IsShowing(), 1000));
+		int money = Play.User.Money, jewels = Play.User.Jewel;
+
+		UnityEngine.GameObject.Find("GameMainScene").GetComponent<GameMainScene>().OnTouchJewel();
+		UnityEngine.Host.Frame();
+		var shop = UnityEngine.Host.FindExisting("UI Root(Popup)/Camera/ShopMainPopup(Clone)").GetComponent<ShopMainPopup>();
+		shop.OnTradeButtonAction(new Network.Api.DataModel.PurchaseItem { purchase_item_id = 1 });   // Jewel x10 for real money
+
+		// The player taps the error's OK (and any tutorial page) and is sent to Login, Title, GameMain.
+		Assert.True(StandInPlayer.GamePlayer.PlayUntilScene("Login", 1000));
+		Assert.True(StandInPlayer.GamePlayer.PlayUntilScene("GameMain", 3000));
+		Assert.Equal(new[] { "Login", "Title", "GameMainLoad", "GameMain" }, StandInPlayer.GamePlayer.ScenesLoaded.GetRange(4, 4).ToArray());
+		Assert.Equal(money, Play.User.Money);
+		Assert.Equal(jewels, Play.User.Jewel);
+		Assert.False(shop.gameObject.activeInHierarchy);   // closed with the error
 	}
 
 	[Fact]
@@ -224,7 +264,7 @@ public class JobTests
 		for (int i = 0; i < 20 && Play.User.NyankoList.Count < 2; i++)
 		{
 			var summon = ApiFlowManager.Instance.CreateApi<ApiReqSummonsDo>();
-			summon.RecipeId = 1;
+			summon.RecipeId = 2;
 			Assert.True(Play.Send(summon).IsSuccess);
 		}
 
