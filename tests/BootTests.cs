@@ -74,14 +74,6 @@ public class BootTests
 		Assert.Empty(UnityEngine.Host.Exceptions);
 	}
 
-	/// <summary>A tap that changes the scene, then the time the new scene takes to open.</summary>
-	static void TapAndWait(string path, string scene)
-	{
-		Assert.True(StandInPlayer.GamePlayer.Click(path), "no object at " + path);
-		Assert.True(StandInPlayer.GamePlayer.RunUntilScene(scene, 300), "not at " + scene + " but " + UnityEngine.Host.CurrentScene);
-		UnityEngine.Host.RunFrames(60);
-	}
-
 	// The menu looks up the roots of GameMain and the friend list: only a loaded scene's root is found.
 	[Fact]
 	public void TheMenuFindsOnlyTheSceneThatIsLoaded()
@@ -92,27 +84,23 @@ public class BootTests
 		Assert.IsNotType<Common1ButtonPopup>(PopupManager.Instance.GetCurrent());
 
 		// No GameMain in Menu: Back from Notice goes back to Menu by the menu's history.
-		TapAndWait("UI Root/Camera/MenuPanel(Clone)/setting/OnTapListMenu", "Menu");
-		TapAndWait("MenuScene/OnTapNotice", "Notice");
-		TapAndWait("NoticeScene/OnTouchBack", "Menu");
+		Play.TapAndWait("UI Root/Camera/MenuPanel(Clone)/setting/OnTapListMenu", "Menu");
+		Play.TapAndWait("MenuScene/OnTapNotice", "Notice");
+		Play.TapAndWait("NoticeScene/OnTouchBack", "Menu");
 		Assert.Empty(UnityEngine.Host.Exceptions);
 	}
 
-	// Each serialized field of a screen holds its own object: the header's figures, the shop's list and its row templates.
+	// Each serialized field of a screen holds its own object: the header's figures (the shop's rows: JobTests).
 	[Fact]
 	public void EachFieldOfAScreenHoldsItsOwnWidget()
 	{
 		Play.BootToGameMain();
 		HttpClientAlternative.AddItem(ItemID.ID_FREE_JEWEL, 7, true);
 		// Back to GameMain through the menu: the header shows the figures on arrival.
-		TapAndWait("UI Root/Camera/MenuPanel(Clone)/setting/OnTapListMenu", "Menu");
-		TapAndWait("MenuScene/OnTapBack", "GameMain");
+		Play.TapAndWait("UI Root/Camera/MenuPanel(Clone)/setting/OnTapListMenu", "Menu");
+		Play.TapAndWait("MenuScene/OnTapBack", "GameMain");
 		Assert.Contains("15,000", StandInPlayer.GamePlayer.Labels());
 		Assert.Contains("7", StandInPlayer.GamePlayer.Labels());
-
-		Assert.True(StandInPlayer.GamePlayer.Click("UI Root/Camera/MenuPanel(Clone)/shop/OnTapListMenu"));
-		UnityEngine.Host.RunFrames(60);
-		Assert.NotNull(UnityEngine.Host.FindExisting("UI Root(Popup)/Camera/ShopMainPopup(Clone)/objViewMain/objListRoot/list_00"));
 		Assert.Empty(UnityEngine.Host.Exceptions);
 	}
 

@@ -83,10 +83,11 @@ public class JobTests
 		Assert.True(StandInPlayer.GamePlayer.PlayUntil(() => !Controller.getInstance().is_lock && !PopupManager.Instance.IsShowing(), 1000));
 		int money = Play.User.Money, jewels = Play.User.Jewel;
 
-		UnityEngine.GameObject.Find("GameMainScene").GetComponent<GameMainScene>().OnTouchJewel();
-		UnityEngine.Host.Frame();
-		var shop = UnityEngine.Host.FindExisting("UI Root(Popup)/Camera/ShopMainPopup(Clone)").GetComponent<ShopMainPopup>();
-		shop.OnTradeButtonAction(new Network.Api.DataModel.PurchaseItem { purchase_item_id = 1 });   // Jewel x10 for real money
+		Assert.True(StandInPlayer.GamePlayer.Click("GameMainScene/OnTouchJewel"));
+		UnityEngine.Host.RunFrames(30);
+		var shop = UnityEngine.Host.FindExisting("UI Root(Popup)/Camera/ShopMainPopup(Clone)");
+		// The first row, Jewel x10 for real money.
+		Assert.True(StandInPlayer.GamePlayer.Click("UI Root(Popup)/Camera/ShopMainPopup(Clone)/objViewMain/objListRoot/list_00/OnBuyUserAction"));
 
 		// The player taps the error's OK (and any tutorial page) and is sent to Login, Title, GameMain.
 		Assert.True(StandInPlayer.GamePlayer.PlayUntilScene("Login", 1000));
@@ -94,7 +95,8 @@ public class JobTests
 		Assert.Equal(new[] { "Login", "Title", "GameMainLoad", "GameMain" }, StandInPlayer.GamePlayer.ScenesLoaded.GetRange(4, 4).ToArray());
 		Assert.Equal(money, Play.User.Money);
 		Assert.Equal(jewels, Play.User.Jewel);
-		Assert.False(shop.gameObject.activeInHierarchy);   // closed with the error
+		Assert.False(shop.activeInHierarchy);   // closed with the error
+		Assert.Empty(UnityEngine.Host.Exceptions);
 	}
 
 	[Fact]
@@ -160,40 +162,35 @@ public class JobTests
 	[Fact]
 	public void TheCatSetInOrganizeIsSavedAsTheSelectedCat()
 	{
-		string data = Play.Boot();
+		string data = Play.BootToGameMain();
 		var calico = DataUtil.CreateMainCharaData(10020, 1, 1, 0, 1, 0, 0, (int)Controller.getInstance().CurrentUnixTime);
-		Play.User.NyankoList.Add(calico);
+		Play.User.NyankoList.Add(calico);   // a second cat, as a summon gives it
 
-		// What the menu's organize_nyanko button leaves for the scene it loads.
-		var organize = new OrganizeSaveInfo();
-		organize.Mode = OrganizeSaveInfo.eMode.Nyanko;
-		organize.IsReinforge = true;
-		MenuSceneInfo.Instance.RequestInfo = organize;
-		UnityEngine.Application.LoadLevel("Organize");
-		Assert.True(UnityEngine.Host.RunUntil(() => UnityEngine.Host.CurrentScene == "Organize" && !Controller.getInstance().is_lock, 300) >= 0);
-
+		Play.TapAndWait("UI Root/Camera/MenuPanel(Clone)/organize_nyanko/OnTapListMenu", "Organize");
 		// A tap on the cat's icon, then on the sortie button.
-		UnityEngine.Object.FindObjectsOfType<NyankoListItem>().First(item => item.NekoID == 10020).OnSelect_();
-		UnityEngine.Object.FindObjectOfType<OrganizeNyanko>().OnTouchNyankoSetting();
+		string icon = UnityEngine.Object.FindObjectsOfType<NyankoListItem>().First(item => item.NekoID == 10020).name;
+		Assert.True(StandInPlayer.GamePlayer.Click("OrganizeScene/m_nyanko/m_list/" + icon + "/OnSelect_"));
+		Assert.True(StandInPlayer.GamePlayer.Click("OrganizeScene/m_nyanko/OnTouchNyankoSetting"));
 		UnityEngine.Host.RunFrames(10);
+		Play.TapAndWait("OrganizeScene/OnTouchBack", "GameMain");
 
 		Play.Boot(data);
 		Assert.Equal(10020, Play.User.SelectedNyankoData.main_character_id);
 	}
 
 	[Fact]
-	public void TheWorldMapsBackReturnsToTheSavedScene()
+	public void TheWorldMapShowsATouchedCastleAndGoesBackToTheSavedScene()
 	{
-		Play.Boot();
-		// What the menu saves when it leaves, and what its world button asks of the map.
-		MenuSceneInfo.Instance.SaveNowScene(new MenuSaveInfo());
-		MenuSceneInfo.Instance.RequestInfo = new WorldMapSaveInfo();
-		UnityEngine.Application.LoadLevel("WorldMapView");
-		Assert.True(UnityEngine.Host.RunUntil(() => UnityEngine.Host.CurrentScene == "WorldMapView" && !Controller.getInstance().is_lock, 300) >= 0);
+		Play.BootToGameMain();
 
-		UnityEngine.Object.FindObjectOfType<WorldMapViewHud>().OnTouchBack();
+		Play.TapAndWait("GameMainScene/OnTouchWorldMapView", "WorldMapView");
+		Assert.True(StandInPlayer.GamePlayer.Click("WorldMapViewScene/m_view/m_objSiroList/m_prefSiroInfo(Clone)#2/OnTouchMe"));
+		var castleName = UnityEngine.Host.FindExisting("WorldMapViewScene/m_hud/m_uiCastleName").GetComponent<UISprite>();
+		Assert.Equal(UIDef.GetCastleSpriteName(2, UIDef.CastleNameType.MF), castleName.spriteName);
 
-		Assert.True(UnityEngine.Host.RunUntil(() => UnityEngine.Host.CurrentScene == "Menu", 300) >= 0);
+		// GameMain saved itself when it opened the map.
+		Play.TapAndWait("WorldMapViewScene/m_hud/OnTouchBack", "GameMain");
+		Assert.Empty(UnityEngine.Host.Exceptions);
 	}
 
 	[Fact]

@@ -48,6 +48,14 @@ static class Play
 		return dataPath;
 	}
 
+	/// <summary>A tap that changes the scene, then the time the new scene takes to open.</summary>
+	public static void TapAndWait(string path, string scene)
+	{
+		Assert.True(StandInPlayer.GamePlayer.Click(path), "no object at " + path);
+		Assert.True(StandInPlayer.GamePlayer.RunUntilScene(scene, 300), "not at " + scene + " but " + Host.CurrentScene);
+		Host.RunFrames(60);
+	}
+
 	public static void FreshSingleton(Type singleton)
 	{
 		singleton.GetField("s_instance", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, null);

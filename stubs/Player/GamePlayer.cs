@@ -183,8 +183,8 @@ namespace StandInPlayer
 
 		/// <summary>
 		/// The object at the first count parts of the path, taking the active one where several
-		/// share a name; with make, a missing part of a placeholder tree is made as Transform.Find
-		/// makes it.
+		/// share a name, or the Nth of them for "NAME#N" (as a tap picks one of a list by its place);
+		/// with make, a missing part of a placeholder tree is made as Transform.Find makes it.
 		/// </summary>
 		static GameObject Resolve(string[] parts, int count, bool make)
 		{
@@ -192,10 +192,15 @@ namespace StandInPlayer
 			Transform current = root != null ? root.transform : null;
 			for (int i = 1; i < count && current != null; i++)
 			{
+				string name = parts[i];
+				int nth = 0, seen = 0, mark = name.LastIndexOf('#');
+				if (mark > 0 && int.TryParse(name.Substring(mark + 1), out nth)) name = name.Substring(0, mark);
 				Transform next = null;
 				foreach (Transform child in current)
 				{
-					if (child.name == parts[i] && (next == null || !next.gameObject.activeInHierarchy)) next = child;
+					if (child.name != name) continue;
+					seen++;
+					if (nth > 0 ? seen == nth : (next == null || !next.gameObject.activeInHierarchy)) next = child;
 				}
 				current = next ?? (make ? current.Find(parts[i]) : null);
 			}
