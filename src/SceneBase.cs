@@ -225,6 +225,17 @@ public class SceneBase : MonoBehaviour
 	}
 
 	/// <summary>
+	/// Back: leaves for the scene saved in the menu history, or GameMain when none is saved (as
+	/// HelpScene and NoticeScene go back).
+	/// </summary>
+	protected void requestSavedScene()
+	{
+		SceneSaveInfoBase saveInfo = SingletonMonoBehaviour<MenuSceneInfo>.Instance.GetCurrentSaveScne<SceneSaveInfoBase>();
+		string sceneName = (saveInfo == null) ? string.Empty : SingletonMonoBehaviour<MenuSceneInfo>.Instance.GetSceneNameFromGameflg(saveInfo.Scene);
+		requestChangeScene((sceneName == string.Empty) ? "GameMain" : sceneName, SCENE_CHANGE_DEFAULT_TIME);
+	}
+
+	/// <summary>
 	/// The scene to go back to after an error or a data restore: Login, which loads the saved user
 	/// again and signs in before the title (the tutorial's end goes there too).
 	/// </summary>

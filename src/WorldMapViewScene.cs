@@ -85,21 +85,6 @@ public class WorldMapViewScene : SceneBase
 		{
 			return;
 		}
-		controller.is_lock = true;
-
-		SceneSaveInfoBase saveInfo = SingletonMonoBehaviour<MenuSceneInfo>.Instance.GetCurrentSaveScne<SceneSaveInfoBase>();
-		if (saveInfo == null)
-		{
-			requestChangeScene("GameMain", SCENE_CHANGE_DEFAULT_TIME);
-		}
-		else
-		{
-			string sceneName = SingletonMonoBehaviour<MenuSceneInfo>.Instance.GetSceneNameFromGameflg(saveInfo.Scene);
-			if (sceneName == string.Empty)
-			{
-				sceneName = "GameMain";
-			}
-			requestChangeScene(sceneName, SCENE_CHANGE_DEFAULT_TIME);
-		}
+		requestSavedScene();
 	}
 }
