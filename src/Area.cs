@@ -203,6 +203,12 @@ public class Area
 	// エリアの開始
 	private void begin()
 	{
+		// The area's blocks are map numbers of its type's map data: past the data's end the course
+		// starts over from its first block.
+		if (Road.NextId + this.blockNum(this.Type) > Controller.getInstance().rungame.MapData.mapLength(this.Type))
+		{
+			Road.NextId = 0;
+		}
 		this.StartBlock = Road.NextId;
 		if (this.Type == AreaData.Type.Fever)
 		{

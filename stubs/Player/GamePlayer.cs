@@ -49,11 +49,53 @@ namespace StandInPlayer
 			Host.ClipEndEvents["cam_start"] = "SetStartTrigger";
 			Host.ClipEndEvents["cam_start_boss"] = "SetStartTrigger";
 			Host.TriggerStates["trigger_start"] = "pl_start";
+			// The road's objects: each map object's prefab carries its script on a child (a script
+			// at the root of an instance made without a parent destroys itself); the cannon's
+			// Animation has the clip that OnTrigger speeds up.
+			ItemPrefab("koban", typeof(kobanObject));
+			ItemPrefab("heart", typeof(HeartObject));
+			ItemPrefab("obstacle", typeof(hitObject));
+			foreach (string area in new[] { "normal", "boss", "fever", "enemyline" })
+			{
+				ItemPrefab("area_change_" + area, typeof(CannonObject), model => model.GetComponent<Animation>().clip = new AnimationClip { name = "cannon_standby", length = 1f });
+			}
+			// The area-end and filler roads: the bone chain _in/_0.._9/_out, a bone length apart.
+			foreach (RunGameDefine.MapKind map in Enum.GetValues(typeof(RunGameDefine.MapKind)))
+			{
+				foreach (string road in new[] { "normal_00", "fever_00" })
+				{
+					Host.PrefabContent[string.Format("GamePrefabs/FieldMapData/map_{0:D2}/{1}", (int)map, road)] = BoneChain;
+				}
+			}
+			// The stray boss's ball, and the end of its entry clip.
+			Host.PrefabComponents["GamePrefabs/BossData/BossBall/Bossball_Base"] = new[] { typeof(Bossball) };
+			Host.ClipEndEvents["BallEmission"] = "OnFinish";
 			ScenesLoaded.Clear();
 			Host.SceneLoaded -= OnSceneLoaded;
 			Host.SceneLoaded += OnSceneLoaded;
 			MakeBootObjects();
 			Application.LoadLevel(FirstScene);
+		}
+
+		/// <summary>The object of the map object's prefab (GamePrefabs/Items/NAME) that carries its script: a child named "model".</summary>
+		static void ItemPrefab(string name, Type script, Action<GameObject> more = null)
+		{
+			Host.PrefabContent["GamePrefabs/Items/" + name] = prefab =>
+			{
+				GameObject model = prefab.transform.Find("model").gameObject;
+				model.AddComponent(script);
+				if (more != null) more(model);
+			};
+		}
+
+		static void BoneChain(GameObject road)
+		{
+			Transform bone = road.transform.Find("_in");
+			foreach (string name in RunGameDefine.MAP_BONE_NAME)
+			{
+				bone = bone.Find(name);
+				bone.localPosition = Vector3.forward * 4f;
+			}
 		}
 
 		/// <summary>
@@ -66,8 +108,12 @@ namespace StandInPlayer
 				new KeyValuePair<string, Type>("Navi", typeof(Navi)),
 				new KeyValuePair<string, Type>("RunGameController", typeof(RunGame)),
 				new KeyValuePair<string, Type>("Navi/CameraPos/CameraTree/CameraLeaf", typeof(CameraAnimationEvent)),
+				new KeyValuePair<string, Type>("Navi/Player", typeof(Collider)),
 			} },
 		};
+
+		/// <summary>The tags of scene objects: the cat, whose collider the road's triggers test.</summary>
+		static readonly Dictionary<string, string> SceneTags = new Dictionary<string, string> { { "Navi/Player", "Player" } };
 
 		static void OnSceneLoaded(string scene)
 		{
@@ -77,6 +123,8 @@ namespace StandInPlayer
 				foreach (KeyValuePair<string, Type> entry in objects)
 				{
 					GameObject.Find(entry.Key).GetComponent(entry.Value);
+					string tag;
+					if (SceneTags.TryGetValue(entry.Key, out tag)) GameObject.Find(entry.Key).tag = tag;
 				}
 			}
 			ScenesLoaded.Add(scene);
@@ -182,29 +230,64 @@ namespace StandInPlayer
 		}
 
 		/// <summary>
+		/// What the physics engine reports when the cat's collider enters a trigger: OnTriggerEnter
+		/// with the collider of the cat (Navi/Player) to the scripts of the object at the path.
+		/// </summary>
+		public static bool Hit(string path)
+		{
+			string[] parts = path.Split('/');
+			GameObject go = Resolve(parts, parts.Length, false);
+			GameObject cat = Host.FindExisting("Navi/Player");
+			if (go == null || !go.activeInHierarchy || cat == null) return false;
+			go.SendMessage("OnTriggerEnter", cat.GetComponent<Collider>(), SendMessageOptions.DontRequireReceiver);
+			return true;
+		}
+
+		/// <summary>
 		/// The object at the first count parts of the path, taking the active one where several
 		/// share a name, or the Nth of them for "NAME#N" (as a tap picks one of a list by its place);
 		/// with make, a missing part of a placeholder tree is made as Transform.Find makes it.
+		/// Otherwise the first part names the objects of that name anywhere that hold the rest of
+		/// the path, in the order they were made (the road's coins: "koban/model").
 		/// </summary>
 		static GameObject Resolve(string[] parts, int count, bool make)
 		{
-			GameObject root = Host.FindExisting("/" + parts[0]);
-			Transform current = root != null ? root.transform : null;
+			Transform[] all = UnityEngine.Object.FindObjectsOfType<Transform>();
+			Transform root = Pick(Array.FindAll(all, t => t.parent == null), parts[0]);
+			GameObject at = root != null ? Walk(root, parts, count, make) : null;
+			if (at != null) return at;
+			string name = parts[0];
+			int nth = 0, seen = 0, mark = name.LastIndexOf('#');
+			if (mark > 0 && int.TryParse(name.Substring(mark + 1), out nth)) name = name.Substring(0, mark);
+			foreach (Transform t in all)
+			{
+				GameObject found = t.name == name ? Walk(t, parts, count, false) : null;
+				if (found != null && ++seen >= nth) return found;
+			}
+			return null;
+		}
+
+		static GameObject Walk(Transform current, string[] parts, int count, bool make)
+		{
 			for (int i = 1; i < count && current != null; i++)
 			{
-				string name = parts[i];
-				int nth = 0, seen = 0, mark = name.LastIndexOf('#');
-				if (mark > 0 && int.TryParse(name.Substring(mark + 1), out nth)) name = name.Substring(0, mark);
-				Transform next = null;
-				foreach (Transform child in current)
-				{
-					if (child.name != name) continue;
-					seen++;
-					if (nth > 0 ? seen == nth : (next == null || !next.gameObject.activeInHierarchy)) next = child;
-				}
-				current = next ?? (make ? current.Find(parts[i]) : null);
+				current = Pick(current, parts[i]) ?? (make ? current.Find(parts[i]) : null);
 			}
 			return current != null ? current.gameObject : null;
+		}
+
+		static Transform Pick(System.Collections.IEnumerable candidates, string name)
+		{
+			int nth = 0, seen = 0, mark = name.LastIndexOf('#');
+			if (mark > 0 && int.TryParse(name.Substring(mark + 1), out nth)) name = name.Substring(0, mark);
+			Transform next = null;
+			foreach (Transform child in candidates)
+			{
+				if (child.name != name) continue;
+				seen++;
+				if (nth > 0 ? seen == nth : (next == null || !next.gameObject.activeInHierarchy)) next = child;
+			}
+			return next;
 		}
 
 		/// <summary>

@@ -60,6 +60,10 @@ namespace StandInPlayer
 					string path = line.Trim().Substring(5).Trim();
 					if (!GamePlayer.Click(path)) Console.WriteLine("no object at " + path);
 					break;
+				case "hit":
+					string target = line.Trim().Substring(3).Trim();
+					if (!GamePlayer.Hit(target)) Console.WriteLine("no object at " + target);
+					break;
 				case "tap":
 					GamePlayer.TapScreen();
 					break;
@@ -81,7 +85,7 @@ namespace StandInPlayer
 				case "quit":
 					return 0;
 				default:
-					Console.WriteLine("commands: frames N | until SCENE [N] | click PATH | tap | type PATH TEXT | key NAME | pause on|off | labels | quit");
+					Console.WriteLine("commands: frames N | until SCENE [N] | click PATH | hit PATH | tap | type PATH TEXT | key NAME | pause on|off | labels | quit");
 					break;
 				}
 				ReportExceptions();

@@ -50,6 +50,12 @@ namespace UnityEngine
 		/// </summary>
 		public static Dictionary<string, Type[]> PrefabFieldComponents = new Dictionary<string, Type[]>();
 
+		/// <summary>
+		/// Content of prefabs that no file holds, by Resources path: the host makes it (children,
+		/// their places and components) on the blank prefab when it is first loaded.
+		/// </summary>
+		public static Dictionary<string, Action<GameObject>> PrefabContent = new Dictionary<string, Action<GameObject>>();
+
 		/// <summary>The clip of the Animation of prefabs that no file holds, by Resources path (a second long).</summary>
 		public static Dictionary<string, string> PrefabClips = new Dictionary<string, string>();
 

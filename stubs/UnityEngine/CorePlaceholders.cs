@@ -152,6 +152,10 @@ namespace UnityEngine
 						clip.length = 1f;
 						go.GetComponent<Animation>().clip = clip;
 					}
+					Action<GameObject> content;
+					if (Host.PrefabContent.TryGetValue(path, out content)) {
+						content(go);
+					}
 				}
 				if (typeof(Component).IsAssignableFrom(type)) {
 					return go.GetComponent(type);
