@@ -64,6 +64,20 @@ public class BootTests
 		Assert.Equal(0, exitCode);
 	}
 
+	// After the example, at GameMain: away and back (the reminders), then the back key and the quit popup's OK.
+	[Fact]
+	public void AwayTheRemindersAreScheduledAndTheQuitPopupsOkEndsThePlayer()
+	{
+		int exitCode;
+		string output = RunPlayer(Play.NewFolder(), File.ReadAllText(Path.Combine(AppContext.BaseDirectory, "new-user.txt"))
+			+ "pause on\npause off\nkey Escape\nframes 30\nclick UI Root(Popup)/Camera/Common2ButtonPopup(Clone)/OnTouchLeft\nuntil Title 1\n", out exitCode);
+		// Five reminders scheduled away and cleared again; the player stopped before its next command.
+		Assert.Contains("notify: cancelled 5", output);
+		Assert.DoesNotContain("not reached", output);
+		Assert.DoesNotContain("Exception", output);
+		Assert.Equal(0, exitCode);
+	}
+
 	[Fact]
 	public void AUserWithTutorialProgressStartsAtTheHomeScreenAndTheScenesKeepTheirHistory()
 	{

@@ -124,6 +124,13 @@ namespace StandInPlayer
 			var controller = new GameObject("Controller");
 			controller.AddComponent<SaveDataManager>();
 			controller.AddComponent<Controller>();
+
+			// UserLocalNotification schedules the reminders while the app is away (OnApplicationPause);
+			// the plugin's stand-in prints them where the player prints scenes.
+			UnityLocalNotification.Out = Out;
+			GameObject notification = GameObject.Find("LocalNotification");
+			notification.GetComponent<UserLocalNotification>();
+			UnityEngine.Object.DontDestroyOnLoad(notification);
 		}
 
 		public static string CurrentScene { get { return Host.CurrentScene; } }
@@ -209,17 +216,19 @@ namespace StandInPlayer
 
 		/// <summary>
 		/// Typing into the UIInput at the start of the line: the shortest path that names an input
-		/// takes it, the rest of the line is the text. False if no input is named.
+		/// takes it, the rest of the line is the text (none empties the input). False if no input
+		/// is named.
 		/// </summary>
 		public static bool TypeText(string pathAndText)
 		{
-			for (int space = pathAndText.IndexOf(' '); space > 0; space = pathAndText.IndexOf(' ', space + 1))
+			string line = pathAndText + " ";
+			for (int space = line.IndexOf(' '); space > 0; space = line.IndexOf(' ', space + 1))
 			{
-				string[] parts = pathAndText.Substring(0, space).Split('/');
+				string[] parts = line.Substring(0, space).Split('/');
 				GameObject go = Resolve(parts, parts.Length, false);
 				UIInput[] inputs = go != null ? go.GetComponents<UIInput>() : new UIInput[0];
 				if (inputs.Length == 0) continue;
-				inputs[0].value = pathAndText.Substring(space + 1);
+				inputs[0].value = pathAndText.Substring(Math.Min(space + 1, pathAndText.Length));
 				return true;
 			}
 			return false;

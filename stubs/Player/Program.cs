@@ -81,10 +81,12 @@ namespace StandInPlayer
 				case "quit":
 					return 0;
 				default:
-					Console.WriteLine("commands: frames N | until SCENE [N] | click PATH | tap | type PATH TEXT | key NAME | pause on|off | labels | quit");
+					Console.WriteLine("commands: frames N | until SCENE [N] | click PATH | tap | type PATH [TEXT] | key NAME | pause on|off | labels | quit");
 					break;
 				}
 				ReportExceptions();
+				// The game's Application.Quit (the quit popup's OK) ends the player.
+				if (Host.HasQuit) return 0;
 			}
 			return 0;
 		}

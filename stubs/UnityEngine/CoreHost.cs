@@ -79,6 +79,9 @@ namespace UnityEngine
 
 		public static int FrameCount { get; private set; }
 
+		/// <summary>Set by Application.Quit, after OnApplicationQuit: the player runs no more frames and stops.</summary>
+		public static bool HasQuit { get; private set; }
+
 		public static string CurrentScene { get; private set; }
 
 		internal static bool InEndOfFrame { get; private set; }
@@ -153,6 +156,7 @@ namespace UnityEngine
 			s_pendingScene = null;
 			CurrentScene = null;
 			FrameCount = 0;
+			HasQuit = false;
 			s_fixedAccumulator = 0f;
 			Time.ResetClock();
 			PlayerPrefs.Flush();
@@ -166,6 +170,9 @@ namespace UnityEngine
 		/// <summary>Runs one frame: Start, FixedUpdate, Update, invokes and coroutines, LateUpdate, end of frame.</summary>
 		public static void Frame()
 		{
+			if (HasQuit) {
+				return;
+			}
 			FrameCount++;
 			Time.AdvanceFrame();
 			try {
@@ -270,6 +277,7 @@ namespace UnityEngine
 		{
 			SendToAll("OnApplicationQuit", null);
 			PlayerPrefs.Flush();
+			HasQuit = true;
 		}
 
 		private static void CallAll(string message)

@@ -1,6 +1,8 @@
-// Stand-in for the local-notification plugin (UnityLocalNotification): records what is scheduled and cancelled; nothing is shown.
+// Stand-in for the local-notification plugin (UnityLocalNotification): records what is scheduled and cancelled, and prints
+// it to Out (the host's console); nothing is shown.
 using System;
 using System.Collections.Generic;
+using System.IO;
 using UnityEngine;
 
 public class UnityLocalNotification : MonoBehaviour
@@ -22,6 +24,9 @@ public class UnityLocalNotification : MonoBehaviour
 
 	public static int CancelCount { get; private set; }
 
+	/// <summary>Where each scheduled notification and each cancel of a non-empty schedule is printed; null = silent.</summary>
+	public static TextWriter Out;
+
 	/// <summary>
 	/// Schedules a notification; one with the same id replaces the earlier one.
 	/// </summary>
@@ -29,6 +34,7 @@ public class UnityLocalNotification : MonoBehaviour
 	{
 		scheduled.RemoveAll(n => n.Id == id);
 		scheduled.Add(new Notification { Id = id, Title = title, Message = message });
+		if (Out != null) Out.WriteLine("notify: " + id + " " + fireTime.ToString("s") + " " + title);
 	}
 
 	/// <summary>
@@ -36,6 +42,7 @@ public class UnityLocalNotification : MonoBehaviour
 	/// </summary>
 	public void CancelNotify()
 	{
+		if (Out != null && scheduled.Count > 0) Out.WriteLine("notify: cancelled " + scheduled.Count);
 		scheduled.Clear();
 		CancelCount++;
 	}
