@@ -100,6 +100,54 @@ public class JobTests
 	}
 
 	[Fact]
+	public void ARunEndsWhenObstaclesKillTheCatAndItsCoinsAreSaved()
+	{
+		string data = Play.BootToGameMain();
+		var run = Play.StartRun();
+		int money = Play.User.Money;   // the sortie's items are paid
+		UnityEngine.Host.RunFrames(200);
+		int coins = run.Koban;
+
+		Assert.True(StandInPlayer.GamePlayer.Hit("koban/model"));
+		Assert.Equal(coins + 1, run.Koban);
+		Assert.True(Play.RunWithContacts(() => run.Player.IsDeath, 40000), "the cat never died");
+
+		// The continue is offered; the user gives up and sees the run's result.
+		Play.WaitFor<RunGameContinuePopup>();
+		Assert.True(StandInPlayer.GamePlayer.Click("UI Root(Popup)/Camera/RunGameContinuePopup(Clone)/OnTapCancelButton"));
+		Play.WaitFor<RunGameResultPopup>();
+		Assert.Contains(run.Koban.ToString("#,0"), StandInPlayer.GamePlayer.Labels());
+		Assert.Contains(run.Score.ToString("#,0"), StandInPlayer.GamePlayer.Labels());
+		int earned = run.Koban;
+		Play.TapAndWait("UI Root(Popup)/Camera/RunGameResultPopup(Clone)/OnTapOkButton", "GameMain");
+		Assert.Equal(money + earned, Play.User.Money);
+		Assert.Empty(UnityEngine.Host.Exceptions);
+
+		Play.Boot(data);
+		Assert.Equal(money + earned, Play.User.Money);
+	}
+
+	[Fact]
+	public void AReportedMissionPaysItsJewels()
+	{
+		string data = Play.BootToGameMain();
+		// What a run's end records: one run, "Play 1 runs." cleared.
+		Play.User.AchievementData.SetRunGameData(Controller.getInstance().GameData.RunGame);
+
+		Assert.True(StandInPlayer.GamePlayer.Click("UI Root/Camera/MenuPanel(Clone)/achievement/OnTapAchievement"));
+		UnityEngine.Host.RunFrames(60);
+		var row = UnityEngine.Object.FindObjectsOfType<AchievementItemPartsRoot>().First(item => item.Description == "Play 1 runs.");
+		Assert.True(StandInPlayer.GamePlayer.Click("UI Root(Popup)/Camera/AchievementMainPopup(Clone)/objViewMain/objListRoot/" + row.name + "/OnTouchReport"));
+		Play.WaitFor<AchievementRewardPopup>();
+		Assert.True(StandInPlayer.GamePlayer.Click("UI Root(Popup)/Camera/AchievementRewardPopup(Clone)/OnTouch"));
+		UnityEngine.Host.RunFrames(30);
+
+		Assert.Equal(5, Play.User.Jewel);
+		Play.Boot(data);
+		Assert.Equal(5, Play.User.Jewel);
+	}
+
+	[Fact]
 	public void AQuestEndAddsTheRunsCoins()
 	{
 		Play.Boot();

@@ -56,6 +56,53 @@ static class Play
 		Host.RunFrames(60);
 	}
 
+	/// <summary>GameMain's run button and the item popup's sortie, as the user taps them: the run that starts.</summary>
+	public static RunGame StartRun()
+	{
+		Assert.True(StandInPlayer.GamePlayer.Click("GameMainScene/OnTouchGotoRunGame"));
+		Host.RunFrames(60);
+		Assert.True(StandInPlayer.GamePlayer.Click("UI Root(Popup)/Camera/CheatItemPopup(Clone)/OnTouchSyutsuzin"));
+		Assert.True(StandInPlayer.GamePlayer.RunUntilScene("RunGame", 600));
+		return Controller.getInstance().rungame;
+	}
+
+	/// <summary>
+	/// Runs frames with the contacts a physics engine reports, through the player's `hit`: each
+	/// obstacle the cat reaches, and the cannon once the cat is in it. False if the limit came first.
+	/// </summary>
+	public static bool RunWithContacts(Func<bool> done, int maxFrames)
+	{
+		Player cat = Controller.getInstance().rungame.Player;
+		for (int frame = 0; frame < maxFrames && !done(); frame++)
+		{
+			Host.Frame();
+			foreach (hitObject obstacle in UnityEngine.Object.FindObjectsOfType<hitObject>())
+			{
+				if (Vector3.Distance(obstacle.transform.position, cat.transform.position) < 2f) Hit(obstacle);
+			}
+			if (cat.IsAreaChangePrepare && cat.IsDirect)
+			{
+				foreach (CannonObject cannon in UnityEngine.Object.FindObjectsOfType<CannonObject>()) Hit(cannon);
+			}
+		}
+		Assert.Empty(Host.Exceptions);
+		return done();
+	}
+
+	/// <summary>Runs frames until the popup is the current one, then the time it takes to open.</summary>
+	public static void WaitFor<T>() where T : PopupBase
+	{
+		Assert.True(Host.RunUntil(() => PopupManager.Instance.GetCurrent() is T, 600) >= 0, typeof(T).Name + " never shown");
+		Host.RunFrames(60);
+	}
+
+	static void Hit(Component target)
+	{
+		string path = target.name;
+		for (Transform t = target.transform.parent; t != null; t = t.parent) path = t.name + "/" + path;
+		Assert.True(StandInPlayer.GamePlayer.Hit(path), "no object at " + path);
+	}
+
 	public static void FreshSingleton(Type singleton)
 	{
 		singleton.GetField("s_instance", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, null);

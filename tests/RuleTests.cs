@@ -168,4 +168,51 @@ public class RuleTests
 		Assert.Equal(freeLeft, Play.User.FreeJewel);
 		Assert.Equal(paidLeft, Play.User.PurchaseJewel);
 	}
+
+	// The run's end: a continue costs its jewels, and a run has one.
+	[Fact]
+	public void AContinueCostsItsJewelsAndARunHasOne()
+	{
+		Play.BootToGameMain();
+		var run = Play.StartRun();
+		Assert.True(Play.RunWithContacts(() => run.Player.IsDeath, 40000), "the cat never died");
+		Play.WaitFor<RunGameContinuePopup>();
+
+		// No jewels: the jewel shop's offer instead, and back to the continue.
+		Assert.True(StandInPlayer.GamePlayer.Click("UI Root(Popup)/Camera/RunGameContinuePopup(Clone)/OnTapOkButton"));
+		Play.WaitFor<PurchaseCheckPopup>();
+		Assert.True(StandInPlayer.GamePlayer.Click("UI Root(Popup)/Camera/PurchaseCheckPopup(Clone)/OnTapCancelButton"));
+		Play.WaitFor<RunGameContinuePopup>();
+
+		// With its ten jewels the cat runs on with full health.
+		HttpClientAlternative.AddItem(ItemID.ID_FREE_JEWEL, 10, true);
+		Assert.True(StandInPlayer.GamePlayer.Click("UI Root(Popup)/Camera/RunGameContinuePopup(Clone)/OnTapOkButton"));
+		Assert.True(Host.RunUntil(() => run.State == RunGame.RUNGAME_STATE.PLAY, 600) >= 0);
+		Assert.Equal(run.Player.HealthMax, run.Player.Health);
+		Assert.Equal(0, Play.User.Jewel);
+
+		// The next death goes straight to the result.
+		Assert.True(Play.RunWithContacts(() => run.Player.IsDeath, 40000), "the cat never died again");
+		Play.WaitFor<RunGameResultPopup>();
+	}
+
+	// The area's end: the cat waits in the cannon until it touches it; the cannon takes it into the
+	// next area, whose roads start over where the map data ends.
+	[Fact]
+	public void TheCannonTakesTheCatIntoTheNextArea()
+	{
+		Play.BootToGameMain();
+		var run = Play.StartRun();
+		Assert.True(Host.RunUntil(() => run.Player.IsAreaChangePrepare && run.Player.IsDirect, 20000) >= 0, "the cat never reached the cannon");
+		Host.RunFrames(600);
+		int meter = run.ViewMeter;
+		Host.RunFrames(300);
+		Assert.Equal(meter, run.ViewMeter);
+
+		Road.NextId = 40;   // the last block of the map data
+		Assert.True(Play.RunWithContacts(() => Road.NextId < 40 && !run.Player.IsDirect, 3000), "no next area");
+		Host.RunFrames(300);
+		Assert.False(float.IsNaN(run.Player.transform.position.z));
+		Assert.Empty(Host.Exceptions);
+	}
 }
