@@ -52,6 +52,9 @@ public class HttpClientAlternative
 		case ApiCategory.main_character:
 			result.response_parameter = MainCharacter((MainCharacterProtocol)data.protocol, data.client.bodyJson);
 			break;
+		case ApiCategory.equipment:
+			result.response_parameter = Equipment((EquipmentProtocol)data.protocol, data.client.bodyJson);
+			break;
 		default:
 			break;
 		}
@@ -361,7 +364,11 @@ public class HttpClientAlternative
                                 UseItem(cond.summons_material_id, DataUtil.GetSoulNumInSpecialSummon());
                                 break;
                             default:
-                                UseItem(cond.summons_material_id, cond.quantity);                                    
+                                if(false == UseItem(cond.summons_material_id, cond.quantity))
+                                {
+                                    response.result_code = Network.Api.ApiResultCode.ShortOfMoney;
+                                    return null;
+                                }
                                 break;
                     }
                     }
@@ -537,6 +544,13 @@ public class HttpClientAlternative
 		switch( protocol )
 		{
 		
+			case UserProtocol.get:
+			{
+				UserGetResponse response = new UserGetResponse();
+				response.user = user.UserParam;
+				response.ranking_result = user.RankingResultData;
+				return response;
+			}
 			case UserProtocol.set_name:
 			{
 				UserSetNameResponse response = new UserSetNameResponse();
@@ -594,6 +608,34 @@ public class HttpClientAlternative
         return null;
     }
     #endregion
+
+    #region Equipment
+	private static ApiResponseBase Equipment(EquipmentProtocol protocol, JsonData json)
+	{
+		var user = SingletonBase<UserData>.Instance;
+		
+		switch( protocol )
+		{
+		
+			case EquipmentProtocol.list:
+			{
+				EquipmentListResponse response = new EquipmentListResponse();
+				response.equipment = user.AccessoryList;
+				response.equipment_box = new List<EquipmentBox>();
+				foreach(var box in user.AccessoryBox)
+				{
+					response.equipment_box.Add(new EquipmentBox(){
+						equipment_box_id      = box.ID,
+						equipment_sequence_id = box.SequenceId,
+					});
+				}
+				return response;
+			}
+		}
+		
+		return null;
+	}
+	#endregion
 
     #region Present
     private static ApiResponseBase Present(PresentProtocol protocol, JsonData json)

@@ -1655,9 +1655,8 @@ public class SummonScene : SceneBase
         param.SummonCount = num;
         param.ResultAction = OnSummonCheckResult;
 
-        // RepeatNum is fixed at 2 here; the value sent to the server comes from the popup result,
-        // not from this field.
-        param.RepeatNum = 2;
+        // One summon a tap; the popup passes RepeatNum on in its result, which the request sends.
+        param.RepeatNum = 1;
 
         PopupManager.Instance.ShowReplace<SummonStartCheckPopup>(param);
     }

@@ -189,6 +189,7 @@ public class TitleScene : SceneBase
         }
 
         //Social認証
+        GooglePlayGames.PlayGamesPlatform.Activate ();
         Social.localUser.Authenticate((bool success) => {
             Debug.Log("Social Login: " + success);
             if (success)
@@ -388,6 +389,8 @@ public class TitleScene : SceneBase
 			};
 			param.CallbackOkBtn = () =>
 			{
+				// The restored user decides the next scene, as Start decided it for the replaced one.
+				nextScene = UserData.GetInstance().UserParam.tutorial_progress == 0 ? Controller.GAME_FLG.RUNGAME_LOAD : Controller.GAME_FLG.GAMEMAIN_LOAD;
 				nextStep();
 			};
 			PopupManager.Instance.Show<RestorePopup>(param, false);

@@ -9,13 +9,14 @@ using Xunit;
 /// </summary>
 public class BootTests
 {
-	static string RunPlayer(string dataPath, string commands, out int exitCode)
+	internal static string RunPlayer(string dataPath, string commands, out int exitCode, string backend = null)
 	{
 		var start = new ProcessStartInfo("dotnet", "\"" + Path.Combine(AppContext.BaseDirectory, "GamePlayer.dll") + "\" --data \"" + dataPath + "\"");
 		start.RedirectStandardInput = true;
 		start.RedirectStandardOutput = true;
 		start.RedirectStandardError = true;
 		start.UseShellExecute = false;
+		start.Environment["NCMB_DATA_PATH"] = backend ?? dataPath + "-ncmb";
 		using (Process process = Process.Start(start))
 		{
 			if (commands != null) process.StandardInput.Write(commands);
@@ -30,7 +31,7 @@ public class BootTests
 		}
 	}
 
-	static string Scenes(string output)
+	internal static string Scenes(string output)
 	{
 		var scenes = new System.Text.StringBuilder();
 		foreach (string line in output.Split('\n'))

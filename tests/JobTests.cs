@@ -26,6 +26,39 @@ public class JobTests
 		Assert.Equal(0, Play.User.Jewel);
 	}
 
+	static void SummonOnceInTheSummonScene()
+	{
+		Assert.True(StandInPlayer.GamePlayer.Click("SummonScene/objBodyView/OnNormaSummonTap"));
+		UnityEngine.Host.RunFrames(30);
+		Assert.True(StandInPlayer.GamePlayer.Click("UI Root(Popup)/Camera/SummonNormalSelectPopup(Clone)/OnOnceTap"));
+		UnityEngine.Host.RunFrames(30);
+		Assert.True(StandInPlayer.GamePlayer.Click("UI Root(Popup)/Camera/SummonStartCheckPopup(Clone)/OnOkOrShopTap"));
+	}
+
+	[Fact]
+	public void ASummonFromTheSummonSceneGrantsOnePerTapAndNeedsItsCoins()
+	{
+		Play.BootToGameMain();
+		Play.TapAndWait("UI Root/Camera/MenuPanel(Clone)/summon/OnTapListMenu", "Summon");
+		int money = Play.User.Money, cats = Play.User.NyankoList.Sum(cat => cat.num);
+
+		SummonOnceInTheSummonScene();
+		// The result popup comes and is closed as the user does; an error popup's OK would leave the scene.
+		Assert.True(StandInPlayer.GamePlayer.PlayUntil(() => PopupManager.Instance.GetCurrent() is NekoShosaiSPopup || PopupManager.Instance.GetCurrent() is Common1ButtonPopup, 1500));
+		Assert.True(StandInPlayer.GamePlayer.PlayUntil(() => !PopupManager.Instance.IsShowing(), 900));
+		Assert.False(StandInPlayer.GamePlayer.PlayUntil(() => UnityEngine.Host.CurrentScene != "Summon", 120));
+		Assert.Equal(money - 1000, Play.User.Money);
+		Assert.Equal(cats + 1, Play.User.NyankoList.Sum(cat => cat.num));
+
+		// Short of one summon's coins: refused, nothing granted.
+		HttpClientAlternative.UseItem(ItemID.ID_MONEY, Play.User.Money - 999, true);
+		SummonOnceInTheSummonScene();
+		UnityEngine.Host.RunFrames(60);
+		Assert.Equal(999, Play.User.Money);
+		Assert.Equal(cats + 1, Play.User.NyankoList.Sum(cat => cat.num));
+		Assert.Empty(UnityEngine.Host.Exceptions);
+	}
+
 	[Fact]
 	public void AShopExchangeTurnsJewelsIntoCoins()
 	{
@@ -140,6 +173,64 @@ public class JobTests
 		Assert.True(answer.IsSucceed());
 		Assert.Equal("Tama", Assert.IsType<UserSetNameResponse>(answer.response_parameter).registered_name);
 		Assert.Equal("Tama", Play.User.Name);
+	}
+
+	[Fact]
+	public void TheNameChangeInTheMenuSceneIsSavedWithNoErrorPopup()
+	{
+		string data = Play.BootToGameMain();
+		const string popup = "UI Root(Popup)/Camera/InputNamePopup(Clone)";
+		Play.TapAndWait("UI Root/Camera/MenuPanel(Clone)/setting/OnTapListMenu", "Menu");
+		Assert.True(StandInPlayer.GamePlayer.Click("MenuScene/OnTapChangeName"));
+		UnityEngine.Host.RunFrames(60);
+
+		// An empty name is refused: the entry stays.
+		Assert.True(StandInPlayer.GamePlayer.TypeText(popup + "/m_uiInput  "));
+		Assert.True(StandInPlayer.GamePlayer.Click(popup + "/OnTouchOkButton"));
+		UnityEngine.Host.RunFrames(60);
+		Assert.True(UnityEngine.Host.FindExisting(popup).activeInHierarchy);
+
+		Assert.True(StandInPlayer.GamePlayer.TypeText(popup + "/m_uiInput Mike"));
+		Assert.True(StandInPlayer.GamePlayer.Click(popup + "/OnTouchOkButton"));
+		UnityEngine.Host.RunFrames(100);
+		Assert.True(StandInPlayer.GamePlayer.Click(popup + "/OnTouchOkButton"));   // the name shown
+		// The user's data read again; an error popup's OK would leave the scene.
+		Assert.False(StandInPlayer.GamePlayer.PlayUntil(() => UnityEngine.Host.CurrentScene != "Menu", 300));
+		Assert.False(PopupManager.Instance.IsShowing());
+		Assert.Empty(UnityEngine.Host.Exceptions);
+
+		Play.Boot(data);
+		Assert.Equal("Mike", Play.User.Name);
+	}
+
+	[Fact]
+	public void ABackupMadeOnASecondStartIsRestoredByANewInstall()
+	{
+		Play.BootToGameMain();
+		Play.Call((api, done) => api.RequestUser(UserProtocol.set_name, done, "Tama"));
+		HttpClientAlternative.AddItem(ItemID.ID_MONEY, 1234, true);
+		Play.User.NyankoList.Add(DataUtil.CreateMainCharaData(10020, 1, 1, 0, 1, 0, 0, 0));
+		int money = Play.User.Money;
+		Assert.True(StandInPlayer.GamePlayer.Click("UI Root/Camera/MenuPanel(Clone)/backup/OnTapListMenu"));
+		UnityEngine.Host.RunFrames(30);
+		Assert.True(StandInPlayer.GamePlayer.Click("UI Root(Popup)/Camera/BackUpPopup(Clone)/OnTouchSaveBtn"));
+
+		// A new install, in a process of its own: a new user, then Title offers the backup and the user takes it.
+		const string popups = "click UI Root(Popup)/Camera/";
+		string data = Play.NewFolder(), install = "until Title\nframes 100\n" + popups + "Common1ButtonPopup(Clone)/OnTouch\nframes 60\ntap\nuntil Login\nuntil Title\nframes 200\n"
+			+ popups + "InputNamePopup(Clone)/OnTouchOkButton\nframes 100\n" + popups + "InputNamePopup(Clone)/OnTouchOkButton\nframes 300\n"
+			+ popups + "RestorePopup(Clone)/OnTouchLoadBtn\nframes 60\n" + popups + "Common1ButtonPopup(Clone)/OnTouch\nuntil GameMain\n";
+		int exitCode;
+		string output = BootTests.RunPlayer(data, install, out exitCode, System.Environment.GetEnvironmentVariable("NCMB_DATA_PATH"));
+		Assert.Equal("Logo Title Login Title GameMainLoad GameMain", BootTests.Scenes(output));
+		Assert.DoesNotContain("no object at", output);
+
+		// The restored user, on the next start.
+		Play.Boot(data);
+		Assert.True(StandInPlayer.GamePlayer.PlayUntilScene("GameMain", 3000));
+		Assert.Equal("Tama", Play.User.Name);
+		Assert.Equal(money, Play.User.Money);
+		Assert.NotNull(Play.User.GetMainCharacter(10020));
 	}
 
 	[Fact]

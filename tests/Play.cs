@@ -23,7 +23,13 @@ static class Play
 	{
 		FreshSingleton(typeof(SingletonBase<UserData>));
 		FreshSingleton(typeof(SingletonBase<MasterData>));
-		dataPath = dataPath ?? NewFolder();
+		typeof(Social).GetField("activeUser", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, null);   // no platform activated yet
+		if (dataPath == null)
+		{
+			dataPath = NewFolder();
+			// The backup server of its own too, so no other test's backup is offered.
+			Environment.SetEnvironmentVariable("NCMB_DATA_PATH", dataPath + "-ncmb");
+		}
 		Host.Quiet = true;
 		StandInPlayer.GamePlayer.Out = null;
 		StandInPlayer.GamePlayer.Boot(dataPath);

@@ -1,6 +1,8 @@
-// Stand-in for the NIFTY Cloud mobile backend SDK (NCMB): objects kept in memory by class name and id, callbacks answered at once.
+// Stand-in for the NIFTY Cloud mobile backend SDK (NCMB): objects kept by class name and id in a file of the backend's own (NCMB_DATA_PATH), callbacks answered at once.
 using System;
 using System.Collections.Generic;
+using System.IO;
+using System.Text.Json;
 
 namespace NCMB
 {
@@ -23,23 +25,79 @@ namespace NCMB
 	}
 
 	/// <summary>
-	/// The backend's data store: per class name, the saved fields of each object by object id.
+	/// The backend's data store: per class name, the saved fields of each object by object id. It
+	/// lives on the "server", not on the device: a file in the folder named by the environment
+	/// variable NCMB_DATA_PATH (else a folder of its own under the user's local data folder), read
+	/// for each call and written after each change, so every install on the machine shares it.
 	/// </summary>
 	internal static class NCMBStore
 	{
 		private static readonly object gate = new object();
-		private static readonly Dictionary<string, Dictionary<string, Dictionary<string, object>>> classes =
-			new Dictionary<string, Dictionary<string, Dictionary<string, object>>>();
+		private static Dictionary<string, Dictionary<string, Dictionary<string, object>>> classes;
 
+		private static string FilePath
+		{
+			get
+			{
+				string folder = Environment.GetEnvironmentVariable("NCMB_DATA_PATH");
+				if (string.IsNullOrEmpty(folder))
+					folder = Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.LocalApplicationData, Environment.SpecialFolderOption.DoNotVerify), "ncmb-standin");
+				return Path.Combine(folder, "NCMBStore.json");
+			}
+		}
+
+		/// <summary>
+		/// The objects of a class as the file holds them now (string, number and bool fields).
+		/// </summary>
 		private static Dictionary<string, Dictionary<string, object>> Class(string className)
 		{
-			Dictionary<string, Dictionary<string, object>> objects;
-			if (!classes.TryGetValue(className, out objects))
+			classes = new Dictionary<string, Dictionary<string, Dictionary<string, object>>>();
+			if (File.Exists(FilePath))
 			{
-				objects = new Dictionary<string, Dictionary<string, object>>();
-				classes[className] = objects;
+				var stored = JsonSerializer.Deserialize<Dictionary<string, Dictionary<string, Dictionary<string, JsonElement>>>>(File.ReadAllText(FilePath));
+				foreach (var storedClass in stored)
+				{
+					var objects = new Dictionary<string, Dictionary<string, object>>();
+					foreach (var storedObject in storedClass.Value)
+					{
+						var fields = new Dictionary<string, object>();
+						foreach (var field in storedObject.Value)
+							fields[field.Key] = Plain(field.Value);
+						objects[storedObject.Key] = fields;
+					}
+					classes[storedClass.Key] = objects;
+				}
 			}
-			return objects;
+			Dictionary<string, Dictionary<string, object>> found;
+			if (!classes.TryGetValue(className, out found))
+			{
+				found = new Dictionary<string, Dictionary<string, object>>();
+				classes[className] = found;
+			}
+			return found;
+		}
+
+		private static object Plain(JsonElement value)
+		{
+			long number;
+			switch (value.ValueKind)
+			{
+			case JsonValueKind.String: return value.GetString();
+			case JsonValueKind.Number: return value.TryGetInt64(out number) ? (object)number : value.GetDouble();
+			case JsonValueKind.True: return true;
+			case JsonValueKind.False: return false;
+			default: return null;
+			}
+		}
+
+		/// <summary>
+		/// Writes what Class read, with the caller's change.
+		/// </summary>
+		private static void Write()
+		{
+			Directory.CreateDirectory(Path.GetDirectoryName(FilePath));
+			File.WriteAllText(FilePath + ".new", JsonSerializer.Serialize(classes));
+			File.Move(FilePath + ".new", FilePath, true);
 		}
 
 		internal static string NewId()
@@ -52,6 +110,7 @@ namespace NCMB
 			lock (gate)
 			{
 				Class(className)[objectId] = new Dictionary<string, object>(fields);
+				Write();
 			}
 		}
 
@@ -71,7 +130,10 @@ namespace NCMB
 		{
 			lock (gate)
 			{
-				return Class(className).Remove(objectId);
+				if (!Class(className).Remove(objectId))
+					return false;
+				Write();
+				return true;
 			}
 		}
 
@@ -208,13 +270,28 @@ namespace NCMB
 	}
 
 	/// <summary>
-	/// A backend user: sign-up registers the name and password, log-in checks them.
+	/// A backend user: sign-up registers the name and password (kept with the user in the store),
+	/// log-in checks them.
 	/// </summary>
 	public class NCMBUser : NCMBObject
 	{
 		private const string UserClass = "user";
 
-		private static readonly Dictionary<string, string> passwords = new Dictionary<string, string>();
+		private static readonly object gate = new object();
+
+		/// <summary>
+		/// The stored fields of the user of that name, or null.
+		/// </summary>
+		private static Dictionary<string, object> Stored(string name)
+		{
+			foreach (var pair in NCMBStore.All(UserClass))
+			{
+				object value;
+				if (pair.Value.TryGetValue("userName", out value) && (string)value == name)
+					return pair.Value;
+			}
+			return null;
+		}
 
 		public NCMBUser() : base(UserClass)
 		{
@@ -238,17 +315,18 @@ namespace NCMB
 		public void SignUpAsync(Action<NCMBException> callback)
 		{
 			NCMBException error = null;
-			lock (passwords)
+			lock (gate)
 			{
 				if (string.IsNullOrEmpty(UserName) || string.IsNullOrEmpty(Password))
 					error = new NCMBException("E400002", "userName and password are required");
-				else if (passwords.ContainsKey(UserName))
+				else if (Stored(UserName) != null)
 					error = new NCMBException("E409001", "userName is duplicated: " + UserName);
 				else
 				{
-					passwords[UserName] = Password;
 					ObjectId = NCMBStore.NewId();
-					NCMBStore.Put(UserClass, ObjectId, fields);
+					var stored = new Dictionary<string, object>(fields);
+					stored["password"] = Password;
+					NCMBStore.Put(UserClass, ObjectId, stored);
 				}
 			}
 			if (callback != null)
@@ -258,10 +336,11 @@ namespace NCMB
 		public static void LogInAsync(string name, string password, Action<NCMBException> callback)
 		{
 			NCMBException error = null;
-			lock (passwords)
+			lock (gate)
 			{
-				string stored;
-				if (name == null || !passwords.TryGetValue(name, out stored) || stored != password)
+				var stored = name == null ? null : Stored(name);
+				object storedPassword;
+				if (stored == null || !stored.TryGetValue("password", out storedPassword) || (string)storedPassword != password)
 					error = new NCMBException("E401002", "Authentication error: wrong userName or password");
 			}
 			if (callback != null)
