@@ -10,20 +10,20 @@ using Xunit;
 public class JobTests
 {
 	[Fact]
-	public void ASummonGivesACharacterAndSpendsItsJewels()
+	public void GameMainsHighSummonGivesACatAndSpendsItsJewels()
 	{
-		Play.Boot();
+		Play.BootToGameMain();
 		HttpClientAlternative.AddItem(ItemID.ID_FREE_JEWEL, 3, true);   // the high summon (recipe 2) costs 3 jewels
+		int cats = Play.User.NyankoList.Sum(cat => cat.num);
 
-		var summon = ApiFlowManager.Instance.CreateApi<ApiReqSummonsDo>();
-		summon.RecipeId = 2;
-		Play.Send(summon);
+		Assert.True(StandInPlayer.GamePlayer.Click("UI Root/Camera/MenuPanel(Clone)/OnTapSummon"));
+		UnityEngine.Host.RunFrames(60);
+		Assert.True(StandInPlayer.GamePlayer.Click("UI Root(Popup)/Camera/SummonPopup(Clone)/OnTouchHighSummonBtn"));
+		// The user taps through the animation and closes the cat's card.
+		Assert.True(StandInPlayer.GamePlayer.PlayUntil(() => Play.User.Jewel == 0 && !Controller.getInstance().is_lock, 3000), "the summon never ended");
 
-		Assert.True(summon.IsSuccess);
-		var got = Assert.Single(summon.ResultDataList).MainCharacter;
-		Assert.NotNull(got);
-		Assert.NotNull(Play.User.GetMainCharacter(got.main_character_id));
-		Assert.Equal(0, Play.User.Jewel);
+		Assert.Equal(cats + 1, Play.User.NyankoList.Sum(cat => cat.num));
+		Assert.Empty(UnityEngine.Host.Exceptions);
 	}
 
 	static void SummonOnceInTheSummonScene()

@@ -67,6 +67,11 @@ namespace StandInPlayer
 					Host.PrefabContent[string.Format("GamePrefabs/FieldMapData/map_{0:D2}/{1}", (int)map, road)] = BoneChain;
 				}
 			}
+			// GameMain's summon: the animation's prefab, found by its name; the cat cards' rarity stars.
+			Host.PrefabFieldNames["SummonDirector.prefabSummonDirect"] = "SummonDirect";
+			Host.FieldListLengths["ForcedShutsujinPopup.rarityStars"] = 6;
+			Host.FieldListLengths["NyankoOrganizePopup.m_Stars"] = 6;
+			Host.FieldListLengths["NekoComparePopup.m_Stars"] = 6;
 			// The stray boss's ball, and the end of its entry clip.
 			Host.PrefabComponents["GamePrefabs/BossData/BossBall/Bossball_Base"] = new[] { typeof(Bossball) };
 			Host.ClipEndEvents["BallEmission"] = "OnFinish";

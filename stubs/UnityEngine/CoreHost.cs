@@ -56,6 +56,18 @@ namespace UnityEngine
 		/// </summary>
 		public static Dictionary<string, Action<GameObject>> PrefabContent = new Dictionary<string, Action<GameObject>>();
 
+		/// <summary>
+		/// Names of the prefabs that serialized GameObject fields hold, by "Class.field", where the
+		/// code finds the prefab's instance by its name (else the placeholder is named after the field).
+		/// </summary>
+		public static Dictionary<string, string> PrefabFieldNames = new Dictionary<string, string>();
+
+		/// <summary>
+		/// Lengths of serialized lists and arrays of references, by "Class.field": they hold that many
+		/// placeholders, as a prefab's list of its widgets does (other lists stay empty).
+		/// </summary>
+		public static Dictionary<string, int> FieldListLengths = new Dictionary<string, int>();
+
 		/// <summary>The clip of the Animation of prefabs that no file holds, by Resources path (a second long).</summary>
 		public static Dictionary<string, string> PrefabClips = new Dictionary<string, string>();
 

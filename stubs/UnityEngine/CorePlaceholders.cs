@@ -230,6 +230,21 @@ namespace UnityEngine
 						}
 					} else if (value == null) {
 						object empty = EmptyValue(ft);
+						int length;
+						if (empty is IList && Host.FieldListLengths.TryGetValue(c.GetType().Name + "." + f.Name, out length)) {
+							Type element = ft.IsArray ? ft.GetElementType() : ft.GetGenericArguments()[0];
+							if (ft.IsArray) {
+								empty = Array.CreateInstance(element, length);
+							}
+							for (int i = 0; i < length; i++) {
+								Object item = ForField(element, c, f.Name + i);
+								if (ft.IsArray) {
+									((Array)empty).SetValue(item, i);
+								} else {
+									((IList)empty).Add(item);
+								}
+							}
+						}
 						if (empty != null) {
 							f.SetValue(c, empty);
 						}
@@ -282,7 +297,8 @@ namespace UnityEngine
 			}
 			bool asset = owner.gameObject.m_isAsset;
 			if (ft == typeof(GameObject)) {
-				GameObject go = NewObject(fieldName, owner.transform, asset);
+				string prefabName;
+				GameObject go = NewObject(Host.PrefabFieldNames.TryGetValue(owner.GetType().Name + "." + fieldName, out prefabName) ? prefabName : fieldName, owner.transform, asset);
 				Type[] components;
 				if (Host.PrefabFieldComponents.TryGetValue(owner.GetType().Name + "." + fieldName, out components)) {
 					foreach (Type component in components) {

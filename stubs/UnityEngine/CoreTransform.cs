@@ -134,8 +134,22 @@ namespace UnityEngine
 		public Transform Find(string name)
 		{
 			Transform t = FindNoPlaceholder(name);
-			if (t == null && gameObject.m_placeholder && !string.IsNullOrEmpty(name) && !Placeholders.EndsNumberedChain(this, name)) {
-				t = Placeholders.ForTransformFind(this, name);
+			if (t == null && !string.IsNullOrEmpty(name)) {
+				// The path misses on a placeholder tree, or where it enters one (an instance of a
+				// blank prefab under an object the code made): placeholders along the rest of it.
+				Transform from = this;
+				int at = 0;
+				for (int slash = name.IndexOf('/'); slash > at; slash = name.IndexOf('/', at)) {
+					Transform next = from.FindNoPlaceholder(name.Substring(at, slash - at));
+					if (next == null) {
+						break;
+					}
+					from = next;
+					at = slash + 1;
+				}
+				if ((gameObject.m_placeholder || from.gameObject.m_placeholder) && !Placeholders.EndsNumberedChain(from, name.Substring(at))) {
+					t = Placeholders.ForTransformFind(from, name.Substring(at));
+				}
 			}
 			return t;
 		}
