@@ -268,9 +268,8 @@ namespace StandInPlayer
 			Transform root = Pick(Array.FindAll(all, t => t.parent == null), parts[0]);
 			GameObject at = root != null ? Walk(root, parts, count, make) : null;
 			if (at != null) return at;
-			string name = parts[0];
-			int nth = 0, seen = 0, mark = name.LastIndexOf('#');
-			if (mark > 0 && int.TryParse(name.Substring(mark + 1), out nth)) name = name.Substring(0, mark);
+			int nth, seen = 0;
+			string name = NameAndPlace(parts[0], out nth);
 			foreach (Transform t in all)
 			{
 				GameObject found = t.name == name ? Walk(t, parts, count, false) : null;
@@ -288,10 +287,19 @@ namespace StandInPlayer
 			return current != null ? current.gameObject : null;
 		}
 
-		static Transform Pick(System.Collections.IEnumerable candidates, string name)
+		/// <summary>The name of "NAME#N" and its place N (0 where none is given).</summary>
+		static string NameAndPlace(string part, out int nth)
 		{
-			int nth = 0, seen = 0, mark = name.LastIndexOf('#');
-			if (mark > 0 && int.TryParse(name.Substring(mark + 1), out nth)) name = name.Substring(0, mark);
+			int mark = part.LastIndexOf('#');
+			if (mark > 0 && int.TryParse(part.Substring(mark + 1), out nth)) return part.Substring(0, mark);
+			nth = 0;
+			return part;
+		}
+
+		static Transform Pick(System.Collections.IEnumerable candidates, string part)
+		{
+			int nth, seen = 0;
+			string name = NameAndPlace(part, out nth);
 			Transform next = null;
 			foreach (Transform child in candidates)
 			{
