@@ -104,8 +104,7 @@ static class Play
 
 	static void Hit(Component target)
 	{
-		string path = target.name;
-		for (Transform t = target.transform.parent; t != null; t = t.parent) path = t.name + "/" + path;
+		string path = StandInPlayer.GamePlayer.PathOf(target.transform);
 		Assert.True(StandInPlayer.GamePlayer.Hit(path), "no object at " + path);
 	}
 

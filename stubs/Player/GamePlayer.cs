@@ -382,7 +382,8 @@ namespace StandInPlayer
 			Host.Frame();
 		}
 
-		static string PathOf(Transform t)
+		/// <summary>The path of the object from its root, as `click` and `hit` take it.</summary>
+		public static string PathOf(Transform t)
 		{
 			return t.parent == null ? t.name : PathOf(t.parent) + "/" + t.name;
 		}
