@@ -55,6 +55,12 @@ public class HttpClientAlternative
 		case ApiCategory.equipment:
 			result.response_parameter = Equipment((EquipmentProtocol)data.protocol, data.client.bodyJson);
 			break;
+		case ApiCategory.summons_material:
+			result.response_parameter = SummonsMaterial((SummonsMaterialProtocol)data.protocol, data.client.bodyJson);
+			break;
+		case ApiCategory.cheat_item:
+			result.response_parameter = CheatItem((CheatItemProtocol)data.protocol, data.client.bodyJson);
+			break;
 		default:
 			break;
 		}
@@ -629,6 +635,54 @@ public class HttpClientAlternative
 						equipment_sequence_id = box.SequenceId,
 					});
 				}
+				return response;
+			}
+		}
+		
+		return null;
+	}
+	#endregion
+
+    #region SummonsMaterial, CheatItem
+	private static ApiResponseBase SummonsMaterial(SummonsMaterialProtocol protocol, JsonData json)
+	{
+		var user = SingletonBase<UserData>.Instance;
+		
+		switch( protocol )
+		{
+			case SummonsMaterialProtocol.list:
+			{
+				SummonsMaterialListResponse response = new SummonsMaterialListResponse();
+				var materials = new List<SummonsMaterial>();
+				foreach(var item in user.UserParam.item)
+				{
+					if( item.item_id >= 12 && item.item_id <= 17 )
+						materials.Add(new SummonsMaterial(){ summons_material_id = item.item_id, quantity = item.quantity });
+				}
+				response.summons_material = materials.ToArray();
+				return response;
+			}
+		}
+		
+		return null;
+	}
+	
+	private static ApiResponseBase CheatItem(CheatItemProtocol protocol, JsonData json)
+	{
+		var user = SingletonBase<UserData>.Instance;
+		
+		switch( protocol )
+		{
+			case CheatItemProtocol.list:
+			{
+				CheatItemListResponse response = new CheatItemListResponse();
+				var cheat_items = new List<CheatItem>();
+				foreach(var item in user.UserParam.item)
+				{
+					if( Enum.IsDefined(typeof(Buff.CheatItemBuff.eID), item.item_id) )
+						cheat_items.Add(new CheatItem(){ cheat_item_id = item.item_id, quantity = item.quantity });
+				}
+				response.cheat_item = cheat_items.ToArray();
 				return response;
 			}
 		}

@@ -428,4 +428,31 @@ public class JobTests
 		Assert.Equal(0, (int)self["score"]);
 		Assert.Equal(Play.User.Name, (string)self["name"]);
 	}
+
+	[Fact]
+	public void TheShopsExchangeEndsWithItsEndPopupAndNoErrorPopup()
+	{
+		Play.BootToGameMain();
+		HttpClientAlternative.AddItem(ItemID.ID_FREE_JEWEL, 5, true);
+		int money = Play.User.Money;
+
+		Assert.True(StandInPlayer.GamePlayer.Click("GameMainScene/OnTouchMoney"));
+		UnityEngine.Host.RunFrames(60);
+		Assert.True(StandInPlayer.GamePlayer.Click("UI Root(Popup)/Camera/GameMainTutorialPopup(Clone)/OnCloseTouch"));   // the shop's page
+		UnityEngine.Host.RunFrames(30);
+		// The second row, Coin Pack (1000 coins for 5 jewels); then the confirmation's OK.
+		Assert.True(StandInPlayer.GamePlayer.Click("UI Root(Popup)/Camera/ShopMainPopup(Clone)/objViewMain/objListRoot/list_01/OnBuyUserAction"));
+		Play.WaitFor<ShopItemBuyPupup>();
+		Assert.True(StandInPlayer.GamePlayer.Click("UI Root(Popup)/Camera/ShopItemBuyPupup(Clone)/OnOk"));
+
+		// The materials and cheat items are read again; the end popup comes, not an error.
+		Play.WaitFor<ShopItemBuyEndPopup>();
+		Assert.DoesNotContain("Error", StandInPlayer.GamePlayer.Labels());
+		Assert.True(StandInPlayer.GamePlayer.Click("UI Root(Popup)/Camera/ShopItemBuyEndPopup(Clone)/OnOk"));
+		UnityEngine.Host.RunFrames(60);
+		Assert.IsType<ShopMainPopup>(PopupManager.Instance.GetCurrent());
+		Assert.Equal("GameMain", UnityEngine.Host.CurrentScene);
+		Assert.Equal(money + 1000, Play.User.Money);
+		Assert.Empty(UnityEngine.Host.Exceptions);
+	}
 }
