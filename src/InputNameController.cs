@@ -235,6 +235,7 @@ public class InputNameController : SingletonMonoBehaviour<InputNameController>
     //--------
     private void onClickCancelButton()
     {
+        PopupManager.Instance.Hide();
         hideCallback();
         ApiRequestManager.Instance.RequestUser(UserProtocol.set_name, onReConnectionResult, currentName, null, 0);
     }

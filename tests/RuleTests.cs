@@ -215,4 +215,26 @@ public class RuleTests
 		Assert.False(float.IsNaN(run.Player.transform.position.z));
 		Assert.Empty(Host.Exceptions);
 	}
+
+	// The name change's cancel closes the popup and keeps the name; the scene's buttons answer again.
+	[Fact]
+	public void TheNameChangesCancelClosesThePopupAndKeepsTheName()
+	{
+		Play.BootToGameMain();
+		string name = Play.User.Name;
+		const string popup = "UI Root(Popup)/Camera/InputNamePopup(Clone)";
+		Play.TapAndWait("UI Root/Camera/MenuPanel(Clone)/setting/OnTapListMenu", "Menu");
+		Assert.True(StandInPlayer.GamePlayer.Click("MenuScene/OnTapChangeName"));
+		Host.RunFrames(60);
+
+		Assert.True(StandInPlayer.GamePlayer.TypeText(popup + "/m_uiInput Mike"));
+		Assert.True(StandInPlayer.GamePlayer.Click(popup + "/OnTouchCancelButton"));
+		Host.RunFrames(60);
+		Assert.False(PopupManager.Instance.IsShowing());
+		Assert.Equal(name, Play.User.Name);
+
+		Play.TapAndWait("MenuScene/OnTapBack", "GameMain");
+		Assert.False(PopupManager.Instance.IsShowing());
+		Assert.False(Controller.getInstance().is_lock);
+	}
 }
