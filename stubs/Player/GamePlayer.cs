@@ -59,6 +59,11 @@ namespace StandInPlayer
 			{
 				ItemPrefab("area_change_" + area, typeof(CannonObject), model => model.GetComponent<Animation>().clip = new AnimationClip { name = "cannon_standby", length = 1f });
 			}
+			// The tutorial's run guides: TutorialGuidBox reads its guide id from the prefab's name (gNN).
+			foreach (string guide in new[] { "g00", "g01", "g02", "g04", "g05" })
+			{
+				ItemPrefab(guide, typeof(TutorialGuidBox));
+			}
 			// The area-end and filler roads: the bone chain _in/_0.._9/_out, a bone length apart.
 			foreach (RunGameDefine.MapKind map in Enum.GetValues(typeof(RunGameDefine.MapKind)))
 			{
