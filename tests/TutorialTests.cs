@@ -1,0 +1,102 @@
+using System.Collections.Generic;
+using System.Linq;
+using UnityEngine;
+using Xunit;
+
+/// <summary>The tutorial: its run guides and pages, and what its end changes.</summary>
+public class TutorialTests
+{
+	const int AllTutorialBits = 4095;
+
+	/// <summary>
+	/// Runs the run's first area through the player's `hit` on each guide the cat reaches; a guide
+	/// shown is tapped away as the user does. Returns the guide panel's animation after each hit
+	/// that is one of the guides (guidNN), null after the others.
+	/// </summary>
+	static List<string> HitGuides(int guides)
+	{
+		Player cat = Controller.getInstance().rungame.Player;
+		var seen = new List<string>();
+		string[] names = { "guid00", "guid01", "guid02", "guid04", "guid05" };
+		for (int frame = 0; frame < 3000 && seen.Count < guides; frame++)
+		{
+			Host.Frame();
+			foreach (TutorialGuidBox guide in Object.FindObjectsOfType<TutorialGuidBox>())
+			{
+				if (Vector3.Distance(guide.transform.parent.position, cat.transform.position) >= 2f) continue;
+				Assert.True(StandInPlayer.GamePlayer.Hit(StandInPlayer.GamePlayer.PathOf(guide.transform)));
+				Host.RunFrames(40);
+				Animator panel = GuidePanel();
+				seen.Add(panel == null ? null : names.FirstOrDefault(name => panel.GetCurrentAnimatorStateInfo(0).IsName(name)));
+				StandInPlayer.GamePlayer.TapScreen();
+			}
+		}
+		return seen;
+	}
+
+	static Animator GuidePanel()
+	{
+		return Object.FindObjectsOfType<Animator>().FirstOrDefault(a => a.name == "UserGuidePanel(Clone)");
+	}
+
+	/// <summary>A menu's popup opened by its button, its tutorial page closed, then the popup closed.</summary>
+	static void OpenPage(string button, string close)
+	{
+		Assert.True(StandInPlayer.GamePlayer.Click("UI Root/Camera/MenuPanel(Clone)/" + button));
+		Host.RunFrames(100);
+		Assert.True(StandInPlayer.GamePlayer.Click("UI Root(Popup)/Camera/GameMainTutorialPopup(Clone)/OnCloseTouch"));
+		Host.RunFrames(30);
+		Assert.True(StandInPlayer.GamePlayer.Click("UI Root(Popup)/Camera/" + close));
+		Host.RunFrames(60);
+	}
+
+	[Fact]
+	public void TheTutorialEndsAndTheSummonScenes11SummonDrawsElevenCatsForTheirCoins()
+	{
+		string data = Play.Boot();
+		Assert.True(StandInPlayer.GamePlayer.PlayUntilScene("RunGame", 3000));
+		Host.RunFrames(60);
+
+		// The tutorial run: each guide shown once, its bit saved.
+		Assert.Equal(new[] { "guid00", "guid01", "guid02", "guid04", "guid05" }, HitGuides(5));
+		Assert.Equal(1 | 2 | 4 | 32 | 64, Play.User.UserParam.tutorial_progress);
+		Assert.True(StandInPlayer.GamePlayer.Click("RunGameScene/onPause"));
+		Host.RunFrames(30);
+		Assert.True(StandInPlayer.GamePlayer.Click("RunGameScene/onRetire"));
+		Host.RunFrames(30);
+		Assert.True(StandInPlayer.GamePlayer.Click("UI Root(Popup)/Camera/Common2ButtonPopup(Clone)/OnTouchRight"));
+		Assert.True(StandInPlayer.GamePlayer.RunUntilScene("GameMain", 3000));
+		Host.RunFrames(100);
+		Assert.True(StandInPlayer.GamePlayer.Click("UI Root(Popup)/Camera/GameMainTutorialPopup(Clone)/OnCloseTouch"));
+		Host.RunFrames(30);
+
+		// The boss area's guides (the boss notice, the full special gauge) come in a later run,
+		// where a draw brings the boss area: their bits saved as those guides save them.
+		TutorialManager.getInstance().saveTutorialProgress(8 | 16);
+		OpenPage("OnTapCharacter", "NyankoBookPopup(Clone)/OnTouchClose");
+		OpenPage("achievement/OnTapAchievement", "AchievementMainPopup(Clone)/OnBack");
+		OpenPage("OnTapSummon", "SummonPopup(Clone)/OnTouchCloseBtn");
+		OpenPage("OnTapShop", "ShopMainPopup(Clone)/OnBack");
+		Assert.Equal(AllTutorialBits, Play.User.UserParam.tutorial_progress);
+		Assert.Empty(Host.Exceptions);
+
+		// The next start: no tutorial, and the normal 11-summon (recipe 7) is eleven draws of the
+		// normal summon at its 1,000 coins.
+		Play.Boot(data);
+		Assert.True(StandInPlayer.GamePlayer.PlayUntilScene("GameMain", 3000));
+		Assert.True(TutorialManager.getInstance() == null);
+		Host.RunFrames(60);
+		Play.TapAndWait("UI Root/Camera/MenuPanel(Clone)/summon/OnTapListMenu", "Summon");
+		int money = Play.User.Money, cats = Play.User.NyankoList.Sum(cat => cat.num);
+		Assert.True(StandInPlayer.GamePlayer.Click("SummonScene/objBodyView/OnNormaSummonTap"));
+		Host.RunFrames(30);
+		Assert.True(StandInPlayer.GamePlayer.Click("UI Root(Popup)/Camera/SummonNormalSelectPopup(Clone)/OnMultiTap"));
+		Host.RunFrames(30);
+		Assert.True(StandInPlayer.GamePlayer.Click("UI Root(Popup)/Camera/SummonStartCheckPopup(Clone)/OnOkOrShopTap"));
+		Assert.True(StandInPlayer.GamePlayer.PlayUntil(() => Play.User.NyankoList.Sum(cat => cat.num) > cats && !PopupManager.Instance.IsShowing(), 3000), "the summon never ended");
+
+		Assert.Equal(cats + 11, Play.User.NyankoList.Sum(cat => cat.num));
+		Assert.Equal(money - 11000, Play.User.Money);
+		Assert.Empty(Host.Exceptions);
+	}
+}
