@@ -10,8 +10,8 @@ public class TutorialTests
 
 	/// <summary>
 	/// Runs the run's first area through the player's `hit` on each guide the cat reaches; a guide
-	/// shown is tapped away as the user does. Returns the guide panel's animation after each hit
-	/// that is one of the guides (guidNN), null after the others.
+	/// shown is tapped away as the user does. Returns the guide shown by each hit (the guide
+	/// panel's animation guidNN), null where the run goes on with none.
 	/// </summary>
 	static List<string> HitGuides(int guides)
 	{
@@ -25,9 +25,16 @@ public class TutorialTests
 			{
 				if (Vector3.Distance(guide.transform.parent.position, cat.transform.position) >= 2f) continue;
 				Assert.True(StandInPlayer.GamePlayer.Hit(StandInPlayer.GamePlayer.PathOf(guide.transform)));
-				Host.RunFrames(40);
+				Host.Frame();
+				if (Time.timeScale != 0f)
+				{
+					seen.Add(null);
+					continue;
+				}
+				// The game stands still on the guide.
 				Animator panel = GuidePanel();
-				seen.Add(panel == null ? null : names.FirstOrDefault(name => panel.GetCurrentAnimatorStateInfo(0).IsName(name)));
+				seen.Add(names.FirstOrDefault(name => panel.GetCurrentAnimatorStateInfo(0).IsName(name)));
+				Host.RunFrames(40);
 				StandInPlayer.GamePlayer.TapScreen();
 			}
 		}
@@ -97,6 +104,79 @@ public class TutorialTests
 
 		Assert.Equal(cats + 11, Play.User.NyankoList.Sum(cat => cat.num));
 		Assert.Equal(money - 11000, Play.User.Money);
+		Assert.Empty(Host.Exceptions);
+	}
+
+	/// <summary>A user who has been through the tutorial run, with every tutorial bit saved, started again: at GameMain.</summary>
+	static string BootAfterTheTutorial(string data)
+	{
+		TutorialManager.getInstance().saveTutorialProgress(AllTutorialBits);
+		Play.Boot(data);
+		Assert.True(StandInPlayer.GamePlayer.PlayUntilScene("GameMain", 3000));
+		Host.RunFrames(60);
+		return data;
+	}
+
+	[Fact]
+	public void AGuideWhoseBitIsSavedShowsNoMoreAndNoneDoesAfterTheTutorial()
+	{
+		string data = Play.BootToGameMain();   // bit 1 (guide 0) saved
+		int progress = Play.User.UserParam.tutorial_progress;
+		Play.StartRun();
+		Assert.Equal(new[] { null, "guid01" }, HitGuides(2));
+		Assert.Equal(progress | 2, Play.User.UserParam.tutorial_progress);
+
+		BootAfterTheTutorial(data);
+		Assert.True(TutorialManager.getInstance() == null);
+		Play.StartRun();
+		Assert.Null(GuidePanel());
+		Assert.Equal(new string[] { null }, HitGuides(1));
+		Assert.Equal(1f, Time.timeScale);
+		Assert.Equal(AllTutorialBits, Play.User.UserParam.tutorial_progress);
+		Assert.Empty(Host.Exceptions);
+	}
+
+	/// <summary>The price the Summon scene's check popup shows for a cat summon (high or not, once or 11), then cancelled.</summary>
+	static string CheckedPrice(bool high, bool eleven)
+	{
+		if (high)
+		{
+			Assert.True(StandInPlayer.GamePlayer.Click("SummonScene/objBodyView/" + (eleven ? "OnHeighSummonMultiAction" : "OnHeighSummonOnceAction")));
+		}
+		else
+		{
+			Assert.True(StandInPlayer.GamePlayer.Click("SummonScene/objBodyView/OnNormaSummonTap"));
+			Host.RunFrames(30);
+			Assert.True(StandInPlayer.GamePlayer.Click("UI Root(Popup)/Camera/SummonNormalSelectPopup(Clone)/" + (eleven ? "OnMultiTap" : "OnOnceTap")));
+		}
+		Host.RunFrames(30);
+		string price = GameObject.Find("UI Root(Popup)/Camera/SummonStartCheckPopup(Clone)/subWindow").GetComponentInChildren<UILabel>().text;
+		Assert.True(StandInPlayer.GamePlayer.Click("UI Root(Popup)/Camera/SummonStartCheckPopup(Clone)/OnCancelTap"));
+		Host.RunFrames(30);
+		return price;
+	}
+
+	[Fact]
+	public void TheSummonScenesCatSummonsTakeTheTutorialsRecipeUntilItsEndThenTheirOwn()
+	{
+		string data = Play.BootToGameMain();
+		Play.TapAndWait("UI Root/Camera/MenuPanel(Clone)/summon/OnTapListMenu", "Summon");
+		Assert.Equal("3", CheckedPrice(false, true));   // recipe 999, the first summon's
+
+		BootAfterTheTutorial(data);
+		Play.TapAndWait("UI Root/Camera/MenuPanel(Clone)/summon/OnTapListMenu", "Summon");
+		// Recipes 1, 7, 2 and 8: the purchase items 9004 to 9007.
+		Assert.Equal(new[] { "5", "55", "3", "33" }, new[] { CheckedPrice(false, false), CheckedPrice(false, true), CheckedPrice(true, false), CheckedPrice(true, true) });
+
+		// The high 11-summon: eleven draws of the high summon at its 3 jewels.
+		HttpClientAlternative.AddItem(ItemID.ID_FREE_JEWEL, 33, true);
+		int cats = Play.User.NyankoList.Sum(cat => cat.num);
+		Assert.True(StandInPlayer.GamePlayer.Click("SummonScene/objBodyView/OnHeighSummonMultiAction"));
+		Host.RunFrames(30);
+		Assert.True(StandInPlayer.GamePlayer.Click("UI Root(Popup)/Camera/SummonStartCheckPopup(Clone)/OnOkOrShopTap"));
+		Assert.True(StandInPlayer.GamePlayer.PlayUntil(() => Play.User.NyankoList.Sum(cat => cat.num) > cats && !PopupManager.Instance.IsShowing(), 3000), "the summon never ended");
+		Assert.Equal(cats + 11, Play.User.NyankoList.Sum(cat => cat.num));
+		Assert.Equal(0, Play.User.Jewel);
 		Assert.Empty(Host.Exceptions);
 	}
 }
