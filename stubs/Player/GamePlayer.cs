@@ -53,11 +53,28 @@ namespace StandInPlayer
 			// at the root of an instance made without a parent destroys itself); the cannon's
 			// Animation has the clip that OnTrigger speeds up.
 			ItemPrefab("koban", typeof(kobanObject));
-			ItemPrefab("heart", typeof(HeartObject));
+			ItemPrefab("heart", typeof(HeartObject), model => model.GetComponent<HeartObject>().val = 1f);
 			ItemPrefab("obstacle", typeof(hitObject));
 			foreach (string area in new[] { "normal", "boss", "fever", "enemyline" })
 			{
 				ItemPrefab("area_change_" + area, typeof(CannonObject), model => model.GetComponent<Animation>().clip = new AnimationClip { name = "cannon_standby", length = 1f });
+			}
+			// The attack orbs, small, middle and large: kougekidamaObject's serialized type on each
+			// prefab; their get effects carry Kougekidama, which flies its child rotation at the boss.
+			foreach (kougekidamaObject.Type size in Enum.GetValues(typeof(kougekidamaObject.Type)))
+			{
+				ItemPrefab("kougekidama_" + size.ToString().Substring(0, 1).ToLower(), typeof(kougekidamaObject),
+					model => typeof(kougekidamaObject).GetField("type", BindingFlags.NonPublic | BindingFlags.Instance).SetValue(model.GetComponent<kougekidamaObject>(), size));
+				Host.PrefabContent["GamePrefabs/Effects/Kougekidama" + size.ToString().Substring(0, 1)] = effect =>
+				{
+					effect.transform.Find("rotation");
+					effect.AddComponent<Kougekidama>();
+				};
+			}
+			// The bosses' drawn sprite, which BossBase tints (Uni2DSprite).
+			for (int series = 1; series <= 12; series++)
+			{
+				Host.PrefabContent[string.Format("GamePrefabs/BossData/Boss{0:D2}/Boss{0:D2}", series)] = boss => boss.transform.Find("sprite").gameObject.AddComponent<Uni2DSprite>();
 			}
 			// The area-end and filler roads: the bone chain _in/_0.._9/_out, a bone length apart.
 			foreach (RunGameDefine.MapKind map in Enum.GetValues(typeof(RunGameDefine.MapKind)))
@@ -252,6 +269,27 @@ namespace StandInPlayer
 			GameObject cat = Host.FindExisting("Navi/Player");
 			if (go == null || !go.activeInHierarchy || cat == null) return false;
 			go.SendMessage("OnTriggerEnter", cat.GetComponent<Collider>(), SendMessageOptions.DontRequireReceiver);
+			return true;
+		}
+
+		/// <summary>
+		/// What UICamera sends for a drag on the object at the path: OnPress(true), OnDrag with
+		/// deltas that add up to (dx, dy) over a few frames, then OnPress(false) (no click follows a drag).
+		/// </summary>
+		public static bool Drag(string path, float dx, float dy)
+		{
+			string[] parts = path.Split('/');
+			GameObject go = Resolve(parts, parts.Length, false);
+			if (go == null || !go.activeInHierarchy) return false;
+			const int frames = 4;
+			UICamera.Notify(go, "OnPress", true);
+			for (int i = 0; i < frames; i++)
+			{
+				Host.Frame();
+				UICamera.Notify(go, "OnDrag", new Vector2(dx / frames, dy / frames));
+			}
+			UICamera.Notify(go, "OnPress", false);
+			Host.Frame();
 			return true;
 		}
 

@@ -64,6 +64,12 @@ namespace StandInPlayer
 					string target = line.Trim().Substring(3).Trim();
 					if (!GamePlayer.Hit(target)) Console.WriteLine("no object at " + target);
 					break;
+				case "drag":
+					float dx, dy;
+					if (words.Length < 4 || !float.TryParse(words[words.Length - 2], out dx) || !float.TryParse(words[words.Length - 1], out dy)) { Console.WriteLine("usage: drag PATH DX DY"); break; }
+					string dragged = string.Join(" ", words, 1, words.Length - 3);
+					if (!GamePlayer.Drag(dragged, dx, dy)) Console.WriteLine("no object at " + dragged);
+					break;
 				case "tap":
 					GamePlayer.TapScreen();
 					break;
@@ -85,7 +91,7 @@ namespace StandInPlayer
 				case "quit":
 					return 0;
 				default:
-					Console.WriteLine("commands: frames N | until SCENE [N] | click PATH | hit PATH | tap | type PATH [TEXT] | key NAME | pause on|off | labels | quit");
+					Console.WriteLine("commands: frames N | until SCENE [N] | click PATH | hit PATH | drag PATH DX DY | tap | type PATH [TEXT] | key NAME | pause on|off | labels | quit");
 					break;
 				}
 				ReportExceptions();
