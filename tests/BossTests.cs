@@ -57,7 +57,7 @@ public class BossTests
 		Assert.True(boss.IsDeath);
 		Assert.True(run.Score >= score + boss.Parameter.Score);
 
-		// With no boss, a large orb fills the gauge by 20 and hurts nothing.
+		// With the boss gone, a large orb still fills the gauge, by 20.
 		float left = bosses.SpecialGauge;
 		Assert.True(Host.RunUntil(() => HitOrb("l"), 900) >= 0, "no large orb");
 		Assert.Equal(left + 20f, bosses.SpecialGauge);
