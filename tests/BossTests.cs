@@ -26,9 +26,21 @@ public class BossTests
 		return StandInPlayer.GamePlayer.Hit("kougekidama_" + size + "/model");
 	}
 
+	/// <summary>Hits the orbs that the cat reaches, as the physics engine reports them; then whether done.</summary>
+	static bool OrbsInReachUntil(System.Func<bool> done)
+	{
+		Player cat = Controller.getInstance().rungame.Player;
+		foreach (kougekidamaObject orb in Object.FindObjectsOfType<kougekidamaObject>())
+		{
+			if (Vector3.Distance(orb.transform.position, cat.transform.position) < 2f)
+				StandInPlayer.GamePlayer.Hit(StandInPlayer.GamePlayer.PathOf(orb.transform));
+		}
+		return done();
+	}
+
 	// A boss area: each orb hit sends an orb at the boss, whose HP goes down, and fills the special
-	// gauge by its size; a swipe up strikes with the special attack; the beaten boss's score is added,
-	// its road ends and the run goes on.
+	// gauge by its size; with the gauge full a tap jumps into the special attack, whose swipes up
+	// strike; the beaten boss's score is added, its road ends and the run goes on.
 	[Fact]
 	public void ABossIsBeatenThroughItsOrbsAndTheSwipe()
 	{
@@ -48,19 +60,30 @@ public class BossTests
 			Assert.True(boss.Parameter.Health < hp);
 		}
 
-		// A swipe up strikes with the special attack, which beats the boss: its score is added.
+		// Orbs until the gauge is full, and the boss still stands.
+		Assert.True(Host.RunUntil(() => OrbsInReachUntil(() => bosses.IsSpecialMax), 6000) >= 0, "the gauge never filled");
+		Host.RunFrames(15);
+		Assert.False(boss.IsDeath);
+
+		// A tap jumps into the special attack; each swipe up strikes.
+		Assert.True(Host.RunUntil(() => run.Player.IsPlayerControll && !run.Player.IsJump, 600) >= 0);
+		Assert.True(StandInPlayer.GamePlayer.Drag("Navi/Player", 5, 5));
+		Assert.True(Host.RunUntil(() => run.Player.SAttackState == Player.AttackState.Attack, 120) >= 0, "no special attack");
+		Host.RunFrames(10);   // the first strike's swing
 		int score = run.Score;
 		float health = boss.Parameter.Health;
 		Assert.True(StandInPlayer.GamePlayer.Drag("Navi/Player", 0, 200));
 		Assert.True(boss.Parameter.Health < health);
+
+		// Orbs until it is beaten: its score is added.
+		Assert.True(Host.RunUntil(() => OrbsInReachUntil(() => boss.IsDeath), 6000) >= 0, "the boss was never beaten");
 		Assert.True(Host.RunUntil(() => !bosses.IsBossRoad, 3000) >= 0, "the battle never ended");
-		Assert.True(boss.IsDeath);
 		Assert.True(run.Score >= score + boss.Parameter.Score);
 
 		// With the boss gone, a large orb still fills the gauge, by 20.
 		float left = bosses.SpecialGauge;
 		Assert.True(Host.RunUntil(() => HitOrb("l"), 900) >= 0, "no large orb");
-		Assert.Equal(left + 20f, bosses.SpecialGauge);
+		Assert.Equal(System.Math.Min(left + 20f, 200f), bosses.SpecialGauge);
 
 		// The run goes on.
 		int meter = run.ViewMeter;
