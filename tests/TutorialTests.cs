@@ -179,4 +179,39 @@ public class TutorialTests
 		Assert.Equal(0, Play.User.Jewel);
 		Assert.Empty(Host.Exceptions);
 	}
+
+	// In a later run's boss area, the boss notice shows guide 3 and the full special gauge guide 10,
+	// each saving its bit (8, 16).
+	[Fact]
+	public void TheBossNoticeAndTheFullGaugeShowTheirGuidesAndSaveTheirBits()
+	{
+		Play.BootToGameMain();
+		Player cat = Play.StartRun().Player;
+		// The cannon at each area's end, until a boss area's notice.
+		for (int frame = 0; frame < 60000 && (Play.User.UserParam.tutorial_progress & 8) == 0; frame++)
+		{
+			Host.Frame();
+			if (cat.IsAreaChangePrepare && cat.IsDirect)
+			{
+				foreach (CannonObject cannon in Object.FindObjectsOfType<CannonObject>())
+					StandInPlayer.GamePlayer.Hit(StandInPlayer.GamePlayer.PathOf(cannon.transform));
+			}
+		}
+		Assert.Equal(0f, Time.timeScale);
+		Assert.True(GuidePanel().GetCurrentAnimatorStateInfo(0).IsName("guid03"));
+		Host.RunFrames(40);
+		StandInPlayer.GamePlayer.TapScreen();
+
+		// The orbs as they come, until the gauge is full.
+		System.Func<bool> orbsUntilTheGuide = () =>
+		{
+			foreach (string size in new[] { "l", "m", "s" }) StandInPlayer.GamePlayer.Hit("kougekidama_" + size + "/model");
+			return Time.timeScale == 0f;
+		};
+		Assert.True(Host.RunUntil(orbsUntilTheGuide, 3000) >= 0, "the gauge never filled");
+		Assert.Equal(200f, Controller.getInstance().rungame.BossManager.SpecialGauge);
+		Assert.True(GuidePanel().GetCurrentAnimatorStateInfo(0).IsName("guid10"));
+		Assert.Equal(8 | 16, Play.User.UserParam.tutorial_progress & (8 | 16));
+		Assert.Empty(Host.Exceptions);
+	}
 }
