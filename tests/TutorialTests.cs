@@ -104,6 +104,10 @@ public class TutorialTests
 
 		Assert.Equal(cats + 11, Play.User.NyankoList.Sum(cat => cat.num));
 		Assert.Equal(money - 11000, Play.User.Money);
+		// The animation skipped: the list of the eleven opens.
+		Assert.True(StandInPlayer.GamePlayer.Click("SummonScene/OnTouchSummon11Skip"));
+		Assert.True(StandInPlayer.GamePlayer.PlayUntil(() => PopupManager.Instance.GetCurrent() is Summon11Popup, 3000), "no list");
+		Host.RunFrames(30);
 		Assert.Empty(Host.Exceptions);
 	}
 

@@ -37,6 +37,9 @@ namespace StandInPlayer
 			if (!string.IsNullOrEmpty(dataPath)) Host.DataPath = dataPath;
 			Host.SceneClassNames["Menu"] = "MenueScene";
 			Host.PrefabComponents["GamePrefabs/UIs/Tutorial/TutorialManager"] = new[] { typeof(TutorialManager) };
+			// The Summon scene's root carries SummonScene alone (no SummonDirector, which GameMain's
+			// summon makes under the same name).
+			Host.SceneRootComponents["Summon"] = new Type[0];
 			// The shop list's header row is no item row.
 			Host.PrefabFieldComponents["ShopBodyView.prefabHeaderItem"] = new Type[0];
 			// The guide balloons' appear clip (GuidTweet plays the first clip of the Animation).

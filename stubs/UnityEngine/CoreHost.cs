@@ -51,6 +51,12 @@ namespace UnityEngine
 		public static Dictionary<string, Type[]> PrefabFieldComponents = new Dictionary<string, Type[]>();
 
 		/// <summary>
+		/// Components of a scene's root beside its scene class, by scene name: where listed, the root
+		/// carries these and no others (a lookup of another component misses, as in the real scene).
+		/// </summary>
+		public static Dictionary<string, Type[]> SceneRootComponents = new Dictionary<string, Type[]>();
+
+		/// <summary>
 		/// Content of prefabs that no file holds, by Resources path: the host makes it (children,
 		/// their places and components) on the blank prefab when it is first loaded.
 		/// </summary>
@@ -595,6 +601,13 @@ namespace UnityEngine
 			Type type = FindType(className);
 			if (type != null && typeof(Component).IsAssignableFrom(type) && !type.IsAbstract) {
 				root.AddComponent(type);
+				Type[] carried;
+				if (SceneRootComponents.TryGetValue(scene, out carried)) {
+					foreach (Type component in carried) {
+						root.AddComponent(component);
+					}
+					root.m_componentsKnown = true;
+				}
 			} else {
 				Debug.LogWarning("Scene '" + scene + "': no component class '" + className + "' found; the scene root is blank");
 			}
