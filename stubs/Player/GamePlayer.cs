@@ -59,6 +59,35 @@ namespace StandInPlayer
 			{
 				ItemPrefab("area_change_" + area, typeof(CannonObject), model => model.GetComponent<Animation>().clip = new AnimationClip { name = "cannon_standby", length = 1f });
 			}
+			// The enemy line (its id in the start's name, e00 = line 0), the road enemies (001 a
+			// Pawn, 014 a Ninjya, by the name's number) with the body that a hit knocks away, and
+			// the normal area's fever letters, run items, score stars, wall, ramps, jump guide and
+			// a pit's start and end, with their serialized values.
+			ItemPrefab("e00_enemyline_start", typeof(EnemyLineStart));
+			ItemPrefab("enemyline_end", typeof(EnemyLineEnd));
+			foreach (string enemy in new[] { "001_enemy", "014_enemy" })
+			{
+				ItemPrefab(enemy, typeof(Enemy), model => { model.AddComponent<Rigidbody>().useGravity = false; model.AddComponent<BoxCollider>().isTrigger = true; model.GetComponent<Enemy>().add_score = 100; });
+			}
+			for (int letter = 1; letter <= 4; letter++)
+			{
+				int type = letter;
+				ItemPrefab("fever_" + letter, typeof(fiverObject), model => model.GetComponent<fiverObject>().fever_type = type);
+			}
+			RunItem("item_dash", itemObject.Type.Dash, 5f);
+			RunItem("item_heart", itemObject.Type.Heart, 1f);
+			RunItem("item_magnet", itemObject.Type.Magnet, 10f);
+			RunItem("item_gigantic", itemObject.Type.Gigantic, 5f);
+			RunItem("item_shield", itemObject.Type.Shield, 1f);
+			ScoreStar("score_copper", ScoreObject.Type.Copper, 10);
+			ScoreStar("score_silver", ScoreObject.Type.Silver, 50);
+			ScoreStar("score_gold", ScoreObject.Type.Gold, 100);
+			ItemPrefab("wall", typeof(wallObject), model => model.GetComponent<wallObject>().hit_movepower = 2f);
+			ItemPrefab("jumpboard", typeof(jumpObject), model => model.GetComponent<jumpObject>().jump_effect_str = string.Empty);
+			ItemPrefab("trampoline", typeof(TrampolineObject), model => model.GetComponent<TrampolineObject>().jump_effect_str = string.Empty);
+			ItemPrefab("jump_guide", typeof(JumpGuideObject));
+			ItemPrefab("ana_start", typeof(anaObject), model => model.GetComponent<anaObject>().type = anaObject.ANA_TYPE.START);
+			ItemPrefab("ana_end", typeof(anaObject), model => model.GetComponent<anaObject>().type = anaObject.ANA_TYPE.END);
 			// The area-end and filler roads: the bone chain _in/_0.._9/_out, a bone length apart.
 			foreach (RunGameDefine.MapKind map in Enum.GetValues(typeof(RunGameDefine.MapKind)))
 			{
@@ -91,6 +120,16 @@ namespace StandInPlayer
 				model.AddComponent(script);
 				if (more != null) more(model);
 			};
+		}
+
+		static void RunItem(string name, itemObject.Type type, float val)
+		{
+			ItemPrefab(name, typeof(itemObject), model => { itemObject item = model.GetComponent<itemObject>(); item.item_type = type; item.val = val; });
+		}
+
+		static void ScoreStar(string name, ScoreObject.Type type, int score)
+		{
+			ItemPrefab(name, typeof(ScoreObject), model => { ScoreObject star = model.GetComponent<ScoreObject>(); typeof(ScoreObject).GetField("type", BindingFlags.NonPublic | BindingFlags.Instance).SetValue(star, type); star.add_score = score; });
 		}
 
 		static void BoneChain(GameObject road)
