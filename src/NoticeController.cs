@@ -13,13 +13,14 @@ public class NoticeController : MonoBehaviour {
 	}
 
 	/// <summary>
-	/// Indexed by (int)NoticeType, so this order must match Boss, LinearMove, LinearFever in the
-	/// enum.
+	/// Indexed by (int)NoticeType, so this order must match Boss, LinearMove, LinearFever, Tap in
+	/// the enum.
 	/// </summary>
 	private readonly string[] spriteNames = new string[]{
 		"game_linear_boss",
 		"game_linear_idou",
 		"game_linear_fever",
+		"game_tap",
 	};
 
 	private UISprite detail;
