@@ -55,6 +55,8 @@ public class RoadTests
 		var missions = Play.User.AchievementData;
 		Assert.Equal(16, missions.GetAchievementValue(Achievement.Type.Enemy, Achievement.Term.Total));
 		Assert.Equal(1, missions.GetAchievementValue(Achievement.Type.EnemyLine, Achievement.Term.Total));
+		Assert.Equal(Achievement.ClearFlg.ClearAndNextLevel, missions.CheckClear(Achievement.Type.Enemy, Achievement.Term.Total));   // 10 enemies
+		Assert.Equal(Achievement.ClearFlg.ClearAndNextLevel, missions.CheckClear(Achievement.Type.EnemyLine, Achievement.Term.Total));   // 1 line
 		Assert.Empty(Host.Exceptions);
 	}
 
