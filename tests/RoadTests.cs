@@ -7,14 +7,17 @@ using Xunit;
 /// <summary>The road's objects: the enemy line, and the normal area's letters, items, stars, walls and ramps.</summary>
 public class RoadTests
 {
-	/// <summary>A run from GameMain to the first area's cannon, whose next area is the given one (Area.ConditionProc draws it at random).</summary>
-	static RunGame RunToCannon(AreaData.Type next)
+	/// <summary>A run from GameMain through the first area's cannon into the given area (Area.ConditionProc draws it at random).</summary>
+	static RunGame RunIntoArea(AreaData.Type next)
 	{
 		Play.BootToGameMain();
 		var run = Play.StartRun();
 		Assert.True(Host.RunUntil(() => run.Player.IsAreaChangePrepare && run.Player.IsDirect, 20000) >= 0, "the cat never reached the cannon");
 		var area = (Area)typeof(AreaManager).GetField("area", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(run.GetComponent<AreaManager>());
 		area.SetNextArea(next);
+		Hit(StandInPlayer.GamePlayer.PathOf(Object.FindObjectOfType<CannonObject>().transform));
+		Assert.True(Host.RunUntil(() => !run.Player.IsDirect, 3000) >= 0, "the cannon never fired");
+		Host.RunFrames(30);
 		return run;
 	}
 
@@ -26,10 +29,7 @@ public class RoadTests
 	[Fact]
 	public void AnEnemyLineStartsCountsItsKillsAndEndsAndTheKillsReachTheMissions()
 	{
-		var run = RunToCannon(AreaData.Type.EnemyLine);
-		Hit(StandInPlayer.GamePlayer.PathOf(Object.FindObjectOfType<CannonObject>().transform));
-		Assert.True(Host.RunUntil(() => !run.Player.IsDirect, 3000) >= 0, "the cannon never fired");
-		Host.RunFrames(30);
+		var run = RunIntoArea(AreaData.Type.EnemyLine);
 
 		// The line's start shows its 20 enemies (line 0 of stage_enemyline); each kill counts down.
 		Hit("e00_enemyline_start/model");
@@ -65,10 +65,7 @@ public class RoadTests
 	[Fact]
 	public void AnEnemyLinePaysItsBonusFromItsClearCountAndItsPerfectForAll()
 	{
-		var run = RunToCannon(AreaData.Type.EnemyLine);
-		Hit(StandInPlayer.GamePlayer.PathOf(Object.FindObjectOfType<CannonObject>().transform));
-		Assert.True(Host.RunUntil(() => !run.Player.IsDirect, 3000) >= 0, "the cannon never fired");
-		Host.RunFrames(30);
+		var run = RunIntoArea(AreaData.Type.EnemyLine);
 		var line = (EnemyLine)typeof(RunGame).GetField("enemyLine", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(run);
 		var starts = Object.FindObjectsOfType<EnemyLineStart>();
 		Assert.Equal(3, starts.Length);
