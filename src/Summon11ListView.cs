@@ -53,17 +53,26 @@ public class Summon11ListView : MonoBehaviour
 		}
 
 		PresentList = new List<Network.SummonsDoResult>();
-		// The rooted path only matches a top-level object named SummonScene. If it or its director
-		// is missing, the list stays empty and RefreshView draws no rows.
+		// The rooted path only matches a top-level object named SummonScene: GameMain's
+		// SummonDirector, or the Summon scene's root, whose SummonScene holds the draws. If neither
+		// is there, the list stays empty and RefreshView draws no rows.
 		var s = GameObject.Find ("/SummonScene");
 		if(s != null)
 		{
 			var Director = s.GetComponent<SummonDirector>();
+			var Scene = (Director == null) ? s.GetComponent<SummonScene>() : null;
 			if(Director != null)
 			{
 				for(int i = 0; i < Director.playSummonCount ; ++i)
 				{
 					PresentList.Add(Director.indexSummonData(i));
+				}
+			}
+			else if(Scene != null)
+			{
+				for(int i = 0; i < Scene.playSummonCount ; ++i)
+				{
+					PresentList.Add(Scene.indexSummonData(i));
 				}
 			}
 		}

@@ -161,7 +161,7 @@ public class JobTests
 	}
 
 	[Fact]
-	public void AReportedMissionPaysItsJewels()
+	public void TheMissionListShowsEachMissionAndAReportedOnePaysItsJewels()
 	{
 		string data = Play.BootToGameMain();
 		// What a run's end records: one run, "Play 1 runs." cleared.
@@ -169,8 +169,20 @@ public class JobTests
 
 		Assert.True(StandInPlayer.GamePlayer.Click("UI Root/Camera/MenuPanel(Clone)/achievement/OnTapAchievement"));
 		UnityEngine.Host.RunFrames(60);
-		var row = UnityEngine.Object.FindObjectsOfType<AchievementItemPartsRoot>().First(item => item.Description == "Play 1 runs.");
-		Assert.True(StandInPlayer.GamePlayer.Click("UI Root(Popup)/Camera/AchievementMainPopup(Clone)/objViewMain/objListRoot/" + row.name + "/OnTouchReport"));
+		const string list = "UI Root(Popup)/Camera/AchievementMainPopup(Clone)/objViewMain/objListRoot/";
+		var rows = UnityEngine.Object.FindObjectsOfType<AchievementItemPartsRoot>();
+		var row = rows.First(item => item.Description == "Play 1 runs.");
+		var notReached = rows.First(item => item.Description == "Collect 1000 coins.");
+		Assert.Equal(new[] { "Play 1 runs.", "1/1" }, new[] { "description", "progress" }.Select(part => row.transform.Find("main/" + part).GetComponent<UILabel>().text));
+		Assert.Contains("0/1000", StandInPlayer.GamePlayer.Labels());
+		Assert.True(row.transform.Find("main/report").GetComponent<UISprite>().enabled);
+		Assert.False(notReached.transform.Find("main/report").GetComponent<UISprite>().enabled);
+		// The hidden button takes no tap.
+		Assert.True(StandInPlayer.GamePlayer.Click(list + notReached.name + "/main/report"));
+		UnityEngine.Host.RunFrames(120);
+		Assert.False(PopupManager.Instance.GetCurrent() is AchievementRewardPopup);
+
+		Assert.True(StandInPlayer.GamePlayer.Click(list + row.name + "/main/report"));
 		Play.WaitFor<AchievementRewardPopup>();
 		Assert.True(StandInPlayer.GamePlayer.Click("UI Root(Popup)/Camera/AchievementRewardPopup(Clone)/OnTouch"));
 		UnityEngine.Host.RunFrames(30);

@@ -133,9 +133,11 @@ public class RoadTests
 		Hit("fever_2/model");
 		Assert.Equal(new[] { true, true, false, false }, fever);
 
+		// At the run's start speed a star gives its value (10 for copper), or more with the speed.
 		int score = run.Score;
-		foreach (string star in new[] { "score_copper", "score_silver", "score_gold" }) Hit(star + "/model");
-		Assert.True(run.Score > score);
+		Hit("score_copper/model");
+		Assert.InRange(run.Score - score, 10, 20);
+		foreach (string star in new[] { "score_silver", "score_gold" }) Hit(star + "/model");
 		Assert.Equal(1, run.ComboNum);
 
 		// The sortie's shield takes the first obstacle; the second costs a heart, which the heart gives back.

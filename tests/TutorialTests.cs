@@ -108,6 +108,7 @@ public class TutorialTests
 		Assert.True(StandInPlayer.GamePlayer.Click("SummonScene/OnTouchSummon11Skip"));
 		Assert.True(StandInPlayer.GamePlayer.PlayUntil(() => PopupManager.Instance.GetCurrent() is Summon11Popup, 3000), "no list");
 		Host.RunFrames(30);
+		Assert.Equal(11, Object.FindObjectsOfType<Transform>().Count(row => row.name.StartsWith("ListItem_") && row.gameObject.activeInHierarchy));
 		Assert.Empty(Host.Exceptions);
 	}
 

@@ -126,6 +126,9 @@ namespace StandInPlayer
 			Host.FieldListLengths["ForcedShutsujinPopup.rarityStars"] = 6;
 			Host.FieldListLengths["NyankoOrganizePopup.m_Stars"] = 6;
 			Host.FieldListLengths["NekoComparePopup.m_Stars"] = 6;
+			// The mission list's row: AchievementItemPartsRoot, and under its main the row's widgets.
+			Host.PrefabFieldNames["AchievementItemPartsRoot.m_partsMain"] = "main";
+			Host.PrefabFieldContent["AchievementBodyView.prefabAchievementItem"] = AchievementRow;
 			// The stray boss's ball, and the end of its entry clip.
 			Host.PrefabComponents["GamePrefabs/BossData/BossBall/Bossball_Base"] = new[] { typeof(Bossball) };
 			Host.ClipEndEvents["BallEmission"] = "OnFinish";
@@ -155,6 +158,41 @@ namespace StandInPlayer
 		static void ScoreStar(string name, ScoreObject.Type type, int score)
 		{
 			ItemPrefab(name, typeof(ScoreObject), model => { ScoreObject star = model.GetComponent<ScoreObject>(); typeof(ScoreObject).GetField("type", BindingFlags.NonPublic | BindingFlags.Instance).SetValue(star, type); star.add_score = score; });
+		}
+
+		static void AchievementRow(GameObject row)
+		{
+			AchievementItemPartsRoot root = row.AddComponent<AchievementItemPartsRoot>();
+			AchievementPart(root, "description", AchievementItemParts.eParts.Description, 0, typeof(UILabel));
+			AchievementPart(root, "progress", AchievementItemParts.eParts.Progress, 0, typeof(UILabel));
+			AchievementPart(root, "gauge", AchievementItemParts.eParts.Gauge, 0, typeof(UISlider));
+			for (int star = 1; star <= 3; star++)
+			{
+				AchievementPart(root, "hosi/hosi" + star, AchievementItemParts.eParts.Level, star, typeof(UISprite));
+			}
+			GameObject report = AchievementPart(root, "report", AchievementItemParts.eParts.Report, 0, typeof(UISprite), typeof(BoxCollider), typeof(UIButton));
+			report.GetComponent<UIButton>().onClick.Add(new EventDelegate(root, "OnTouchReport"));
+			AchievementPart(root, "clear", AchievementItemParts.eParts.Clear, 0, typeof(UISprite));
+			AchievementPart(root, "reward", AchievementItemParts.eParts.RewardIcon, 0, typeof(UISprite), typeof(Icon.Icon));
+		}
+
+		/// <summary>A widget of the row's main with AchievementItemParts, its id and star, and its root wired as the inspector wires it.</summary>
+		static GameObject AchievementPart(AchievementItemPartsRoot root, string path, AchievementItemParts.eParts id, int star, params Type[] widgets)
+		{
+			GameObject part = root.transform.Find("main/" + path).gameObject;
+			foreach (Type widget in widgets)
+			{
+				part.AddComponent(widget);
+			}
+			AchievementItemParts parts = part.AddComponent<AchievementItemParts>();
+			const BindingFlags field = BindingFlags.NonPublic | BindingFlags.Instance;
+			FieldInfo partsRoot = typeof(AchievementItemParts).GetField("partsRoot", field);
+			// The placeholder root the engine filled in, in place of the row's own.
+			UnityEngine.Object.DestroyImmediate(((Component)partsRoot.GetValue(parts)).gameObject);
+			partsRoot.SetValue(parts, root);
+			typeof(AchievementItemParts).GetField("partsId", field).SetValue(parts, id);
+			typeof(AchievementItemParts).GetField("starNo", field).SetValue(parts, star);
+			return part;
 		}
 
 		static void BoneChain(GameObject road)

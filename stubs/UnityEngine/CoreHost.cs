@@ -51,6 +51,12 @@ namespace UnityEngine
 		public static Dictionary<string, Type[]> PrefabFieldComponents = new Dictionary<string, Type[]>();
 
 		/// <summary>
+		/// Content of prefabs that serialized GameObject fields hold, by "Class.field": the host makes
+		/// it (children, their places and components) on the placeholder filled into that field.
+		/// </summary>
+		public static Dictionary<string, Action<GameObject>> PrefabFieldContent = new Dictionary<string, Action<GameObject>>();
+
+		/// <summary>
 		/// Components of a scene's root beside its scene class, by scene name: where listed, the root
 		/// carries these and no others (a lookup of another component misses, as in the real scene).
 		/// </summary>

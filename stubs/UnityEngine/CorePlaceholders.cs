@@ -306,6 +306,10 @@ namespace UnityEngine
 					}
 					go.m_componentsKnown = true;
 				}
+				Action<GameObject> content;
+				if (Host.PrefabFieldContent.TryGetValue(owner.GetType().Name + "." + fieldName, out content)) {
+					content(go);
+				}
 				return go;
 			}
 			if (ft == typeof(Transform)) {
