@@ -157,13 +157,13 @@ public class AchievementItemPartsRoot : MonoBehaviour
         }
 
         // 再生終了まで待つ
-        Animation levelup = m_objDirect.GetComponent<Animation>();
-        while(levelup.isPlaying)
+        Animation levelup = m_objDirect != null ? m_objDirect.GetComponent<Animation>() : null;
+        while(levelup != null && levelup.isPlaying)
         {
             yield return null;
         }
 
-        m_objDirect.SetActive(false);
+        if (m_objDirect != null) m_objDirect.SetActive(false);
         // The played instance is left in place but hidden, and a fresh hidden one is attached
         // under the star for the current level.
         if (m_prefLevelupDirect != null) 
