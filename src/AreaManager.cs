@@ -270,7 +270,10 @@ public class AreaManager : GameBase
                             // Margin is the boss distance scaled by the area bonus percent, for
                             // example a distance of 300 with a BonusValue of 50 gives 150. Integer
                             // division truncates.
-                            margin = boss.Parameter.Distance * this.area.BonusValue / 100;
+                            if (boss != null)
+                            {
+                                margin = boss.Parameter.Distance * this.area.BonusValue / 100;
+                            }
                         }
 
                         // 残りの距離と演出の距離を比較して、演出の時にゴールなら設定
