@@ -122,25 +122,27 @@ public class CharaSetPopupParameter : UIParameterComponentBase
 			case eParamId.HelpNyankoName:{
 				// Helper fields are null-checked because there may be no helper; the label then
 				// keeps its previous text.
-				if( param.HelpNyanko.BaseData != null ){
+				if( param.HelpNyanko != null && param.HelpNyanko.BaseData != null ){
 					label.text = param.HelpNyanko.BaseData.name;
 				}
 			}break;
 			case eParamId.HelpNyankoLevel:{
-				label.text = (param.HelpNyanko.level).ToString();
+				if( param.HelpNyanko != null ){
+					label.text = (param.HelpNyanko.level).ToString();
+				}
 			}break;
 			case eParamId.HelpNyankoLife:{
-				if( param.HelpNyanko.LvData != null ){
+				if( param.HelpNyanko != null && param.HelpNyanko.LvData != null ){
 					label.text = (param.HelpNyanko.LvData.hp).ToString();
 				}
 			}break;
 			case eParamId.HelpNyankoAtk:{
-				if( param.HelpNyanko.LvData != null ){
+				if( param.HelpNyanko != null && param.HelpNyanko.LvData != null ){
 					label.text = (param.HelpNyanko.LvData.attack).ToString();
 				}
 			}break;
 			case eParamId.HelpNyankoDef:{
-				if( param.HelpNyanko.LvData != null ){
+				if( param.HelpNyanko != null && param.HelpNyanko.LvData != null ){
 					label.text = (param.HelpNyanko.LvData.defence).ToString();
 				}
 			}break;
@@ -256,7 +258,8 @@ public class CharaSetPopupParameter : UIParameterComponentBase
                 }
 			}break;
 			case eParamId.HelpNyankoRare:{
-				Data.NyankoDamaBaseData baseData = param.HelpNyanko.BaseData;
+				Data.NyankoDamaBaseData baseData = param.HelpNyanko != null ? param.HelpNyanko.BaseData : null;
+				if(baseData == null){ break; }
 				// Slots up to initial_evolve get a filled star, slots up to max_evolve an empty
 				// one, and slots beyond are hidden. With initial 2 and max 4, slots 1-2 are
 				// filled, 3-4 empty and 5 hidden.
