@@ -34,9 +34,15 @@ public class BackUpPopup : PopupBase
     	string str = Controller.getInstance().SaveDataManager.SaveUserData();
 		if ( !NCMBController.Instance.SaveBackUp( str , saveCallBack ) )
 		{
-			// When SaveBackUp returns false the callback is called with null, which the code below
-			// treats as success.
-			saveCallBack( null );
+			// When SaveBackUp returns false the request was not started, so the failure notice is shown.
+		    Common1ButtonPopupParam popupParam = PopupManager.Instance.GetParam<Common1ButtonPopupParam>();
+		    popupParam.Title = Data.MasterData.Instance.GetMessagText((int)Data.MessageType.Notice_Up);
+		    popupParam.Text = "保存に失敗しました";
+		    popupParam.CallbackBtn = () => {
+				PopupManager.Instance.HideAll();
+				return;
+		    };
+		    PopupManager.Instance.Show<Common1ButtonPopup>( popupParam );
 		}
     }
     
@@ -97,8 +103,8 @@ public class BackUpPopup : PopupBase
 	    popupParam.CallbackRightBtn = () => {
 			PopupManager.Instance.Hide();
 			
-			// When LoadBackUp returns false, loadCallBack gets null for both arguments: no error
-			// and no list, so nothing is loaded and no popup shows.
+			// When LoadBackUp returns false, loadCallBack gets null for both arguments, and the
+			// missing list shows the failure notice.
 			if( !NCMBController.Instance.LoadBackUp( loadCallBack ) )
 			{
 				loadCallBack( null , null );
@@ -119,7 +125,7 @@ public class BackUpPopup : PopupBase
 		{
 			Debug.Log( "Error Message" + error.Message );
 		}
-    	if ( error == null || string.IsNullOrEmpty( error.Message ) )
+    	if ( ( error == null || string.IsNullOrEmpty( error.Message ) ) && objectList != null )
 		{
 			//プレイデータを書き込む
 			if( objectList != null && objectList.Count != 0 )
