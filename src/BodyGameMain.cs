@@ -426,6 +426,9 @@ public class BodyGameMain : MonoBehaviour
 			else
 			{
 				// 領地への移動スロット
+				m_lordWindowLord.SetActive(false);
+				m_lordWindowNone.SetActive(false);
+				m_lordWindowNotCntl.SetActive(false);
 				Territory territory = Data.UserData.Instance.Territory.GetData(stageData.start_territory_id);
 				if (territory != null)
 				{
