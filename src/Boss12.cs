@@ -111,9 +111,8 @@ public class Boss12 : BossBase
         Vector3 pos = Vector3.zero;
 		pos = new Vector3(0.8f, 1.65f, 0);
 
-        // The prefab choice follows IsAnger, but the component lookup below follows IsAngerAttack.
-        // If the two disagree, GetComponent can return null.
-        int effectNo = IsAnger ? (int)EffectID.AttackL_Anger : (int)EffectID.AttackL_Normal;
+        // The prefab choice and the component lookup below both follow IsAngerAttack.
+        int effectNo = IsAngerAttack ? (int)EffectID.AttackL_Anger : (int)EffectID.AttackL_Normal;
         GameObject effect = loadEffect(effectNo, AttackEffect.ParentType.Boss, pos, 5.0f);
 
         Transform childEffect = effect.transform.FindChild("effect");
