@@ -167,6 +167,7 @@ public class BossBase : CharacterBase
 
 	private void OnDestroy ()
 	{
+		rungame.BossManager.OnTimerEnd -= new Action (this.finish);
 		this.sprites = null;
 	}
 
@@ -227,8 +228,9 @@ public class BossBase : CharacterBase
 		component2.startColor = startColor;
 		this.animeData.speed = this.parameter.Speed / 100f;
 		this.baseTransform.localRotation = Quaternion.Euler (35f, 0f, 0f);
-		// Subscribed on every init with no matching removal, so re-enabling the boss adds another
-		// handler.
+		// Subscribed on every init after removing any earlier subscription; removed again on
+		// destroy.
+		rungame.BossManager.OnTimerEnd -= new Action (this.finish);
 		rungame.BossManager.OnTimerEnd += new Action (this.finish);
 		this.isEnebledTimer = false;
 		this.timer = 0f;
