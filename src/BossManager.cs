@@ -258,9 +258,11 @@ public class BossManager : GameBase
 			Network.Api.DataModel.Enemy[] array = datas;
 			foreach (Network.Api.DataModel.Enemy i in array)
 			{
-				// The loads run as parallel coroutines and add to bossList when they finish, so
-				// the list order can differ from datas order if the loads complete out of
-				// sequence.
+				// The loads run as parallel coroutines and fill their own slot in bossList when
+				// they finish, so the list order matches datas order even if the loads complete
+				// out of sequence.
+				bossList.Add(null);
+				bossObjects.Add(null);
 				StartCoroutine(BossLoadCoroutine(num));
 				num++;
 			}
@@ -433,7 +435,7 @@ public class BossManager : GameBase
 		GameObject bossObject = SingletonMonoBehaviour<ResourceManager>.Instance.Instantiate(bossName) as GameObject;
 		bossObject.name = bossName + "_" + count;
 		bossObject.transform.SetParent(base.transform.FindChild("BossPos"), false);
-		bossObjects.Add(bossObject);
+		bossObjects[count] = bossObject;
 		// The component is looked up by type name, so each boss prefab's script class must match
 		// its ResourceName.
 		BossBase bossbase = bossObject.GetComponent(bossName) as BossBase;
@@ -442,7 +444,7 @@ public class BossManager : GameBase
 		bossbase.OnDeathAnimationEnd += SetEndBossBattle;
 		bossbase.OnTimerEnd += escapeBoss;
 		bossbase.OnDeath += onBossDeath;
-		bossList.Add(bossbase);
+		bossList[count] = bossbase;
 		Debug.Log(count + " boss Load instance 1 :" + (Time.realtimeSinceStartup - startTime));
 		startTime = Time.realtimeSinceStartup;
 		EffectManager effectManager = SingletonMonoBehaviour<EffectManager>.Instance;
