@@ -89,6 +89,11 @@ public class BossRoad : SPEffectBase
                 break;
 
             case State.Update:
+                if (prevIsAddMeter == true && IsAddMeter == false)
+                {
+                    runGame.SetMoveOutMeter();
+                }
+                prevIsAddMeter = IsAddMeter;
                 break;
 
             case State.WaitEnd:
@@ -97,6 +102,7 @@ public class BossRoad : SPEffectBase
                     // State is cleared before the callback, so IsBossRoad already reads false
                     // inside OnExitBossRoad.
                     procState = State.None;
+                    runGame.SetMoveInMeter();
 
                     Debug.Log("BossRoad End");
                     OnExitBossRoad();
