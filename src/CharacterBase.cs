@@ -53,9 +53,8 @@ public class CharacterBase : GameBase
             
             parameter.Health -= damage;
 
-            // Death triggers only when health goes below zero. Reaching exactly 0 does not set
-            // IsDeath.
-            if(parameter.Health < 0)
+            // Death triggers when health reaches zero or goes below it.
+            if(parameter.Health <= 0)
             {
                 parameter.Health = 0;
                 setDeath();
