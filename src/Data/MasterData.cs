@@ -494,7 +494,7 @@ namespace Data
 
             // An event-control row for the same stage and grade overrides the base stamina cost.
             StageEventControlsData ctlData = MasterData.Instance.GetStageEventControlsData(stageId, gradeId);
-            if (ctlData != null)
+            if (ctlData != null && val != null)
             {
                 // The adjusted cost is written into the row held in the table itself. Later
                 // lookups of the same stage and grade therefore return the adjusted value too.

@@ -174,7 +174,7 @@ namespace Data
 			List< StageEnemyData >	enemyData	=	SingletonBase< MasterData >.Instance.GetStageEnemyDatass( stage_id, grade_id );
 
 			// A cost_adjust lower than the stage's own stamina cost counts as a stamina discount.
-			if( stageData.stamina_cost > cost_adjust )
+			if( stageData != null && stageData.stamina_cost > cost_adjust )
 			{
 				return	SingletonBase< MasterData >.Instance.GetMessagText( 266 );				
 			}
