@@ -86,6 +86,7 @@ public class BootTests
 
 		Assert.Equal(new[] { "Logo", "Title", "GameMainLoad", "GameMain" }, StandInPlayer.GamePlayer.ScenesLoaded.ToArray());
 		Assert.Equal("GameMainLoad", SceneBase.beforeSceneName.Peek());
+		Assert.Equal(7, Play.User.Heart);   // the free hearts the server sends, none bought
 		Assert.Empty(UnityEngine.Host.Exceptions);
 	}
 

@@ -738,12 +738,12 @@ namespace Data
 					ud.FreeMoney = i.quantity;
 					break;
 				case 4: // 回復ハート
-					ud.ExchangeHeart = i.quantity;
+					ud.FreeHeart = i.quantity;
 
 					// Below 7 hearts, the time of use is rebuilt as the local current time minus
 					// the seconds elapsed on the server since the hearts ran out. At 7 or more, no
 					// recovery is pending.
-					if(ud.ExchangeHeart < 7){
+					if(ud.FreeHeart < 7){
 						// server_time is an int, so this relies on the server time fitting in 32
 						// bits.
 						long unix_sec = server_time - i.free_item_exhausted_time;
