@@ -850,23 +850,25 @@ public class DataUtil
 
         string strSkillDescription = tSkillData.description;
 
-        // @val1 is replaced before @fval1 is checked. Because "@fval1" contains "@val1", text
-        // written as @fval1 has its "@val1" part replaced first, which leaves "@f" followed by the
-        // integer.
+        // Because "@fvalN" contains "@valN", each @fvalN is replaced inside its @valN step before
+        // @valN itself, so its "@valN" part is never replaced by the integer.
         if (tSkillData.description.Contains("@val1"))
         {
+            strSkillDescription = strSkillDescription.Replace("@fval1", (tSkillLvData.value_1 / 1000f).ToString());
             strSkillDescription = strSkillDescription.Replace("@val1", tSkillLvData.value_1.ToString());
         }
         if (tSkillData.description.Contains("@val2"))
         {
+            strSkillDescription = strSkillDescription.Replace("@fval2", (tSkillLvData.value_2 / 1000f).ToString());
             strSkillDescription = strSkillDescription.Replace("@val2", tSkillLvData.value_2.ToString());
         }
         if (tSkillData.description.Contains("@val3"))
         {
+            strSkillDescription = strSkillDescription.Replace("@fval3", (tSkillLvData.value_3 / 1000f).ToString());
             strSkillDescription = strSkillDescription.Replace("@val3", tSkillLvData.value_3.ToString());
         }
         // The @fval placeholders show the stored integer divided by 1000, so 1500 is shown as 1.5.
-        // Each @fvalN replacement runs after its @valN counterpart.
+        // These steps find no @fvalN left, since the @valN steps above have replaced them.
         if (tSkillData.description.Contains("@fval1"))
         {
             float fval1 = tSkillLvData.value_1;

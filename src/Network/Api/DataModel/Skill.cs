@@ -71,6 +71,7 @@ namespace Network.Api.DataModel
             
             if( SkillData.description.Contains("@val1") )
             {
+                text = text.Replace("@fval1",(Skill_value1/1000f).ToString());
                 text = text.Replace("@val1",Skill_value1.ToString());
             }
             else if( SkillData.description.Contains("@fval1") )
@@ -82,6 +83,7 @@ namespace Network.Api.DataModel
             
             if( SkillData.description.Contains("@val2") )
             {
+                text = text.Replace("@fval2",(Skill_value2/1000f).ToString());
                 text = text.Replace("@val2",Skill_value2.ToString());
             }
             else if( SkillData.description.Contains("@fval2") )
@@ -91,6 +93,7 @@ namespace Network.Api.DataModel
             
             if( SkillData.description.Contains("@val3") )
             {
+                text = text.Replace("@fval3",(Skill_value3/1000f).ToString());
                 text = text.Replace("@val3",Skill_value3.ToString());
             }
             else if( SkillData.description.Contains("@fval3") )
