@@ -117,6 +117,7 @@ public class DownloadController : MonoBehaviour
 	public void ForceEnd ()
 	{
 		DestroyDownloadScene ();
+		downloadDataVersion = string.Empty;
 		ChangePhase (Phase.Idle);
 	}
 
@@ -131,13 +132,16 @@ public class DownloadController : MonoBehaviour
 			// on eventEnd.
 			break;
 		case CheckStep.End:
-			// With IsFileCheckOnly set, or with no files to fetch, it returns to Idle and stores
-			// the version without downloading.
+			// With IsFileCheckOnly set, or with no files to fetch, it returns to Idle without
+			// downloading; the version is stored only when no files remain to fetch.
 			if (0 < downloader.TotalCount && IsFileCheckOnly == false) {
 				// ダウンロード対象があった場合
 				ChangePhase (Phase.Download);
 			} else {
 				// ダウンロード対象がなかった場合
+				if (0 < downloader.TotalCount) {
+					downloadDataVersion = string.Empty;
+				}
 				ChangePhase (Phase.Idle);
 			}
 			break;
@@ -237,7 +241,9 @@ public class DownloadController : MonoBehaviour
 			break;
 		case Phase.Idle:
 			//ダウンロード護衛はバージョン情報を保持しておく.次回起動時に使う
-			MasterData.Instance.DataVersion = downloadDataVersion;
+			if (downloadDataVersion != string.Empty) {
+				MasterData.Instance.DataVersion = downloadDataVersion;
+			}
 			break; 
 		}
 		// Resets the step so the new phase starts at its Start step.
