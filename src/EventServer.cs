@@ -136,6 +136,10 @@ public class EventServer : MonoBehaviour
 			//２重登録のチェック
 			for (int i = 0; i < listenerList.Count; ++ i) {
 				if (listenerList [i] == listener) {
+					// 削除予約中なら予約を取り消して登録を維持する
+					if (m_priorityUnregistList [p].RemoveAll (x => x == listener) > 0) {
+						return;
+					}
 					Debug.LogWarning ("already regist listener. priority : " + p + "name : " + listener.name);
 					return;
 				}
