@@ -165,6 +165,7 @@ public class GuidTweet : MonoBehaviour
                 while (GetComponent<Animation>().isPlaying) { yield return null; }
                 CallbackFinish();
                 Destroy(this.gameObject);
+                yield break;
             }
         }
         coroutine = null;
