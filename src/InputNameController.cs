@@ -228,8 +228,11 @@ public class InputNameController : SingletonMonoBehaviour<InputNameController>
     {
         PopupManager.Instance.Hide();
         hideCallback();
-        // The failed name call sends the player back to the error default scene.
-        Controller.getInstance().GetCurrentScene().requestReturnErrorDefaultScene();
+        // A failed name call other than an illegal name sends the player back to the error default scene.
+        if (apiResult.result_code != ApiResultCode.UserNameIliegal)
+        {
+            Controller.getInstance().GetCurrentScene().requestReturnErrorDefaultScene();
+        }
         nextStep();
     }
     //--------
