@@ -532,8 +532,8 @@ public class InterimReportController : MonoBehaviour {
 			++step;
 			break;
 		case (int)StepMain4Run.EndCallWaitStart:
-			// Only one handler is ever registered: the skip handler removes itself on its first
-			// touch, and the end handler is registered only now.
+			// The skip handler removes itself on its first touch; without an earlier touch it is
+			// still registered, so the end touch runs it too, and it leaves the step alone.
 			EntryTouchEvent(false);
 			++step;
 			break;
@@ -885,7 +885,7 @@ public class InterimReportController : MonoBehaviour {
 		CurrentBonusController.Activate();
 
 		// ボーナスバナー。
-		if (isGetBonus) {
+		if (isGetBonus && playMode != PlayMode.Fever) {
 			Animation bannerGBAnimation = getBonus.GetComponent<Animation>();
 
 			getBonus.gameObject.SetActive(true);
@@ -916,8 +916,10 @@ public class InterimReportController : MonoBehaviour {
 			bannerMeterAnimation[bannerMeterAnimation.clip.name].time = bannerMeterAnimation[bannerMeterAnimation.clip.name].length;
 			bannerMeterAnimation = second.GetComponent<Animation>();
 			bannerMeterAnimation[bannerMeterAnimation.clip.name].time = bannerMeterAnimation[bannerMeterAnimation.clip.name].length;
-			// Battle always jumps to GetBonusWait, regardless of how far the sequence had got.
-			step = (int)StepMain4Battle.GetBonusWait;
+			// Battle jumps to GetBonusWait unless the sequence has already got past it.
+			if (step < (int)StepMain4Battle.GetBonusWait) {
+				step = (int)StepMain4Battle.GetBonusWait;
+			}
 			matController.ForceEnd();
 			break;
 		case PlayMode.EnemyLine:
@@ -939,7 +941,9 @@ public class InterimReportController : MonoBehaviour {
 			bannerMeterAnimation = bossSecond.GetComponent<Animation>();
 			bannerMeterAnimation[bannerMeterAnimation.clip.name].time = bannerMeterAnimation[bannerMeterAnimation.clip.name].length;
 
-			step = (int)StepMain4Boss.GetBonusWait;
+			if (step < (int)StepMain4Boss.GetBonusWait) {
+				step = (int)StepMain4Boss.GetBonusWait;
+			}
 			break;
 		case PlayMode.Fever:
 			feverCount.gameObject.SetActive(true);
@@ -947,8 +951,10 @@ public class InterimReportController : MonoBehaviour {
 			bannerMeterAnimation[bannerMeterAnimation.clip.name].time = bannerMeterAnimation[bannerMeterAnimation.clip.name].length;
 
 			// Fever has no banner, so the skip lands on BonusWait, which waits until the bonus
-			// counter reports Idle.
-			step = (int)StepMain4Fever.BonusWait;
+			// counter reports Idle, unless the sequence has already got past it.
+			if (step < (int)StepMain4Fever.BonusWait) {
+				step = (int)StepMain4Fever.BonusWait;
+			}
 			break;
 		default:
 			break;
