@@ -462,8 +462,6 @@ public class InvitationPopup : PopupBase
 		bool is_other_impo = SingletonBase<Data.UserData>.Instance.IsFriend(this.m_NameInputForm.value);
 		if (is_other_impo == true)
         {
-            // These client-side rejection popups do not reset the state in their callback, so the
-            // popup stays in StateMessageDisp after OK.
             m_state = State.StateMessageDisp;
             Common1ButtonPopupParam param = PopupManager.Instance.GetParam<Common1ButtonPopupParam>();
             param.ButtonImg = Common1ButtonPopupParam.eButtonImg.OK;
@@ -472,6 +470,7 @@ public class InvitationPopup : PopupBase
             ((Common1ButtonPopupParam)param).CallbackBtn = () =>
             {
                 PopupManager.Instance.Hide();
+                m_state = State.StateNormal;
 
             };
         }
@@ -485,6 +484,7 @@ public class InvitationPopup : PopupBase
             ((Common1ButtonPopupParam)param).CallbackBtn = () =>
             {
                 PopupManager.Instance.Hide();
+                m_state = State.StateNormal;
 
             };
 		}
