@@ -118,6 +118,7 @@ public class Itembase : Objectbase {
 				// it sits halfway between the player and its previous position.
 				if ( distance < 2 ){
 					hit ();
+					return;
 				}
 				magnetCnt--;
 				if ( magnetCnt > 0 ){
