@@ -52,6 +52,7 @@ public class JumpCountController : MonoBehaviour {
 	}
 
 	public void SetJumpCount(float value) {
+		StopAllCoroutines();
 		StartCoroutine(animationCoroutine(value));
 	}
 
