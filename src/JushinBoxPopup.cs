@@ -481,7 +481,7 @@ public class JushinBoxPopup : PopupBase
 				string	title = SingletonBase<Data.MasterData>.Instance.GetMessagText(87);
 				string	text  = string.Empty;
 				//受け取れてないものがある
-				if( BodyView.PresentListView.PresentList.Count <= apiPresentTake.TakeNum ) {
+				if( BodyView.PresentListView.PresentList.Count > apiPresentTake.TakeNum ) {
 					//受け取れなかった
 					text  = SingletonBase<Data.MasterData>.Instance.GetMessagText(89);
 				}else {
