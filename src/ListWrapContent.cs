@@ -210,9 +210,9 @@ public class ListWrapContent : UIWrapContent
 		//実index値を更新
 		//※NGUIのUIWrapContent.ItemSizeをベースにして、マイナスがindexを出力していることが前提
 		int wrapNum = transform.childCount;
-		// Truncation picks the wrap cycle; with 5 children and itemSize 60, y -700 gives cycle 2,
+		// Flooring picks the wrap cycle; with 5 children and itemSize 60, y -700 gives cycle 2,
 		// so realIndex = 10 + index.
-		int realIndex = (int)( item.transform.localPosition.y / ( -itemSize * wrapNum ) ) * wrapNum + index;
+		int realIndex = Mathf.FloorToInt( item.transform.localPosition.y / ( -itemSize * wrapNum ) ) * wrapNum + index;
 		UpdateItem( item, index, realIndex );
 	}
 
