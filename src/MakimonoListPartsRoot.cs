@@ -155,8 +155,8 @@ public class MakimonoListPartsRoot : MonoBehaviour {
 
 	public int GetMaterial( int id ) {
 		SummonsConditionData data = null;
-		// A present key can still hold a null value, and then data.quantity throws.
-		if( this.conditionlDataList.TryGetValue( id, out data ) ) {
+		// A present key can still hold a null value, which counts as no material.
+		if( this.conditionlDataList.TryGetValue( id, out data ) && data != null ) {
 			return data.quantity;
 		}
 		return 0;
