@@ -233,9 +233,19 @@ public class MenuController : GameBase
 				PopupManager.Instance.HideAll();
 				StartCoroutine(SetLobiIcon());
 				controller.SaveDataManager.SaveUserData();
-				// Needs gameMain, so this path assumes GameMainScene is loaded.
-				gameMain.SetRunGameData();
-				OnMenuTap(Controller.GAME_FLG.RUNGAME_LOAD);
+				// Needs gameMain; without GameMainScene, GameMain is requested in Move mode instead.
+				if (isGameMain)
+				{
+					gameMain.SetRunGameData();
+					OnMenuTap(Controller.GAME_FLG.RUNGAME_LOAD);
+				}
+				else
+				{
+					GameMainSaveInfo saveInfo = new GameMainSaveInfo();
+					saveInfo.Mode = GameMainSaveInfo.eMode.Move;
+					SingletonMonoBehaviour<MenuSceneInfo>.Instance.RequestInfo = saveInfo;
+					OnMenuTap(Controller.GAME_FLG.GAMEMAIN);
+				}
 			};
 			PopupManager.Instance.Show<ForcedShutsujinPopup>(paramData, false);
 		};
@@ -266,8 +276,18 @@ public class MenuController : GameBase
 				PopupManager.Instance.HideAll();
 				StartCoroutine(SetLobiIcon());
 				controller.SaveDataManager.SaveUserData();
-				gameMain.SetRunGameData();
-				OnMenuTap(Controller.GAME_FLG.RUNGAME_LOAD);
+				if (isGameMain)
+				{
+					gameMain.SetRunGameData();
+					OnMenuTap(Controller.GAME_FLG.RUNGAME_LOAD);
+				}
+				else
+				{
+					GameMainSaveInfo saveInfo = new GameMainSaveInfo();
+					saveInfo.Mode = GameMainSaveInfo.eMode.Move;
+					SingletonMonoBehaviour<MenuSceneInfo>.Instance.RequestInfo = saveInfo;
+					OnMenuTap(Controller.GAME_FLG.GAMEMAIN);
+				}
 			};
 			PopupManager.Instance.Show<ForcedShutsujinPopup>(paramData, false);
 		};

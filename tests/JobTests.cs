@@ -26,6 +26,30 @@ public class JobTests
 		Assert.Empty(UnityEngine.Host.Exceptions);
 	}
 
+	[Fact]
+	public void ACatSentOutAfterTheMenusSummonInTheSummonSceneGoesToTheSortie()
+	{
+		Play.BootToGameMain();
+		Play.TapAndWait("UI Root/Camera/MenuPanel(Clone)/summon/OnTapListMenu", "Summon");
+		// A new cat becomes the selected one, so its sortie is offered; a cat the user has offers none,
+		// and the user summons again.
+		for (int tries = 0; tries < 8 && !(PopupManager.Instance.GetCurrent() is ForcedShutsujinPopup); tries++)
+		{
+			HttpClientAlternative.AddItem(ItemID.ID_FREE_JEWEL, 3, true);
+			Assert.True(StandInPlayer.GamePlayer.Click("UI Root/Camera/MenuPanel(Clone)/OnTapSummon"));
+			UnityEngine.Host.RunFrames(60);
+			Assert.True(StandInPlayer.GamePlayer.Click("UI Root(Popup)/Camera/SummonPopup(Clone)/OnTouchHighSummonBtn"));
+			StandInPlayer.GamePlayer.PlayUntil(() => PopupManager.Instance.GetCurrent() is ForcedShutsujinPopup || (Play.User.Jewel == 0 && !Controller.getInstance().is_lock), 3000);
+		}
+		Assert.True(PopupManager.Instance.GetCurrent() is ForcedShutsujinPopup, "no sortie offered");
+		UnityEngine.Host.RunFrames(60);
+		Assert.True(StandInPlayer.GamePlayer.Click("UI Root(Popup)/Camera/ForcedShutsujinPopup(Clone)/OnTouchShutsujinBtn"));
+
+		Assert.True(StandInPlayer.GamePlayer.PlayUntil(() => PopupManager.Instance.GetCurrent() is CheatItemPopup, 1500), "the sortie never came");
+		Assert.Equal("GameMain", UnityEngine.Host.CurrentScene);
+		Assert.Empty(UnityEngine.Host.Exceptions);
+	}
+
 	static void SummonOnceInTheSummonScene()
 	{
 		Assert.True(StandInPlayer.GamePlayer.Click("SummonScene/objBodyView/OnNormaSummonTap"));
