@@ -240,7 +240,7 @@ public class MenuModel : MonoBehaviour
     public void SetModelAlpha(float alpha)
     {
         //互換性テスト用
-        if (GetComponent<Renderer>() == null)
+        if (renderers == null)
         {
             return;
         }
