@@ -52,12 +52,15 @@ public class MoveWindow : UIParameterComponentBase
             Progress.value = percent;
 
             int grade = SingletonBase<Data.UserData>.Instance.GradeId;
-            // The icons read the first two entries of this reward list, so it needs at least two
-            // entries. They are set only when Progress is assigned.
+            // The icons show the first two entries of this reward list, each only if the list
+            // holds it. They are set only when Progress is assigned.
             List<Data.StageRewardData> rewardData = SingletonBase<Data.MasterData>.Instance.GetStageRewardDatas(stageId, 1);
-            if (rewardData != null)
+            if (rewardData != null && rewardData.Count >= 1)
             {
                 m_uiSozaiA.Initialize(Icon.Category.Item, rewardData[0].reward_value_1, Icon.Size.SS, 10, 0);
+            }
+            if (rewardData != null && rewardData.Count >= 2)
+            {
                 m_uiSozaiB.Initialize(Icon.Category.Item, rewardData[1].reward_value_1, Icon.Size.SS, 10, 0);
             }
         }
