@@ -22,6 +22,10 @@ public class NCMBController : SingletonMonoBehaviour<NCMBController> {
 		query.WhereEqualTo("uid", currentPlayerName);
 		query.Find((List<NCMBObject> objectList ,NCMBException e) =>{
 			//クエリ発行後の処理
+			if(e != null){
+				if(callback != null) callback(e);
+				return;
+			}
 			if(objectList.Count > 0){
 				//セーブデータがあった場合
 				backupData = objectList[0];
