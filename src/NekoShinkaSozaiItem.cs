@@ -11,14 +11,14 @@ public class NekoShinkaSozaiItem : UIParameterComponentBase
 	public int NeedQuantity{ get; set; }
 
 	/// <summary>
-	/// Empty unless both the owned and the master material were found, so a material the player has
-	/// none of shows no name.
+	/// Empty unless the master material was found, so a material the player has
+	/// none of still shows its name.
 	/// </summary>
 	public string NameAndQuantity
 	{ 
 		get
 		{
-			if(m_baseEvolMtrl != null && m_onwEvolMtrl != null)
+			if(m_baseEvolMtrl != null)
 			{
 				return m_baseEvolMtrl.name + UIDef.GetNumCrossText() + NeedQuantity.ToString();
 			}
