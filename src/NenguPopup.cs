@@ -158,8 +158,8 @@ public class NenguPopup : PopupBase
 			}
 		}
 		
-		// Area rewards are merged into the castle rewards by Id alone, ignoring category. When an
-		// Id appears more than once, the last match gets the quantity. Castle (10) plus area (5)
+		// Area rewards are merged into the castle rewards by category and Id. When a pair
+		// appears more than once, the last match gets the quantity. Castle (10) plus area (5)
 		// of Id 3 shows as one entry of 15.
 		for ( int i = 0; i < areaList.Count; i++ )
 		{
@@ -167,7 +167,7 @@ public class NenguPopup : PopupBase
 			var r = -1;
 			for ( int j = 0; j < itemList.Count; j++ )
 			{
-				if ( areaList [ i ].Id == itemList [ j ].Id )
+				if ( areaList [ i ].Id == itemList [ j ].Id && areaList [ i ].ItemCategory == itemList [ j ].ItemCategory )
 				{
 					result = true;
 					r = j;
