@@ -113,11 +113,11 @@ namespace Network.Api.DataModel
 		}
 		
 		/// <summary>
-		/// This has its own storage and does not read or write skill_exp.
+		/// This reads and writes skill_exp.
 		/// </summary>
 		public int SkillExp{
-			get;
-			set;
+			get { return skill_exp;}
+			set { skill_exp = value;}
 		}
 
         /// <summary>
@@ -154,8 +154,8 @@ namespace Network.Api.DataModel
 		}
 		
 		public NyankoDamaSkillLvData SkillLvData{
-			// This uses level, not skill_level, as the lookup key.
-			get { return MasterData.Instance.GetNyankoDamaSkillLvData( ID, level );}
+			// This uses skill_level, not level, as the lookup key.
+			get { return MasterData.Instance.GetNyankoDamaSkillLvData( ID, skill_level );}
 		}
 
         Skill skillData;
