@@ -21,7 +21,7 @@ namespace Network
 		}
 		protected override void DoRequest ()
 		{
-			SingletonMonoBehaviour<ApiRequestManager>.Instance.RequestBlock (BlockProtocol.register, this.BaseResultCall, null, 0);
+			SingletonMonoBehaviour<ApiRequestManager>.Instance.RequestBlock (BlockProtocol.list, this.BaseResultCall, null, 0);
 		}
 
 		protected override void DoSuccess ()
