@@ -38,7 +38,10 @@ namespace Network
 			{
 				Debug.LogError("Equipment Error :NOT Find SequenceId From EquipmentList:"+SequenceId);
 			}
-			UserData.Instance.FreeMoney += userdata.BaseData.price;
+			else
+			{
+				UserData.Instance.FreeMoney += userdata.BaseData.price;
+			}
 			AccessoryBoxBuff delData= null;
 			foreach(AccessoryBoxBuff data in buff)
 			{
