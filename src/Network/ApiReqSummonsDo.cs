@@ -136,37 +136,37 @@ namespace Network
 					tagData = SingletonBase<Data.MasterData>.Instance.GetSummonsConditionData(RecipeId, 12);
 					if (null != tagData)
 					{
-						SingletonBase<Data.UserData>.Instance.SummonMaterial.SubNum(12, tagData.quantity);
+						SingletonBase<Data.UserData>.Instance.SummonMaterial.SubNum(12, tagData.quantity * RepeatNum);
 					}
 
 					tagData = SingletonBase<Data.MasterData>.Instance.GetSummonsConditionData(RecipeId, 13);
 					if (null != tagData)
 					{
-						SingletonBase<Data.UserData>.Instance.SummonMaterial.SubNum(13, tagData.quantity);
+						SingletonBase<Data.UserData>.Instance.SummonMaterial.SubNum(13, tagData.quantity * RepeatNum);
 					}
 
 					tagData = SingletonBase<Data.MasterData>.Instance.GetSummonsConditionData(RecipeId, 14);
 					if (null != tagData)
 					{
-						SingletonBase<Data.UserData>.Instance.SummonMaterial.SubNum(14, tagData.quantity);
+						SingletonBase<Data.UserData>.Instance.SummonMaterial.SubNum(14, tagData.quantity * RepeatNum);
 					}
 
 					tagData = SingletonBase<Data.MasterData>.Instance.GetSummonsConditionData(RecipeId, 15);
 					if (null != tagData)
 					{
-						SingletonBase<Data.UserData>.Instance.SummonMaterial.SubNum(15, tagData.quantity);
+						SingletonBase<Data.UserData>.Instance.SummonMaterial.SubNum(15, tagData.quantity * RepeatNum);
 					}
 
 					tagData = SingletonBase<Data.MasterData>.Instance.GetSummonsConditionData(RecipeId, 16);
 					if (null != tagData)
 					{
-						SingletonBase<Data.UserData>.Instance.SummonMaterial.SubNum(16, tagData.quantity);
+						SingletonBase<Data.UserData>.Instance.SummonMaterial.SubNum(16, tagData.quantity * RepeatNum);
 					}
 
 					tagData = SingletonBase<Data.MasterData>.Instance.GetSummonsConditionData(RecipeId, 17);
 					if (null != tagData)
 					{
-						SingletonBase<Data.UserData>.Instance.SummonMaterial.SubNum(17, tagData.quantity);
+						SingletonBase<Data.UserData>.Instance.SummonMaterial.SubNum(17, tagData.quantity * RepeatNum);
 					}
 				}
 
