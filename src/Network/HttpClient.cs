@@ -85,10 +85,12 @@ namespace Network
 		/// </summary>
 		public void Reset()
 		{
+			StopAllCoroutines();
 			if ( www != null )
 			{
 				// Any request in flight is aborted before the fields are cleared.
 				www.Dispose();
+				www = null;
 			}
 
 			Initialize();
