@@ -77,25 +77,26 @@ public class NoticeController : MonoBehaviour {
 	 */
 	public void SetStart( AreaData.Type areaType ){
 
+		NoticeType nextType;
 		switch( areaType ){
-		case AreaData.Type.Normal:		type = NoticeType.FlickMove;	break;
-		case AreaData.Type.Fever:		type = NoticeType.LinearFever;	break;
-		case AreaData.Type.EnemyLine:	type = NoticeType.LinearMove;	break;
-		case AreaData.Type.Boss:		type = NoticeType.Boss;			break;
-		default: type = NoticeType.FlickMove;							break;
+		case AreaData.Type.Normal:		nextType = NoticeType.FlickMove;	break;
+		case AreaData.Type.Fever:		nextType = NoticeType.LinearFever;	break;
+		case AreaData.Type.EnemyLine:	nextType = NoticeType.LinearMove;	break;
+		case AreaData.Type.Boss:		nextType = NoticeType.Boss;			break;
+		default: nextType = NoticeType.FlickMove;							break;
 		}
 
-		SetStart( type );
+		SetStart( nextType );
 	}
 
 	public void SetStart( NoticeType noticeType ){
-		// The type is stored before the early returns, so a request refused here still decides
-		// whether the running notice ends with the boss callback.
-		type = noticeType;
-
+		// The type is stored only once no animation is playing, so a refused request does not
+		// change whether the running notice ends with the boss callback.
 		if( detail.gameObject.GetComponent<Animation>().isPlaying == true ){ // もしアニメーションが再生中であったら、もどる
 			return;
 		}
+
+		type = noticeType;
 
 		// FlickMove has no banner, so Normal areas play neither a sprite nor a sound.
 		if( type == NoticeType.FlickMove ){ // もしフリックだったら、もどる
