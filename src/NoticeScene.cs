@@ -107,7 +107,7 @@ public class NoticeScene : SceneBase
 				m_EventPageMax = 1;
 			}
 		}
-		ChangePage(1, m_NoticePageMax);
+		ChangePage(1, m_TabType == TabType.Event ? m_EventPageMax : m_NoticePageMax);
 		yield break;
 	}
 
