@@ -356,7 +356,8 @@ public class NyankoOrganizePopup : PopupBase
     public void OnTouchSelectButton()
     {
         isPlayingFlgAnim = true;
-        currentShutsujinItem.SetShutsujinFlag(false);
+        if(currentShutsujinItem != null)
+            currentShutsujinItem.SetShutsujinFlag(false);
         Param.CallbackSelectButton();
     }
     
