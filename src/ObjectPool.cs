@@ -154,7 +154,7 @@ public class ObjectPool : MonoBehaviour
     private void RemoveOldObject()
     {
         // With 300 as start count and 350 entries, 50 of the oldest are dropped. Dropped objects
-        // stay children but leave the pool and are not destroyed.
+        // leave the pool and are destroyed.
         int removeCount = entryOrderList.Count - deleteStartCount;
         if (removeCount < 0)
         {
@@ -164,7 +164,11 @@ public class ObjectPool : MonoBehaviour
         for (int i = 0; i < removeCount && 0 < entryOrderList.Count; ++i)
         {
             GameObject temp = entryOrderList[0];
-	        this.GetAndRemove(temp.name);
+	        GameObject removed = this.GetAndRemove(temp.name);
+	        if (removed)
+	        {
+		        DestroyObject(removed);
+	        }
         }
     }
 
