@@ -603,13 +603,13 @@ public class OrganizeNyanko : UIParameterComponentBase
 	{
 		var kickoffMainChara = GetKickOffNyankoData();
 		if( kickoffMainChara != null ){
-			GameObject itemObj = GetNyankoListItemObject( kickoffMainChara.main_character_id );
-			if( itemObj != null ){
+			int kickoffIndex = m_mainCharaList.IndexOf( kickoffMainChara );
+			if( 0 <= kickoffIndex && kickoffIndex < m_list.transform.childCount ){
 				if( 0 <= m_curIndex && 0 < m_list.transform.childCount ){
 					NyankoListItem item2 = m_list.transform.GetChild(m_curIndex).GetComponent<NyankoListItem>();
 					item2.IsSelect = false;
 				}
-				m_curIndex = itemObj.GetComponent<NyankoListItem>().Index;
+				m_curIndex = kickoffIndex;
 				if( 0 <= m_curIndex && 0 < m_list.transform.childCount ){
 					NyankoListItem item2 = m_list.transform.GetChild(m_curIndex).GetComponent<NyankoListItem>();
 					item2.IsSelect = true;

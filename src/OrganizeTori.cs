@@ -147,8 +147,8 @@ public class OrganizeTori : UIParameterComponentBase
 		m_curIndex = 0;
 		SupportCharacter kickOff = GetKickOffToriData();
 		if (kickOff != null) {
-			GameObject item = GetToriListItemObject(kickOff.support_character_id);
-			if (item != null) {
+			int kickOffIndex = m_supportCharaList.IndexOf(kickOff);
+			if (0 <= kickOffIndex && kickOffIndex < m_list.transform.childCount) {
 				// The item shown as selected is cleared before the lead character's item is
 				// marked.
 				if (0 <= m_curIndex && 0 < m_list.transform.childCount) {
@@ -156,7 +156,7 @@ public class OrganizeTori : UIParameterComponentBase
 					ToriListItem lItem = tran.GetComponent<ToriListItem>(); // 非選択状態にする
 					lItem.IsSelect = false;
 				}
-				m_curIndex = item.GetComponent<ToriListItem>().Index;
+				m_curIndex = kickOffIndex;
 				if (0 <= m_curIndex && 0 < m_list.transform.childCount) {
 					Transform tran = m_list.transform.GetChild(m_curIndex); // 選択状態にする
 					ToriListItem lItem = tran.GetComponent<ToriListItem>();
