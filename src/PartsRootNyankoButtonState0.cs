@@ -25,7 +25,8 @@ public class PartsRootNyankoButtonState0 : MonoBehaviour
     {
         get
         {
-            // Uses less-or-equal, so a character at its maximum level still counts as enhanceable.
+            // Callers pass the next state (level + 1), so less-or-equal means the next level is
+            // still within the maximum.
             return (NyankoData != null
                 && NyankoData.BaseData != null
                 && NyankoData.level <= NyankoData.BaseData.max_level);
@@ -109,11 +110,10 @@ public class PartsRootNyankoButtonState0 : MonoBehaviour
     private void SetupData()
     {
         m_skillMaxLv = 1;
-        if(NyankoData != null)
+        if(NyankoData != null && NyankoData.SkillData != null)
         {
             // Probes levels upward from 1 until the table has no entry; the last found level is
-            // the maximum, e.g. entries for 1 to 5 give 5. Needs SkillData non-null whenever
-            // NyankoData is set.
+            // the maximum, e.g. entries for 1 to 5 give 5. Skipped when there is no SkillData.
             while(true)
             {
                 SkillLvData skillData = SingletonBase<MasterData>.Instance.SkillTable.GetSkillLvData( NyankoData.SkillData.skill_id , m_skillMaxLv);
