@@ -384,7 +384,7 @@ public class PartsRootNyankoInfo1 : MonoBehaviour
 				nextMaxExpCount = nextLv2MasterData.exp - nextLvMasterData.exp;
 			}
 
-			m_lvProgress = (float)nextExpCount / (float)nextMaxExpCount; 
+			m_lvProgress = ( null == nextLv2MasterData && 0 == nextMaxExpCount ) ? 1f : (float)nextExpCount / (float)nextMaxExpCount; 
 		}
 	}
 }
