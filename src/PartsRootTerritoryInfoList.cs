@@ -68,10 +68,10 @@ public class PartsRootTerritoryInfoList : MonoBehaviour
 		}
 		else
 		{
-			// IsSkillOn is not assigned in this branch, so it keeps any value from an earlier
-			// Setup.
+			// IsSkillOn is cleared in this branch, so no value from an earlier Setup is kept.
 			TerritoryData = null;
 			SkillData = new Network.Api.DataModel.Skill(BaseData.skill_id, 1);
+			IsSkillOn = false;
 		}
 
 		ApplyParts();
