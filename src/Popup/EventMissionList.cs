@@ -27,6 +27,15 @@ namespace Popup
         {
             CurrentMission = mission;
             OnTouchIconAction = onTouchIcon;
+            StopAllCoroutines();
+            if (MissionIcons != null)
+            {
+                foreach (MissionIcon oldIcon in MissionIcons)
+                {
+                    if (oldIcon != null)
+                        Destroy(oldIcon.gameObject);
+                }
+            }
             MissionIcons = new List<MissionIcon> ();
             // Count is set at once from master data, before the icons exist, so callers can use it
             // right after this call.
