@@ -142,7 +142,7 @@ public class PopupServer : MonoBehaviour
 		}
 		if (tempBundle != null)
 		{
-			ResourceManager.Instance.UnloadAssetBundle(tempBundle, true);
+			ResourceManager.Instance.UnloadAssetBundle(tempBundle, false);
 		}
 	}	
 
