@@ -372,6 +372,7 @@ public class RankingListView : MonoBehaviour
         if (this.selectArea != area)
         {
             this.selectArea = area;
+            this.selectTerritoryTab = 1;
         }
 
         this.SetActtiveTerritoryId();
