@@ -62,6 +62,15 @@ public class RankingRewardListPopup : PopupBase {
 			int data_size = 0;
 			data_size += (mainRewardData == null)? 0 : mainRewardData.Count;
 			data_size += (subRewardData == null)? 0 : subRewardData.Count;
+			// An unused tag still occupies its child slot when its section has no groups.
+			if(data_size > 0 && (mainRewardData == null || mainRewardData.Count == 0))
+			{
+				data_size++;
+			}
+			if(data_size > 0 && (subRewardData == null || subRewardData.Count == 0))
+			{
+				data_size++;
+			}
 
 			// The two tag objects are created once and kept as children of the list root, so they
 			// count in childCount below.
@@ -140,6 +149,11 @@ public class RankingRewardListPopup : PopupBase {
 
 					slot_num++;
 				}
+			}
+			// Skip the main tag's child slot when the main section placed no rows.
+			if(slot_num == 0)
+			{
+				slot_num = 1;
 			}
 			if(subRewardData != null)
 			{   
