@@ -35,7 +35,7 @@ public class RestorePopup : PopupBase
 		// dialog.
 		PopupManager.Instance.Hide();
 		// When LoadBackUp reports false the callback is still invoked with null list and null
-		// error, which takes the success branch.
+		// error, which takes the failure branch.
 		if ( !SingletonMonoBehaviour<NCMBController>.Instance.LoadBackUp( loadCallBack ) )
 		{
 			//失敗
@@ -55,7 +55,7 @@ public class RestorePopup : PopupBase
 		}
 
 		// A non-null error with an empty message is treated like success here.
-		if (error == null || string.IsNullOrEmpty(error.Message))
+		if ((error == null || string.IsNullOrEmpty(error.Message)) && objectList != null)
 
 		{
 			// An empty list shows no dialog at all, since the popup is already hidden.
