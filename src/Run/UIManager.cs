@@ -57,6 +57,7 @@ namespace Run
 		#endregion
 
 		private Animator TutorialAnimator; //	チュートリアル用
+		private Coroutine tutorialFadeCoroutine = null;
 
 		private Animation deathAnimeHealth; //	死亡アニメ
 		private Animation deathAnimeTimeUp; //	死亡アニメ
@@ -761,6 +762,11 @@ namespace Run
 			if (TutorialAnimator != null)
 			{
 				//現在値とは別のアニメーションをする前に透過度を上げておく
+				if (tutorialFadeCoroutine != null)
+				{
+					StopCoroutine(tutorialFadeCoroutine);
+					tutorialFadeCoroutine = null;
+				}
 				UIPanel panel = TutorialAnimator.GetComponent<UIPanel>();
 				// Alpha goes back to 1 because fadeoutTutorialGuid leaves it near 0.
 				panel.alpha = 1;
@@ -773,7 +779,11 @@ namespace Run
 		{
 			if (TutorialAnimator != null)
 			{
-				StartCoroutine(fadeoutTutorialGuid());
+				if (tutorialFadeCoroutine != null)
+				{
+					StopCoroutine(tutorialFadeCoroutine);
+				}
+				tutorialFadeCoroutine = StartCoroutine(fadeoutTutorialGuid());
 			}
 		}
 
