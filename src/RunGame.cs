@@ -1977,13 +1977,23 @@ public class RunGame : GameBase
                 {
                     // The scene only changes after the quest end call succeeds with result code 0
                     // and all three ranking sends have finished or timed out. A failed quest end
-                    // call keeps this state waiting.
+                    // call shows an error popup and is sent again when OK is tapped.
                     if (questEndApiResult != null && questEndApiResult.IsSucceed() && (int)questEndApiResult.result_code == 0)
                     {
                         if (GetSendRankingEnd())
                         {
                             resultChangeState = ResultChangeState.ChangeScene;
                         }
+                    }
+                    else if (questEndApiResult != null)
+                    {
+                        ApiRequestResult failedResult = questEndApiResult;
+                        questEndApiResult = null;
+                        PopupManager.Instance.SystemErrShow(SingletonBase<Data.MasterData>.Instance.GetMessagText(MasterDataUtil.MSG.Common_Dialog_Error_Title), SingletonBase<Data.MasterData>.Instance.GetErrorMessage(failedResult), () =>
+                        {
+                            PopupManager.Instance.Hide();
+                            ApiRequestManager.Instance.RequestQuest(QuestProtocol.end, this.onQuestEndConnectionResult, controller.GameData);
+                        });
                     }
                     break;
                 }
