@@ -82,16 +82,16 @@ public class RunGameContinuePopup : PopupBase
         HaveJewelText.text = Data.MasterData.Instance.GetMessagText(277);
         HaveJewelCount.text = Data.UserData.Instance.Jewel.ToString();
 
-		// Tested with ||, so one assigned reference is enough to enter the block, and the other is
-		// then dereferenced.
+		// Tested with ||, so one assigned reference is enough to enter the block; each is
+		// checked again before use.
 		if(MovieButtonCollider != null || MovieButtonSprite != null)
 		{
 			if(!movieIsReady)
 			{
 				// ボタンのコライダーを切る
-				MovieButtonCollider.enabled = false;
+				if(MovieButtonCollider != null) MovieButtonCollider.enabled = false;
 				// ボタンのスプライトをグレーアウト
-				MovieButtonSprite.color = Color.gray;
+				if(MovieButtonSprite != null) MovieButtonSprite.color = Color.gray;
 			}
 		}
 
