@@ -196,8 +196,8 @@ public class RunGameLoadScene : SceneBase
 			break;
 		case ConnectionStep.BeginningRequestStartAndBundleLoad:
 			// On a restart the previous quest data is kept and no request is sent; jumping to step
-			// 7 goes straight to the Load state. No load coroutine is started on this path, so
-			// UpdateLoad keeps waiting until loadEndCount reaches the number of coroutines.
+			// 7 goes straight to the Load state. The load coroutines are started on this path too,
+			// so UpdateLoad can reach Finish once loadEndCount reaches the number of coroutines.
 			if (!controller.GameData.RunGameLoad.IsRestart)
 			{
 				controller.GameData.RunGame.ClearData();
@@ -210,6 +210,10 @@ public class RunGameLoadScene : SceneBase
 			}
 			else
 			{
+				for (int j = 0; j < loadCoroutines.Length; j++)
+				{
+					StartCoroutine(loadCoroutines[j], j);
+				}
 				ChangeStep(7);
 			}
 			break;
