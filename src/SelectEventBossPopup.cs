@@ -41,6 +41,7 @@ public class SelectEventBossPopup : PopupBase
 	private Action m_callbackEventInfoBtn = null;
 	
 	public UIDef.EventBossType EventType;
+	private int setListCount = 0;
 
 	/// <summary>
 	/// Button prefabs are loaded from Resources by this folder plus one of the three names below.
@@ -166,6 +167,7 @@ public class SelectEventBossPopup : PopupBase
 			yield break;
 		}
 		EventType = type;
+		int listCount = ++setListCount;
 
 		scrollView = transform.FindChild ("ScrollView");
 		// Children are detached before Destroy because Destroy is deferred to end of frame;
@@ -212,6 +214,12 @@ public class SelectEventBossPopup : PopupBase
 			yield return null;
 		}
 		while(IsRequesting);
+
+		// A later tab selection made while waiting takes over building the list.
+		if(listCount != setListCount)
+		{
+			yield break;
+		}
 
 
 		eventQuest = Controller.getInstance ().GameData.GameMainLoad.EventBossQuestList;
