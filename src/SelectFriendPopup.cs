@@ -86,8 +86,8 @@ public class SelectFriendPopup : PopupBase
 				UIUtil.SetLayerRecursively(obj,transform.gameObject.layer);
 			}
 		}
-		// This reads the grid from the enemy item prefab, not from the enemy window.
-		UIGrid grid = objEnemyItem.GetComponent<UIGrid>();
+		// This reads the grid from the enemy window.
+		UIGrid grid = objEnemyWindow.GetComponent<UIGrid>();
 		if(grid != null)
 		{
 			grid.Reposition();
