@@ -31,9 +31,9 @@ namespace Skill
             // Reset on every check so an earlier block never carries over to the next hit.
             skillManager.IsInvalidDamage = false;
 
-            // Inclusive comparison: with Skill_value1 = 30, rolls 0 to 30 block, which is 31 of
+            // Exclusive comparison: with Skill_value1 = 30, rolls 0 to 29 block, which is 30 of
             // the 100 outcomes.
-            if (value <= SkillData.Skill_value1)
+            if (value < SkillData.Skill_value1)
             {
                 skillManager.IsInvalidDamage = true;
 
