@@ -872,11 +872,11 @@ public partial class SkillManager : SkillManagerBase
 	public void DestroyObject(int value, hitObject.Type type)
 	{
 		var result = value;
-		// result is computed but never passed on. Listeners receive the raw value.
+		// Listeners receive the scaled result.
 		result = ((value * ObjectDestroyScoreScale / 100) - value) + result;
 		result = ((value * rungame.SpeedBonus / 100) - value) + result;
 
-		OnDestroyObject(value,type);
+		OnDestroyObject(result,type);
 	}
 	//Score.cs
 	public Action<int, ScoreObject.Type> OnHitScore = (int a , ScoreObject.Type b) =>{};
