@@ -56,7 +56,7 @@ public class SortPopup : PopupBase
     {
         // Copies Title and Message into the labels. Labels left unassigned in the inspector are
         // skipped.
-        NekoPopupParam popupParam = param as NekoPopupParam;
+        SortPopupParam popupParam = param as SortPopupParam;
 
         if (m_uiTitle != null)
         {
