@@ -215,6 +215,10 @@ public class SoubiShosaiPopup : PopupBase {
 
         this.Param.EquipmentData = dParam.EquipmentData;
 
+        Data.AccessorySkillLvData lvData = DataUtil.GetEquipmentLvData(this.Param.EquipmentData.equipment_id,
+                                                                       this.Param.EquipmentData.level + 1);
+        m_kyoukaCost = (lvData != null) ? lvData.reinforcement_cost : -1;
+
         // メッセージ送信.
         this.BroadcastMessage(MSGCMD.IMMEDIATEUPDATE, SendMessageOptions.DontRequireReceiver);
     }
