@@ -160,6 +160,11 @@ public class SoundManager : SingletonMonoBehaviour<SoundManager>
     {
         stopCurrentFadeBGM();
 
+        if (CurrentBGMSource == null)
+        {
+            return;
+        }
+
         float startVolume = (CurrentBGMSource != null) ? CurrentBGMSource.volume : 0f;
         currentCoroutine = currentFadeBGM(CurrentBGMSource, time, startVolume, volume, delay);
         StartCoroutine(currentCoroutine);
@@ -250,9 +255,11 @@ public class SoundManager : SingletonMonoBehaviour<SoundManager>
 
     private IEnumerator endFadeBGM(AudioSource bgm, float time)
     {
-        // A source that is already silent is left as it is and never gets Stop() called on it.
+        // A source that is already silent is stopped at once without a fade.
         if (bgm.volume == 0f)
         {
+            bgm.Stop();
+            endFadeCoroutine = null;
             yield break;
         }
 
@@ -543,8 +550,8 @@ public class SoundManager : SingletonMonoBehaviour<SoundManager>
 
     private bool isPlayable(AudioParameter param, AudioClip clip, int priority)
     {
-        // Blocks the same clip from being retriggered within 0.05 s so it does not double up. In
-        // every other case this check returns true.
+        // Blocks the same clip from being retriggered within 0.05 s so it does not double up. A
+        // lower priority than the playing sound is refused unless that sound is about to end.
         if (param.AudioSource.isPlaying)
         {
             if (param.AudioSource.time < 0.05f && param.AudioSource.clip == clip)
@@ -552,7 +559,7 @@ public class SoundManager : SingletonMonoBehaviour<SoundManager>
                 return false;
             }
 
-            if (param.Priority < priority)
+            if (param.Priority <= priority)
             {
                 return true;
             }
@@ -561,6 +568,8 @@ public class SoundManager : SingletonMonoBehaviour<SoundManager>
             {
                 return true;
             }
+
+            return false;
         }
 
         return true;
@@ -587,17 +596,17 @@ public class SoundManager : SingletonMonoBehaviour<SoundManager>
 
     public void CurrentBgmFadeOut()
     {
-        // VOLUME_RATIO (100) is passed as a level. AudioSource.volume stays within 0-1, so this
-        // fades from 100 toward 0 over 0.1 s, and most of that time is spent above full volume.
-        currentCoroutine = currentFadeBGM(CurrentBGMSource, 0.1f, VOLUME_RATIO, 0f, 0f);
+        // Fades from the current volume of the source toward 0 over 0.1 s.
+        float startVolume = (CurrentBGMSource != null) ? CurrentBGMSource.volume : 0f;
+        currentCoroutine = currentFadeBGM(CurrentBGMSource, 0.1f, startVolume, 0f, 0f);
         StartCoroutine(currentCoroutine);
     }
 
     public void CurrentBgmFadeIn()
     {
-        // Fades in toward 100. Unlike SetBGMVolume, this does not stop an earlier fade first, so
+        // Fades in toward the saved BGM volume. Unlike SetBGMVolume, this does not stop an earlier fade first, so
         // it overwrites currentCoroutine while the earlier fade may still be running.
-        currentCoroutine = currentFadeBGM(CurrentBGMSource, 0.3f, 0f, VOLUME_RATIO, 0f);
+        currentCoroutine = currentFadeBGM(CurrentBGMSource, 0.3f, 0f, SingletonBase<Data.UserData>.Instance.BgmVolume, 0f);
         StartCoroutine(currentCoroutine);
     }
     #endregion
