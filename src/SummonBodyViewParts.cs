@@ -230,12 +230,15 @@ public class SummonBodyViewParts : MonoBehaviour {
 				break;
 			case ePatsId.SummonRecipeNoneImgObj:	// レシピ無し画像オブジェ.
 				{	
-					if( objSummonView.SummonRecipeNum > 0 ) {
-						// Once this deactivates itself, later broadcasts no longer reach it, so it
-						// cannot turn itself back on.
-						this.gameObject.SetActive(false);
-					} else {
-						this.gameObject.SetActive(true);
+					// This object stays active so later broadcasts still reach it; only its
+					// own widget and its children are shown or hidden.
+					bool showNone = ( objSummonView.SummonRecipeNum <= 0 );
+					UIWidget ownWidget = this.GetComponent<UIWidget>();
+					if (ownWidget != null) {
+						ownWidget.enabled = showNone;
+					}
+					foreach( Transform child in this.transform ) {
+						child.gameObject.SetActive(showNone);
 					}
 				}
 				break;
