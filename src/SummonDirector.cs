@@ -548,9 +548,11 @@ public class SummonDirector : MonoBehaviour
                     
                 }
             }break;
-            // Category 3 never sets isReady, so a support character result would stay in LoadWait.
+            // Support character and unrecognised results have nothing to load and are ready at once.
+            case 0:
             case 3:
             {
+                isReady = true;
             }break;
             case 4:
             {
@@ -920,7 +922,7 @@ public class SummonDirector : MonoBehaviour
             stars.Add(summonBody.transform.FindChild("SummonDirect(Clone)/StarPanel/Star"+string.Format("{0:D2}",i)+"/DefaultStar").gameObject.GetComponent<UISprite>());
         }
         // 最大進化段階
-        int evolution = SingletonBase<Data.MasterData>.Instance.GetNyankoDamaBaseData(currecntSummonData.MainCharacter.main_character_id).max_evolve;
+        int evolution = currecntSummonData.MainCharacter != null ? SingletonBase<Data.MasterData>.Instance.GetNyankoDamaBaseData(currecntSummonData.MainCharacter.main_character_id).max_evolve : 0;
         for (int i = 0 ; i < stars.Count ; i++ )
         {
             if (i < evolution)
@@ -1028,7 +1030,7 @@ public class SummonDirector : MonoBehaviour
     private int getSummonCategory(int index)
     {
         // Priority order is main character, support character, equipment, item, money; 0 means
-        // nothing recognised and matches no case elsewhere.
+        // nothing recognised and only the LoadWait step handles it.
         int ret = 0;
         Network.SummonsDoResult data = indexSummonData(index);
         if (data == null)
