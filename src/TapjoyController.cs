@@ -283,8 +283,9 @@ public class TapjoyController : MovieBase<TapjoyController>
 	public bool ShowPlacement(PlacementType placementType)
 	{
 		string placementStr = getPlacementName(placementType);
-		// The indexer throws if the name was never added, as happens before SetPlacement has run.
-		TJPlacement placement = placementList[placementStr];
+		// A name that was never added, as happens before SetPlacement has run, yields null.
+		TJPlacement placement;
+		placementList.TryGetValue(placementStr, out placement);
 		Debug.Log("placement Check : " + placementStr + " : " + placement);
 		if (placement != null)
 		{
@@ -319,7 +320,8 @@ public class TapjoyController : MovieBase<TapjoyController>
 			// its placement is not ready, the enum name is kept.
 			if (showData.ShowTiming != name) continue;
 			Debug.Log("Change Placement : " + showData.placement);
-			TJPlacement placement = placementList[showData.placement];
+			TJPlacement placement;
+			placementList.TryGetValue(showData.placement, out placement);
 			if(placement != null){
 				if(placement.IsContentReady() && placement.IsContentAvailable())
 				{
