@@ -40,6 +40,7 @@ public class TweenSequencer : MonoBehaviour
 
     public void Play()
     {
+        StopAllCoroutines();
         IsPlayEnd = false;
 
         for (int i = 0; i < Tweeners.Count; i++)
@@ -47,6 +48,7 @@ public class TweenSequencer : MonoBehaviour
             // Durations come back from the copies taken in Start, because PlaySingle scales each
             // duration in place and would otherwise compound on every replay.
             Tweeners[i].duration = Durations[i];
+            Tweeners[i].enabled = false;
             Tweeners[i].ResetToBeginning();
         }
 
