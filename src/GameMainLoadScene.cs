@@ -33,8 +33,7 @@ public class GameMainLoadScene : SceneBase
     }
 
     /// <summary>
-    /// Kept as ints so they can be advanced with ++. Step values follow DownloadStep: 2 is End and
-    /// 3 is Error.
+    /// Kept as ints so they can be advanced with ++. Step values follow DownloadStep.
     /// </summary>
     private int status;
     private int step;
@@ -163,8 +162,7 @@ public class GameMainLoadScene : SceneBase
 
     public int OnCheatItemListtSuccessResult(ApiReqBase obj)
     {
-        // 2 is DownloadStep.End.
-        step = 2;
+        step = (int)DownloadStep.End;
         return 0;
     }
 
@@ -188,7 +186,7 @@ public class GameMainLoadScene : SceneBase
                     if (downloadController.downloadFileCount > 0)
                     {
                         PopupManager.Instance.SystemErrShow(this, SingletonBase<Data.MasterData>.Instance.GetMessagText(154), SingletonBase<Data.MasterData>.Instance.GetMessagText(155));
-                        step = 3;
+                        step = (int)DownloadStep.Error;
                     }
 
                     nextStep();
@@ -204,8 +202,8 @@ public class GameMainLoadScene : SceneBase
     private void onDownloadError(Network.Api.ApiRequestResult result)
     {
         PopupManager.Instance.SystemErrShow(this, SingletonBase<Data.MasterData>.Instance.GetMessagText(154), SingletonBase<Data.MasterData>.Instance.GetErrorMessage(result));
-        // 3 is DownloadStep.Error, where the version check does nothing further.
-        step = 3;
+        // At Error the version check does nothing further.
+        step = (int)DownloadStep.Error;
     }
 
     private void nextStatus()

@@ -628,7 +628,7 @@ public class JushinBoxPopup : PopupBase
 		List<Network.Api.DataModel.HelperFriend> list = SingletonBase<Data.UserData>.Instance.Helper.dataList;
 		for( int idx = 0 ; idx < list.Count ; idx ++ ) {
 			if( list[idx].display_id == BodyView.FriendListView.CurrentData.display_id ) {
-				list[idx].status = 3;
+				list[idx].status = (int)Network.Api.DataModel.HelperFriend.eStatus.Friend;
 			}
 		}
 

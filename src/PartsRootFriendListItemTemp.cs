@@ -60,9 +60,8 @@ public class PartsRootFriendListItemTemp : MonoBehaviour
             if ( FriendData != null ) {
                 if ( Mode == eMode.Helper )
                 {
-                    // In helper mode the data must be a HelperFriend; status 3 is what counts as a
-                    // friend here.
-                    return ( FriendData as HelperFriend ).status == 3;
+                    // In helper mode the data must be a HelperFriend.
+                    return ( FriendData as HelperFriend ).status == (int)HelperFriend.eStatus.Friend;
                 }
                 else {
                     return FriendData is Friend;

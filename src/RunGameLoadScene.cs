@@ -28,8 +28,7 @@ public class RunGameLoadScene : SceneBase
 	}
 
 	/// <summary>
-	/// Step values are used as raw ints by ChangeStep: 4 is ErrorDispStart and 7 is End, so
-	/// reordering these members breaks those jumps.
+	/// NextStep advances to the next member, so reordering these members changes the flow.
 	/// </summary>
 	private enum ConnectionStep
 	{
@@ -195,8 +194,8 @@ public class RunGameLoadScene : SceneBase
 			NextStep();
 			break;
 		case ConnectionStep.BeginningRequestStartAndBundleLoad:
-			// On a restart the previous quest data is kept and no request is sent; jumping to step
-			// 7 goes straight to the Load state. The load coroutines are started on this path too,
+			// On a restart the previous quest data is kept and no request is sent; jumping to End
+			// goes straight to the Load state. The load coroutines are started on this path too,
 			// so UpdateLoad can reach Finish once loadEndCount reaches the number of coroutines.
 			if (!controller.GameData.RunGameLoad.IsRestart)
 			{
@@ -214,7 +213,7 @@ public class RunGameLoadScene : SceneBase
 				{
 					StartCoroutine(loadCoroutines[j], j);
 				}
-				ChangeStep(7);
+				ChangeStep((int)ConnectionStep.End);
 			}
 			break;
 		case ConnectionStep.BeginningRequestWait:
@@ -235,12 +234,11 @@ public class RunGameLoadScene : SceneBase
 				{
 					StartCoroutine(loadCoroutines[j], j);
 				}
-				ChangeStep(7);
+				ChangeStep((int)ConnectionStep.End);
 			}
 			else
 			{
-				// Step 4 is ErrorDispStart.
-				ChangeStep(4);
+				ChangeStep((int)ConnectionStep.ErrorDispStart);
 			}
 			break;
 		case ConnectionStep.ErrorDispStart:

@@ -515,7 +515,7 @@ public class TitleScene : SceneBase
 				changeState(State.End);
 				// Sets End to Wait, which skips the immediate jump; the scene change then waits
 				// for Fire1.
-				step = 1;
+				step = (int)UpdateEndStep.Wait;
 			}
 			break;
 		}
@@ -544,7 +544,7 @@ public class TitleScene : SceneBase
 
 				nextScene = (Controller.GAME_FLG)GetErrorDefaultScene();
 				changeState(State.End);
-				step = 1;
+				step = (int)UpdateEndStep.Wait;
 			}
 			break;
 		}
@@ -573,7 +573,7 @@ public class TitleScene : SceneBase
 
 				nextScene = (Controller.GAME_FLG)GetErrorDefaultScene();
 				changeState(State.End);
-				step = 1;
+				step = (int)UpdateEndStep.Wait;
 			}
 			break;
 		}
