@@ -89,7 +89,7 @@ public class Boss11 : BossBase
         }
 
         // SE
-        SingletonMonoBehaviour<SoundManager>.Instance.Play( SoundIds[(int)ShotSeIndex], SoundManager.Port.Boss, 0, 100);
+        SingletonMonoBehaviour<SoundManager>.Instance.Play( SoundIds[ShotSeIndex], SoundManager.Port.Boss, 0, 100);
 
         // 右からくるか左からくるか
         Vector3 pos = Vector3.zero;

@@ -27,7 +27,7 @@ public class MoveObject : MonoBehaviour {
 	// Update is called once per frame
 	void Update () {
         // 移動先を計算
-        float percent = animeTimer / (float)moveTime;
+        float percent = animeTimer / moveTime;
 
 		if (isLoop == true) {
 			transform.localPosition = Vector3.Lerp(new Vector3(minPositionX, transform.localPosition.y, transform.localPosition.z), 

@@ -197,7 +197,7 @@ public class NekoDavuriMaxPopup : PopupBase
 		{
 			// The success effect is created hidden; OnFinishedTranslateAppear here does nothing,
 			// so it is never switched on by this class.
-			m_objDirect = NGUITools.AddChild(gameObject, m_prefSuccessDirect) as GameObject;
+			m_objDirect = NGUITools.AddChild(gameObject, m_prefSuccessDirect);
 			UIUtil.SetLayer(gameObject.layer, m_objDirect.transform);
 			m_objDirect.SetActive(false);
 		}

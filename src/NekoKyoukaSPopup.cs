@@ -106,7 +106,7 @@ public class NekoKyoukaSPopup : PopupBase
 
 		if (m_prefSuccessDirect != null)
 		{
-			m_objDirect = NGUITools.AddChild(gameObject, m_prefSuccessDirect) as GameObject;
+			m_objDirect = NGUITools.AddChild(gameObject, m_prefSuccessDirect);
 			UIUtil.SetLayer(gameObject.layer, m_objDirect.transform);
 			m_objDirect.SetActive(false);
 		}

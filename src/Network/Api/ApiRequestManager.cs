@@ -1729,7 +1729,7 @@ namespace Network.Api
 		private void SetLoginRequestparameter(RequestDataSet dataSet){
 
 			dataSet.client.bodyJson["melrator_id"] = userID;
-			dataSet.client.bodyJson["store_type"] = (int)STORE_TYPE;
+			dataSet.client.bodyJson["store_type"] = STORE_TYPE;
 			dataSet.isSessionID = false;
 
 		}
