@@ -194,7 +194,7 @@ public class FriendListView : MonoBehaviour
 			List<HelperFriend> helperList = SingletonBase<UserData>.Instance.Helper.dataList;
 			for(int i = 0; i < helperList.Count; i++)
 			{
-				// Each helper is reset to Available, then marked HelperLost if that player is
+				// Each helper is reset to None, then marked Friend if that player is
 				// currently a friend.
 				helperList[i].status = (int)HelperFriend.eStatus.None;
 
