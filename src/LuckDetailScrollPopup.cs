@@ -60,7 +60,7 @@ public class LuckDetailScrollPopup : PopupBase
         // summons_type is 1-based and must be 1 to 3 to index the three type icons.
         scrollTypeIcon.spriteName = typeIconNames[ data.summons_type - 1 ];
 
-        // Maps rarity to the frame: 1 gives bronze, 2 and 3 silver, 4 and 5 gold, 6 and 7 rainbow.
+        // Maps rarity to the frame: 1 and 2 give bronze, 3 and 4 silver, 5 and 6 gold, 7 and 8 rainbow.
         // Rarity 0 or above 8 goes out of range.
         var rarityIndex = data.rarity - 1;
         if ( rarityIndex > 0 )
