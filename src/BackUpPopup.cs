@@ -35,14 +35,7 @@ public class BackUpPopup : PopupBase
 		if ( !NCMBController.Instance.SaveBackUp( str , saveCallBack ) )
 		{
 			// When SaveBackUp returns false the request was not started, so the failure notice is shown.
-		    Common1ButtonPopupParam popupParam = PopupManager.Instance.GetParam<Common1ButtonPopupParam>();
-		    popupParam.Title = Data.MasterData.Instance.GetMessagText((int)Data.MessageType.Notice_Up);
-		    popupParam.Text = "保存に失敗しました";
-		    popupParam.CallbackBtn = () => {
-				PopupManager.Instance.HideAll();
-				return;
-		    };
-		    PopupManager.Instance.Show<Common1ButtonPopup>( popupParam );
+			showSaveFailed();
 		}
     }
     
@@ -75,17 +68,22 @@ public class BackUpPopup : PopupBase
 		}
 		else
 		{
-		    //プレイデータ保存失敗表示
-		    Common1ButtonPopupParam popupParam = PopupManager.Instance.GetParam<Common1ButtonPopupParam>();
-		    popupParam.Title = Data.MasterData.Instance.GetMessagText((int)Data.MessageType.Notice_Up);
-		    popupParam.Text = "保存に失敗しました";
-		    popupParam.CallbackBtn = () => {
-				PopupManager.Instance.HideAll();
-				return;
-		    };
-		    PopupManager.Instance.Show<Common1ButtonPopup>( popupParam );
+		    showSaveFailed();
 		    return;
 		}
+    }
+
+    //プレイデータ保存失敗表示
+    private void showSaveFailed()
+    {
+	    Common1ButtonPopupParam popupParam = PopupManager.Instance.GetParam<Common1ButtonPopupParam>();
+	    popupParam.Title = Data.MasterData.Instance.GetMessagText((int)Data.MessageType.Notice_Up);
+	    popupParam.Text = "保存に失敗しました";
+	    popupParam.CallbackBtn = () => {
+			PopupManager.Instance.HideAll();
+			return;
+	    };
+	    PopupManager.Instance.Show<Common1ButtonPopup>( popupParam );
     }
 
     public void OnTouchLoadBtn()

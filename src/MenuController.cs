@@ -233,19 +233,7 @@ public class MenuController : GameBase
 				PopupManager.Instance.HideAll();
 				StartCoroutine(SetLobiIcon());
 				controller.SaveDataManager.SaveUserData();
-				// Needs gameMain; without GameMainScene, GameMain is requested in Move mode instead.
-				if (isGameMain)
-				{
-					gameMain.SetRunGameData();
-					OnMenuTap(Controller.GAME_FLG.RUNGAME_LOAD);
-				}
-				else
-				{
-					GameMainSaveInfo saveInfo = new GameMainSaveInfo();
-					saveInfo.Mode = GameMainSaveInfo.eMode.Move;
-					SingletonMonoBehaviour<MenuSceneInfo>.Instance.RequestInfo = saveInfo;
-					OnMenuTap(Controller.GAME_FLG.GAMEMAIN);
-				}
+				startForcedShutsujin();
 			};
 			PopupManager.Instance.Show<ForcedShutsujinPopup>(paramData, false);
 		};
@@ -276,22 +264,28 @@ public class MenuController : GameBase
 				PopupManager.Instance.HideAll();
 				StartCoroutine(SetLobiIcon());
 				controller.SaveDataManager.SaveUserData();
-				if (isGameMain)
-				{
-					gameMain.SetRunGameData();
-					OnMenuTap(Controller.GAME_FLG.RUNGAME_LOAD);
-				}
-				else
-				{
-					GameMainSaveInfo saveInfo = new GameMainSaveInfo();
-					saveInfo.Mode = GameMainSaveInfo.eMode.Move;
-					SingletonMonoBehaviour<MenuSceneInfo>.Instance.RequestInfo = saveInfo;
-					OnMenuTap(Controller.GAME_FLG.GAMEMAIN);
-				}
+				startForcedShutsujin();
 			};
 			PopupManager.Instance.Show<ForcedShutsujinPopup>(paramData, false);
 		};
 		PopupManager.Instance.Show<SummonPopup>(param, false);
+	}
+
+	// The forced deployment needs gameMain; without GameMainScene, GameMain is requested in Move mode instead.
+	private void startForcedShutsujin()
+	{
+		if (isGameMain)
+		{
+			gameMain.SetRunGameData();
+			OnMenuTap(Controller.GAME_FLG.RUNGAME_LOAD);
+		}
+		else
+		{
+			GameMainSaveInfo saveInfo = new GameMainSaveInfo();
+			saveInfo.Mode = GameMainSaveInfo.eMode.Move;
+			SingletonMonoBehaviour<MenuSceneInfo>.Instance.RequestInfo = saveInfo;
+			OnMenuTap(Controller.GAME_FLG.GAMEMAIN);
+		}
 	}
 
 	public void OnTapShop()
