@@ -165,8 +165,7 @@ public class SoundManager : SingletonMonoBehaviour<SoundManager>
             return;
         }
 
-        float startVolume = (CurrentBGMSource != null) ? CurrentBGMSource.volume : 0f;
-        currentCoroutine = currentFadeBGM(CurrentBGMSource, time, startVolume, volume, delay);
+        currentCoroutine = currentFadeBGM(CurrentBGMSource, time, CurrentBGMSource.volume, volume, delay);
         StartCoroutine(currentCoroutine);
     }
 
