@@ -33,6 +33,9 @@ static class Play
 		Host.Quiet = true;
 		StandInPlayer.GamePlayer.Out = null;
 		StandInPlayer.GamePlayer.Boot(dataPath);
+		// The title goes on once the master data is ready: by then the longest table, parsed over frames, is whole.
+		Assert.True(StandInPlayer.GamePlayer.PlayUntil(() => MasterData.Instance.IsReadySecondary, 3000), "the master data never loaded");
+		Assert.Equal(500, MasterData.Instance.GetNyankoDamaAfterAttack(5000));
 		// A new user is sent from the title to Login (no Lobi account yet), which makes the user.
 		bool ready = StandInPlayer.GamePlayer.PlayUntil(() => Host.CurrentScene == "Title" && MasterData.Instance.IsReadySecondary && Kayac.Lobi.SDK.LobiCoreBridge.IsSignedIn(), 3000);
 		Assert.True(ready, "the title never had the user and the master data; scene " + Host.CurrentScene);

@@ -1769,11 +1769,16 @@ namespace Data
             // バンドルを使わない方法に変更 2017/1/12
             parser.Parse(updater, Resources.Load<TextAsset>(path), primaryKeys);
 
-            // Removing the name marks this table as finished for the progress wait. It happens
-            // right after Parse returns, in the same StartCoroutine call, because this iterator
-            // yields nothing before yield break.
-            loadBundleList.Remove(name);
+            // Removing the name marks this table as finished for the progress wait. The parse
+            // goes on over several frames, so the name is removed once the parser is ready.
+            updater.StartCoroutine(removeLoadBundleWhenReady(name, () => parser.IsReady));
             yield break;
+        }
+
+        private IEnumerator removeLoadBundleWhenReady(string name, System.Func<bool> isReady)
+        {
+            while (!isReady()) { yield return null; }
+            loadBundleList.Remove(name);
         }
 
         //変換のためのメソッド 実行タイミングに特に注意が必要（全部ロードしてから使うべし）
