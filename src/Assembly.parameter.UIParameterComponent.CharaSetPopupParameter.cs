@@ -184,9 +184,9 @@ public class CharaSetPopupParameter : UIParameterComponentBase
 					if(listBestPartnerBonus.Count == 1){
 						label.text = DataUtil.GetSkillDescription(listBestPartnerBonus[0].skill_id, 1);
 					}else if(listBestPartnerBonus.Count > 1){
-						// With two or more bonuses the second entry by id is shown and a suffix
+						// With two or more bonuses the first entry by id is shown and a suffix
 						// marks that there are more.
-						label.text = DataUtil.GetSkillDescription(listBestPartnerBonus[1].skill_id, 1);
+						label.text = DataUtil.GetSkillDescription(listBestPartnerBonus[0].skill_id, 1);
 						label.text += " 他";
 					}
 				}
