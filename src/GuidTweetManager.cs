@@ -124,7 +124,7 @@ public class GuidTweetManager : MonoBehaviour
         int summonNum3 = DataUtil.getSummonPlayNum((int)Network.Api.DataModel.Summon.SummonType.ANY_TIME);
 
         //新にゃんこ数の計算
-        List<global::Network.Api.DataModel.MainCharacter> mainCharacters = new List<global::Network.Api.DataModel.MainCharacter>();
+        List<global::Network.Api.DataModel.MainCharacter> mainCharacters = userData.NyankoList;
         int newNyankoNum = 0;
         foreach(global::Network.Api.DataModel.MainCharacter newNya in mainCharacters)
         {
