@@ -63,10 +63,10 @@ public class ObjectPool : MonoBehaviour
     //! プールにゲームオブジェクトを追加する。
     //! nameを指定すると検索用の名前を変える
     public void setPool(GameObject obj, string name="") {
-        // When the pool is full the object is neither pooled, reparented nor deactivated; the
-        // caller keeps it.
+        // When the pool is full the object is destroyed instead of pooled.
         if( poolMax <= entryOrderList.Count )
         {
+	        DestroyObject(obj);
 	        return;
         }
         
