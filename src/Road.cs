@@ -363,7 +363,7 @@ public class Road : MonoBehaviour {
         }
 
         foreach ( var child_mat in render ) {
-            if ( child_mat.sharedMaterial != null && child_mat.sharedMaterial.HasProperty( "_MatCapColor" ) ) {
+            if ( material != null && child_mat.sharedMaterial != null && child_mat.sharedMaterial.HasProperty( "_MatCapColor" ) ) {
                 // Renderers that share a _MatCapColor material all take the shared copy.
                 child_mat.material      = null;
                 child_mat.material      = material;
