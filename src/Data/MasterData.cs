@@ -1719,8 +1719,6 @@ namespace Data
             // The merged item table is rebuilt only after every load has finished, so all source
             // parsers are complete. Dictionary.Add throws if two source tables produce the same
             // id_category key.
-            // The merge and conversions below read these parsers, so wait until they have parsed.
-            while (!items.IsReady || !cheat_items.IsReady || !evolution_materials.IsReady || !stage_rewards.IsReady || !stage_reward_rates.IsReady || !stage_enemies.IsReady || !ranking_rewards.IsReady) { yield return null; }
             itemDatas.Clear();
             foreach (KeyValuePair<string, ItemsData> pair in items.ParsedDatas)
             {
